@@ -3,6 +3,9 @@ using System;
 using TORVILOR.MODULE.DailyBonus;
 using UnityEngine.UI;
 
+namespace TORVILOR.MODULE
+{
+
 /// <summary>
 /// Spawns the daily bonus panel, but only when today has not been claimed yet.
 /// </summary>
@@ -49,4 +52,5 @@ public class DailyBonusManager : MonoBehaviour
         return summary;
     }
 
+}
 }

@@ -130,7 +130,7 @@ public static class Texture2DIO
 	/// <summary>
 	/// 把Texture2D渲染到RenderTexture
 	/// </summary>
-	public static void RenderingTexture2D(Texture2D t, RenderTexture rt)
+	public static void RenderingTexture2D(this Texture2D t, RenderTexture rt)
     {
         Graphics.Blit(t, rt);
     }
