@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's WWW (a CustomYieldInstruction, request sent synchronously in the
-// constructor through StubNet) and WWWForm (urlencoded, or multipart/form-data once binary data
-// is added, as Unity does).
+// constructor through StubNet but done only from the next frame on, as in Unity) and WWWForm
+// (urlencoded, or multipart/form-data once binary data is added, as Unity does).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,6 +14,7 @@ namespace UnityEngine
     public class WWW : CustomYieldInstruction, IDisposable
     {
         private byte[] m_Bytes = new byte[0];
+        private readonly int m_Frame = Time.frameCount;
 
         public WWW(string url) : this(url, null, (IEnumerable<KeyValuePair<string, string>>)null) { }
 
@@ -36,7 +37,6 @@ namespace UnityEngine
             {
                 error = res.code + " " + res.reason;
             }
-            isDone = true;
         }
 
         private static IEnumerable<KeyValuePair<string, string>> ToPairs(Hashtable headers)
@@ -53,7 +53,7 @@ namespace UnityEngine
         }
 
         public string url { get; private set; }
-        public bool isDone { get; private set; }
+        public bool isDone { get { return Time.frameCount > m_Frame; } }
         public float progress { get { return isDone ? 1f : 0f; } }
         public string error { get; private set; }
         public byte[] bytes { get { return m_Bytes; } }
