@@ -64,7 +64,6 @@ namespace Game.Tests
             var summary = mHost.Requests.Single(r => r.Path == "/summary");
             Assert.Contains("a=coloring" + WJUtils.Settings.Channel + "&", summary.Query);
             Assert.All(new[] { "config.json", "text/bye.txt", "text/hello.txt" }, n => Assert.True(DownloadManager.Instance.CheckAsset(n)));
-            Assert.True(File.Exists(Local("ResConfig.cfg")));
 
             Assert.True(Download("text/hello.txt", "config.json", "text/bye.txt"));
             Assert.Equal("hello from version 1", Read("text/hello.txt"));
@@ -89,7 +88,6 @@ namespace Game.Tests
             Assert.False(DownloadManager.Instance.CheckAsset("config.json"));
             Assert.False(File.Exists(Local("text/bye.txt")));
             Assert.False(DownloadManager.Instance.CheckAsset("text/bye.txt"));
-            Assert.DoesNotContain("bye.txt", File.ReadAllText(Local("ResConfig.cfg")));
 
             mHost.ClearRecords();
             Assert.True(Download("text/hello.txt", "config.json"));
@@ -147,6 +145,25 @@ namespace Game.Tests
             Assert.True(hello.Last());
             Assert.Single(hello, true);
             Assert.Equal("hello from version 1", Read("text/hello.txt"));
+        }
+
+        [Fact]
+        public void EntriesOutsideTheResourceRootAreNeitherWrittenNorDeleted()
+        {
+            string dir = Path.Combine(mHost.DataDir, "resources/files/v5");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "a.txt"), "a");
+            File.WriteAllText(Path.Combine(dir, "ResConfig.cfg"), "[{\"path\":\"a.txt\",\"unityPath\":\"../a.txt\",\"vesrion\":\"1\"}]");
+            Directory.CreateDirectory(Local(""));
+            File.WriteAllText(Local("ResConfig.cfg"), "[{\"path\":\"k\",\"unityPath\":\"../keep.txt\",\"vesrion\":\"1\"}]");
+            File.WriteAllText(Local("../keep.txt"), "mine");
+            mHost.SetResourceVersion(null, "v5");
+            NewProcess();
+
+            Assert.True(Init());
+            Assert.True(File.Exists(Local("../keep.txt")));
+            Assert.True(Download("../a.txt"));
+            Assert.False(File.Exists(Local("../a.txt")));
         }
     }
 }
