@@ -79,6 +79,7 @@ namespace XLua
         readonly Dictionary<Type, int> classRefs = new Dictionary<Type, int>();
         readonly Dictionary<Type, Action<IntPtr>> delayWrap = new Dictionary<Type, Action<IntPtr>>();
         readonly HashSet<Type> loading = new HashSet<Type>();
+        readonly HashSet<Type> wrapped = new HashSet<Type>();
         readonly Dictionary<(IntPtr, Type), WeakReference<Delegate>> delegateCache = new Dictionary<(IntPtr, Type), WeakReference<Delegate>>();
         int delegateSweepAt = 256;
         readonly ConditionalWeakTable<Delegate, DelegateBridge> bridges = new ConditionalWeakTable<Delegate, DelegateBridge>();
@@ -104,6 +105,7 @@ namespace XLua
         public void DelayWrapLoader(Type type, Action<IntPtr> loader)
         {
             delayWrap[type] = loader;
+            wrapped.Add(type);
         }
 
         // ---- C# functions as Lua functions --------------------------------------------------

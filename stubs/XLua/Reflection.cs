@@ -295,6 +295,25 @@ namespace XLua
                     Push(L, GetValue(m, obj));
                     return 1;
             }
+            // A method only the nearest wrapped base type's wrapper registers (e.g. UIExtFun's
+            // AddOn* on an EventTrigger subclass), as xLua's base-type lookup finds it.
+            for (Type b = obj.GetType().BaseType; b != null; b = b.BaseType)
+            {
+                if (!wrapped.Contains(b))
+                {
+                    continue;
+                }
+                PushTypeMeta(L, b);
+                Native.RawGetString(L, -1, "__methods");
+                Native.RawGetString(L, -1, name);
+                if (Native.lua_type(L, -1) != (int)LuaTypes.LUA_TNIL)
+                {
+                    CacheInMeta(L, "__methods", name);
+                    return 1;
+                }
+                Native.Pop(L, 3);
+                break;
+            }
             Native.lua_pushnil(L);
             return 1;
         }
