@@ -36,16 +36,19 @@ namespace TORVILOR.MODULE
 
         public override void OnPointerClick(PointerEventData eventData)
         {
+            base.OnPointerClick(eventData);
             OnUnityClick.Invoke();
         }
 
         public override void OnPointerUp(PointerEventData eventData)
         {
+            base.OnPointerUp(eventData);
             OnUp?.Invoke(gameObject, eventData);
         }
 
         public override void OnBeginDrag(PointerEventData eventData)
         {
+            base.OnBeginDrag(eventData);
             OnBeginDragging?.Invoke(gameObject, eventData);
         }
     }
