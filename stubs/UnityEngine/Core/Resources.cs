@@ -210,8 +210,11 @@ namespace UnityEngine
                     var t = a.GetType(name, false);
                     if (t != null && baseType.IsAssignableFrom(t)) { found = t; break; }
                 }
+                var home = baseType.Assembly.GetName().Name;
                 for (int i = 0; found == null && i < asms.Length; i++)
                 {
+                    // A subclass lives in the base's assembly or one referencing it; scanning the others is slow.
+                    if (asms[i] != baseType.Assembly && Array.TrueForAll(asms[i].GetReferencedAssemblies(), r => r.Name != home)) continue;
                     Type[] types;
                     try { types = asms[i].GetTypes(); }
                     catch (ReflectionTypeLoadException e) { types = e.Types; }
