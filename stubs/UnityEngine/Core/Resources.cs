@@ -210,8 +210,11 @@ namespace UnityEngine
                     var t = a.GetType(name, false);
                     if (t != null && baseType.IsAssignableFrom(t)) { found = t; break; }
                 }
+                string home = baseType.Assembly.GetName().Name;
                 for (int i = 0; found == null && i < asms.Length; i++)
                 {
+                    // Only assemblies that can hold a subclass (the base's own or one referencing it).
+                    if (asms[i] != baseType.Assembly && !Array.Exists(asms[i].GetReferencedAssemblies(), r => r.Name == home)) continue;
                     Type[] types;
                     try { types = asms[i].GetTypes(); }
                     catch (ReflectionTypeLoadException e) { types = e.Types; }
