@@ -80,8 +80,8 @@ public class RedeemCodeScript : MonoBehaviour {
         this.isChinese = isChinese;
         titleText.text = I18N.Get("ENTER_CODE_CLAIM_REWARD");
         btnText.text = I18N.Get("REDEEM");
-        // The prompt goes into the field's text, so it also fires OnInputValueChanged and sets the
-        // button look for its length.
+        // The prompt goes into the field's text before Start adds OnInputValueChanged, so the button
+        // keeps the prefab's disabled look until the first edit.
         inputBar.text = I18N.Get("TAP_ENTER");
         StartCoroutine(Open(tran));
 
