@@ -608,6 +608,49 @@ namespace MoreGame
 					);
 				}
 
+				if (mMoreGameData == null)
+				{
+					yield return Requests.RequestInfo<MoreGameResponseModel>("http://gamepromote.example/promote_app/more/more_game/v1",
+						JsonUtility.ToJson(new MoreGameRequestModel()
+						{
+							appId = appId,
+							channel = channel,
+							language = language,
+							deviceType = deviceModel,
+							udid = udid,
+						}),
+						(request, t) =>
+						{
+							if (t.act == 1)
+							{
+								mMoreGameData = t.data;
+							}
+						}
+					);
+				}
+
+				if (mInterstitialData == null)
+				{
+					yield return Requests.RequestInfo<InterstitialResponseModel>("http://gamepromote.example/promote_app/more/interstitial/v1",
+						JsonUtility.ToJson(new InterstitialRequestModel()
+						{
+							appId = appId,
+							channel = channel,
+							language = language,
+							deviceType = deviceModel,
+							udid = udid,
+							launchTime = sessionFlag,
+						}),
+						(request, t) =>
+						{
+							if (t.act == 1)
+							{
+								mInterstitialData = t.data;
+							}
+						}
+					);
+				}
+
 				yield return G.TenSeconds;
 
 				if(mReportLog.Count == 0)
