@@ -35,6 +35,16 @@ public class MoreGameButtonScript : MonoBehaviour
 
     void SetupUI(RawImage go, Func<DisplayModel> getTexAction, Action onClickClose = null)
     {
+        go.GetComponent<IconScript>().SetAction(getTexAction, DefaultIcon);
+        var listener = TORVILOR.MODULE.EventTriggerListener.Get(go.gameObject);
+        listener.OnUnityClick.RemoveAllListeners();
+        listener.OnUnityClick.AddListener(() =>
+        {
+            if (OnClick != null)
+            {
+                OnClick();
+            }
+        });
     }
 
     /// <summary>
