@@ -224,8 +224,8 @@ namespace Game.Tests
                     big.zh = new GameObject("zh", typeof(RawImage)).GetComponent<RawImage>();
                     big.en = new GameObject("en", typeof(RawImage)).GetComponent<RawImage>();
                     var button = new GameObject("MoreGameButton").AddComponent<MoreGameButtonScript>();
-                    button.zh = new GameObject("zh", typeof(RawImage)).GetComponent<RawImage>();
-                    button.en = new GameObject("en", typeof(RawImage)).GetComponent<RawImage>();
+                    button.zh = new GameObject("zh", typeof(RawImage), typeof(IconScript)).GetComponent<RawImage>();
+                    button.en = new GameObject("en", typeof(RawImage), typeof(IconScript)).GetComponent<RawImage>();
                     Player.Tick();
                     Assert.Equal(chinese, big.zh.gameObject.activeSelf);
                     Assert.Equal(!chinese, big.en.gameObject.activeSelf);
