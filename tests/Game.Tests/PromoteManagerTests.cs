@@ -12,21 +12,11 @@ namespace Game.Tests
     /// <summary>
     /// A fresh launch with the promotion server stand-in on a loopback port.
     /// </summary>
-    public abstract class PromoteServerEnv : TestEnv
+    public abstract class PromoteServerEnv : ServerTestEnv
     {
-        protected readonly ServerHost Host = ServerHost.Start();
-
         protected PromoteServerEnv()
         {
-            StubNet.Base = Host.BaseUrl;
             NewLaunch();
-        }
-
-        public override void Dispose()
-        {
-            base.Dispose();
-            StubNet.Base = null;
-            Host.Stop();
         }
 
         // A new launch starts with the statics a previous run in this process left behind cleared.

@@ -10,22 +10,18 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class RedeemCodeTests : TestEnv
+    public class RedeemCodeTests : ServerTestEnv
     {
-        readonly ServerHost mHost = ServerHost.Start();
         readonly List<int> mResults = new List<int>();
         readonly Canvas mCanvas;
 
         public RedeemCodeTests()
         {
             mCanvas = new GameObject("Canvas", typeof(RectTransform)).AddComponent<Canvas>();
-            StubNet.Base = mHost.BaseUrl;
         }
 
         public override void Dispose()
         {
-            StubNet.Base = null;
-            mHost.Stop();
             Assert.Empty(Player.Exceptions);
             base.Dispose();
         }
@@ -76,14 +72,14 @@ namespace Game.Tests
             Assert.True(s.congratContainer.gameObject.activeSelf);
             Assert.Equal("congrat_en", s.congratImg.texture.name);
             Assert.False(s.loadingAnim.gameObject.activeSelf);
-            var sent = mHost.Requests.Single();
+            var sent = Host.Requests.Single();
             Assert.Equal("POST", sent.Method);
             Assert.StartsWith("application/json", sent.Headers["Content-Type"]);
             var body = JObject.Parse(sent.BodyText);
             Assert.Equal(new[] { "deviceId", "bundleId", "channel", "code" }, body.Properties().Select(p => p.Name));
             Assert.Equal("135790", (string)body["code"]);
             Assert.Equal(WJUtils.GetDeviceUID(), (string)body["deviceId"]);
-            Assert.True(mHost.IsCodeUsed("135790"));
+            Assert.True(Host.IsCodeUsed("135790"));
 
             // It closes by itself about 3.6 s after the answer; the next Show builds a new dialog.
             Player.Run(3.2f);
@@ -116,13 +112,13 @@ namespace Game.Tests
             Submit(s, "Tap to enter");
             Assert.Same(s.disableSprite, s.submitBtn.sprite);
             Assert.Equal(3, WJUtils.Calls.Count(c => c == "ShowMessageBox|Wrong code"));
-            Assert.Empty(mHost.Requests);
+            Assert.Empty(Host.Requests);
             Assert.Empty(mResults);
             Assert.False(s.maskLayer.gameObject.activeSelf);
 
             // Spaces around six digits are trimmed before the check and the request.
             Submit(s, " 246802 ");
-            Assert.Equal("246802", (string)JObject.Parse(mHost.Requests.Single().BodyText)["code"]);
+            Assert.Equal("246802", (string)JObject.Parse(Host.Requests.Single().BodyText)["code"]);
             Assert.Equal(new[] { 0 }, mResults);
             // A tap on the mask dismisses the congratulation early.
             Click(s.maskLayer);
@@ -135,7 +131,7 @@ namespace Game.Tests
         public void StoppedServerOnlyLiftsTheMask()
         {
             var s = Open();
-            mHost.Stop();
+            Host.Stop();
             Submit(s, "271828");
             Assert.False(s.maskLayer.gameObject.activeSelf);
             Assert.False(s.loadingAnim.gameObject.activeSelf);

@@ -11,22 +11,13 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class ResourceDownloadTests : TestEnv
+    public class ResourceDownloadTests : ServerTestEnv
     {
-        readonly ServerHost mHost = ServerHost.Start();
         readonly List<float> mProgress = new List<float>();
 
         public ResourceDownloadTests()
         {
-            StubNet.Base = mHost.BaseUrl;
             NewProcess();
-        }
-
-        public override void Dispose()
-        {
-            StubNet.Base = null;
-            mHost.Stop();
-            base.Dispose();
         }
 
         // An app restart: the scene is gone and the manager's statics start empty again.
@@ -61,7 +52,7 @@ namespace Game.Tests
         {
             Assert.True(Init());
 
-            var summary = mHost.Requests.Single(r => r.Path == "/summary");
+            var summary = Host.Requests.Single(r => r.Path == "/summary");
             Assert.Contains("a=coloring" + WJUtils.Settings.Channel + "&", summary.Query);
             Assert.All(new[] { "config.json", "text/bye.txt", "text/hello.txt" }, n => Assert.True(DownloadManager.Instance.CheckAsset(n)));
 
@@ -71,7 +62,7 @@ namespace Game.Tests
             Assert.False(DownloadManager.Instance.CheckAsset("text/hello.txt"));
             Assert.False(DownloadManager.Instance.IsError);
             Assert.Equal(new[] { 0f, 1f / 3, 2f / 3 }, mProgress.Distinct());
-            Assert.All(mHost.Requests, r => Assert.Equal("resources.example", r.Host));
+            Assert.All(Host.Requests, r => Assert.Equal("resources.example", r.Host));
         }
 
         [Fact]
@@ -80,7 +71,7 @@ namespace Game.Tests
             Assert.True(Init());
             Assert.True(Download("text/hello.txt", "config.json", "text/bye.txt"));
 
-            mHost.SetResourceVersion("coloring" + WJUtils.Settings.Channel, "v2");
+            Host.SetResourceVersion("coloring" + WJUtils.Settings.Channel, "v2");
             NewProcess();
             Assert.True(Init());
 
@@ -89,10 +80,10 @@ namespace Game.Tests
             Assert.False(File.Exists(Local("text/bye.txt")));
             Assert.False(DownloadManager.Instance.CheckAsset("text/bye.txt"));
 
-            mHost.ClearRecords();
+            Host.ClearRecords();
             Assert.True(Download("text/hello.txt", "config.json"));
             Assert.Equal("hello from version 2", Read("text/hello.txt"));
-            Assert.Equal(new[] { "/files/v2/text/hello.txt" }, mHost.Requests.Select(r => r.Path));
+            Assert.Equal(new[] { "/files/v2/text/hello.txt" }, Host.Requests.Select(r => r.Path));
         }
 
         [Fact]
@@ -122,15 +113,15 @@ namespace Game.Tests
             Assert.True(DownloadManager.Instance.IsError);
             Assert.False(Download("text/hello.txt"));
 
-            StubNet.Base = mHost.BaseUrl;
-            mHost.SetResourceVersion(null, "https://resources.example/files/v9");
+            StubNet.Base = Host.BaseUrl;
+            Host.SetResourceVersion(null, "https://resources.example/files/v9");
             Assert.False(Init());
             Assert.True(DownloadManager.Instance.IsError);
 
             NewProcess();
-            mHost.SetResourceVersion(null, "v1");
+            Host.SetResourceVersion(null, "v1");
             Assert.True(Init());
-            string served = Path.Combine(mHost.DataDir, "resources/files/v1/text/hello.txt");
+            string served = Path.Combine(Host.DataDir, "resources/files/v1/text/hello.txt");
             File.Move(served, served + ".away");
             var hello = new List<bool>();
             var config = new List<bool>();
@@ -150,14 +141,14 @@ namespace Game.Tests
         [Fact]
         public void EntriesOutsideTheResourceRootAreNeitherWrittenNorDeleted()
         {
-            string dir = Path.Combine(mHost.DataDir, "resources/files/v5");
+            string dir = Path.Combine(Host.DataDir, "resources/files/v5");
             Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, "a.txt"), "a");
             File.WriteAllText(Path.Combine(dir, "ResConfig.cfg"), "[{\"path\":\"a.txt\",\"unityPath\":\"../a.txt\",\"vesrion\":\"1\"}]");
             Directory.CreateDirectory(Local(""));
             File.WriteAllText(Local("ResConfig.cfg"), "[{\"path\":\"k\",\"unityPath\":\"../keep.txt\",\"vesrion\":\"1\"}]");
             File.WriteAllText(Local("../keep.txt"), "mine");
-            mHost.SetResourceVersion(null, "v5");
+            Host.SetResourceVersion(null, "v5");
             NewProcess();
 
             Assert.True(Init());

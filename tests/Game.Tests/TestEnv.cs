@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using StubServers;
 using UnityEngine;
+using UnityEngine.Networking;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -23,6 +25,26 @@ namespace Game.Tests
         public virtual void Dispose()
         {
             Player.Reset();
+        }
+    }
+
+    /// <summary>
+    /// A test with the server stand-ins on a free loopback port and the program pointed at them.
+    /// </summary>
+    public abstract class ServerTestEnv : TestEnv
+    {
+        protected readonly ServerHost Host = ServerHost.Start();
+
+        protected ServerTestEnv()
+        {
+            StubNet.Base = Host.BaseUrl;
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            StubNet.Base = null;
+            Host.Stop();
         }
     }
 }

@@ -12,22 +12,18 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class UploadDataTests : TestEnv
+    public class UploadDataTests : ServerTestEnv
     {
-        readonly ServerHost mHost = ServerHost.Start();
         readonly List<string> mErrors = new List<string>();
 
         public UploadDataTests()
         {
-            StubNet.Base = mHost.BaseUrl;
             Application.logMessageReceived += OnLog;
         }
 
         public override void Dispose()
         {
             Application.logMessageReceived -= OnLog;
-            StubNet.Base = null;
-            mHost.Stop();
             base.Dispose();
         }
 
@@ -46,7 +42,7 @@ namespace Game.Tests
             Assert.Same(UploadDataHelper.GetInstance(), UnityEngine.Object.FindObjectOfType<UploadDataHelper>());
             Settle();
 
-            var install = JObject.Parse(Assert.Single(mHost.InstallLogs));
+            var install = JObject.Parse(Assert.Single(Host.InstallLogs));
             Assert.Equal(WJUtils.Settings.Channel, (string)install["channel"]);
             Assert.Equal(WJUtils.Settings.DeviceId, (string)install["deviceCode"]);
             Assert.Equal("Android", (string)install["platform"]);
@@ -54,7 +50,7 @@ namespace Game.Tests
             Assert.Equal(Application.version, (string)install["appVersion"]);
             Assert.Equal(Application.version.Replace(".", "") + "0", (string)install["configVersion"]);
             Assert.All(new[] { "language", "os" }, k => Assert.False(string.IsNullOrEmpty((string)install[k])));
-            Assert.All(mHost.Requests, r => Assert.Equal("drawing-api.example", r.Host));
+            Assert.All(Host.Requests, r => Assert.Equal("drawing-api.example", r.Host));
         }
 
         [Fact]
@@ -63,19 +59,19 @@ namespace Game.Tests
             string url = UploadDataHelper.GetUrl(UploadDataHelper.UploadType.DrawMessage);
             UploadDataHelper.UploadMessage(url, "{\"pattern\":\"p1\"}");
             Settle();
-            Assert.Empty(mHost.Requests);
+            Assert.Empty(Host.Requests);
             Assert.Contains("Update Data Helper Is Not Init!", mErrors);
 
             UploadDataHelper.Init();
             Settle();
-            mHost.ClearRecords();
+            Host.ClearRecords();
             UploadDataHelper.UploadMessage(url, "not json {");
             UploadDataHelper.UploadMessage(url, "{\"pattern\":\"p1\"}");
             UploadDataHelper.UploadMessage(url, new TimeRequest { code = 7, data = "d" });
             Settle();
 
-            Assert.Equal(new[] { "{\"pattern\":\"p1\"}", "{\"code\":7,\"data\":\"d\"}" }, mHost.ColorLogs);
-            Assert.All(mHost.Requests, r => Assert.Equal("application/json", r.Headers["Content-Type"]));
+            Assert.Equal(new[] { "{\"pattern\":\"p1\"}", "{\"code\":7,\"data\":\"d\"}" }, Host.ColorLogs);
+            Assert.All(Host.Requests, r => Assert.Equal("application/json", r.Headers["Content-Type"]));
         }
 
         [Fact]
@@ -87,7 +83,7 @@ namespace Game.Tests
             UploadDataHelper.UploadTexture("p7", "t3", "2024-05-06 07:08:09", tex);
             Settle();
 
-            var up = Assert.Single(mHost.Uploads);
+            var up = Assert.Single(Host.Uploads);
             Assert.Equal(WJUtils.Settings.DeviceId, up.Fields["deviceCode"]);
             Assert.Equal(("t3", "p7", "2024-05-06 07:08:09"), (up.Fields["themeCode"], up.Fields["patternCode"], up.Fields["endTime"]));
             var file = Assert.Single(up.Files);
@@ -101,13 +97,13 @@ namespace Game.Tests
         public void GetDateTimeGivesTheServerTimeElseTheLocalTime()
         {
             UploadDataHelper.Init();
-            mHost.FixedTime = new DateTime(2021, 3, 4, 5, 6, 7);
+            Host.FixedTime = new DateTime(2021, 3, 4, 5, 6, 7);
             var times = new List<string>();
             UploadDataHelper.GetDateTime(times.Add);
             Settle();
             Assert.Equal(new[] { "2021-03-04 05:06:07" }, times);
 
-            mHost.Stop();
+            Host.Stop();
             UploadDataHelper.GetDateTime(times.Add);
             Settle();
             var local = DateTime.ParseExact(times[1], "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
