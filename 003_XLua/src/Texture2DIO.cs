@@ -25,7 +25,7 @@ public static class Texture2DIO
 
     /// <summary>
     /// If the key already holds a live texture, a "_" prefix is added repeatedly until a free key
-    /// is found. A key holding a null entry still makes Add throw.
+    /// is found. A key holding a destroyed texture is reused.
     /// </summary>
     static void AddToCache(string key, Texture2D texture2D)
     {
@@ -35,7 +35,7 @@ public static class Texture2DIO
         }
         else
         {
-            cache.Add(key, texture2D);
+            cache[key] = texture2D;
         }
     }
 
