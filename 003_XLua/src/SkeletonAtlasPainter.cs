@@ -782,7 +782,7 @@ public class SkeletonAtlasPainter : MonoBehaviour {
                 t.SetPixels(ts);
                 t.Apply();
 
-                var mt = new Texture2D(region.width, region.height, TextureFormat.RGB24, false, true);
+                var mt = new Texture2D(region.height, region.width, TextureFormat.RGB24, false, true);
                 var mts = maskTex.GetPixels(region.x, tex.height - region.width - region.y, region.height, region.width);
                 mt.SetPixels(mts);
                 mt.Apply();
