@@ -1,5 +1,5 @@
-// Stand-in for xLua's LuaBase/LuaTable/LuaFunction and its delegate bridge: Lua values held from
-// C# through registry references, and Lua functions turned into C# delegates of any type.
+// Stand-in for xLua's LuaTable and its delegate bridge: Lua tables held from C# through registry
+// references, and Lua functions turned into C# delegates of any type.
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -15,104 +15,28 @@ namespace XLua
         }
     }
 
-    public abstract class LuaBase : IDisposable
+    // A Lua table held from C# through a registry reference (LuaEnv.Global).
+    public class LuaTable
     {
         internal readonly ObjectTranslator translator;
         internal readonly int luaReference;
-        bool disposed;
 
-        internal LuaBase(ObjectTranslator tr, IntPtr L, int index)
+        internal LuaTable(ObjectTranslator tr, IntPtr L, int index)
         {
             translator = tr;
             Native.lua_pushvalue(L, index);
             luaReference = Native.luaL_ref(L, Lua.LUA_REGISTRYINDEX);
         }
 
-        ~LuaBase()
+        ~LuaTable()
         {
-            Dispose(false);
-        }
-
-        public void Dispose()
-        {
-            Dispose(true);
-            GC.SuppressFinalize(this);
-        }
-
-        protected virtual void Dispose(bool disposing)
-        {
-            if (!disposed)
-            {
-                disposed = true;
-                translator.releaseQueue.Enqueue(luaReference);
-            }
-        }
-    }
-
-    public class LuaTable : LuaBase
-    {
-        internal LuaTable(ObjectTranslator tr, IntPtr L, int index) : base(tr, L, index)
-        {
-        }
-
-        public TValue Get<TValue>(string key) => Get<string, TValue>(key);
-
-        public TValue Get<TKey, TValue>(TKey key)
-        {
-            object r = translator.PCallRef(translator.getRef, new object[] { this, key }, 1, new[] { typeof(TValue) })[0];
-            return r == null ? default : (TValue)r;
-        }
-
-        public void Get<TKey, TValue>(TKey key, out TValue value)
-        {
-            value = Get<TKey, TValue>(key);
+            translator.releaseQueue.Enqueue(luaReference);
         }
 
         public void Set<TKey, TValue>(TKey key, TValue value)
         {
             translator.PCallRef(translator.setRef, new object[] { this, key, value }, 0, null);
         }
-
-        public int Length
-        {
-            get
-            {
-                IntPtr L = translator.L;
-                Native.lua_rawgeti(L, Lua.LUA_REGISTRYINDEX, luaReference);
-                int n = (int)Native.lua_rawlen(L, -1);
-                Native.Pop(L, 1);
-                return n;
-            }
-        }
-
-        public override string ToString() => "table :" + luaReference;
-    }
-
-    public class LuaFunction : LuaBase
-    {
-        internal LuaFunction(ObjectTranslator tr, IntPtr L, int index) : base(tr, L, index)
-        {
-        }
-
-        public object[] Call(params object[] args) => translator.PCallRef(luaReference, args ?? new object[0], Lua.LUA_MULTRET, null);
-
-        public object[] Call(object[] args, Type[] returnTypes) => translator.PCallRef(luaReference, args ?? new object[0], Lua.LUA_MULTRET, returnTypes);
-
-        public T Cast<T>() where T : class
-        {
-            IntPtr L = translator.L;
-            Native.lua_rawgeti(L, Lua.LUA_REGISTRYINDEX, luaReference);
-            try
-            {
-                return translator.GetDelegate<T>(L, -1);
-            }
-            finally
-            {
-                Native.Pop(L, 1);
-            }
-        }
-
-        public override string ToString() => "function :" + luaReference;
     }
 
     // Target of every delegate made from a Lua function: holds the function's registry reference.

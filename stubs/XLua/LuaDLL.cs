@@ -23,11 +23,8 @@ namespace XLua
     [AttributeUsage(AttributeTargets.Method)]
     public class MonoPInvokeCallbackAttribute : Attribute
     {
-        public Type Type;
-
         public MonoPInvokeCallbackAttribute(Type t)
         {
-            Type = t;
         }
     }
 }
@@ -55,15 +52,9 @@ namespace XLua.LuaDLL
 
         public static int lua_gettop(IntPtr L) => Native.lua_gettop(L);
 
-        public static void lua_settop(IntPtr L, int top) => Native.lua_settop(L, top);
-
-        public static void lua_pop(IntPtr L, int n) => Native.lua_settop(L, -n - 1);
-
         public static LuaTypes lua_type(IntPtr L, int index) => (LuaTypes)Native.lua_type(L, index);
 
         public static bool lua_isnil(IntPtr L, int index) => Native.lua_type(L, index) == 0;
-
-        public static bool lua_isinteger(IntPtr L, int index) => Native.lua_isinteger(L, index) != 0;
 
         public static bool lua_toboolean(IntPtr L, int index) => Native.lua_toboolean(L, index) != 0;
 
@@ -79,23 +70,15 @@ namespace XLua.LuaDLL
 
         public static double lua_tonumber(IntPtr L, int index) => Native.lua_tonumberx(L, index, IntPtr.Zero);
 
-        public static long lua_tointeger(IntPtr L, int index)
+        public static int xlua_tointeger(IntPtr L, int index)
         {
             long v = Native.lua_tointegerx(L, index, out int isnum);
-            return isnum != 0 ? v : (long)Native.lua_tonumberx(L, index, IntPtr.Zero);
+            return (int)(isnum != 0 ? v : (long)Native.lua_tonumberx(L, index, IntPtr.Zero));
         }
-
-        public static int xlua_tointeger(IntPtr L, int index) => (int)lua_tointeger(L, index);
 
         public static IntPtr lua_touserdata(IntPtr L, int index) => Native.lua_touserdata(L, index);
 
-        public static void lua_pushnil(IntPtr L) => Native.lua_pushnil(L);
-
         public static void lua_pushboolean(IntPtr L, bool value) => Native.lua_pushboolean(L, value ? 1 : 0);
-
-        public static void lua_pushinteger(IntPtr L, long n) => Native.lua_pushinteger(L, n);
-
-        public static void lua_pushnumber(IntPtr L, double n) => Native.lua_pushnumber(L, n);
 
         public static void lua_pushstring(IntPtr L, string str)
         {
@@ -109,8 +92,6 @@ namespace XLua.LuaDLL
         }
 
         public static void lua_pushlightuserdata(IntPtr L, IntPtr udata) => Native.lua_pushlightuserdata(L, udata);
-
-        public static void lua_pushvalue(IntPtr L, int index) => Native.lua_pushvalue(L, index);
 
         public static int lua_upvalueindex(int i) => LUA_REGISTRYINDEX - i;
     }
@@ -139,7 +120,6 @@ namespace XLua.LuaDLL
         [DllImport(Lib, CallingConvention = CallingConvention.Cdecl)] internal static extern IntPtr lua_tothread(IntPtr L, int idx);
         [DllImport(Lib, CallingConvention = CallingConvention.Cdecl)] internal static extern IntPtr lua_topointer(IntPtr L, int idx);
         [DllImport(Lib, CallingConvention = CallingConvention.Cdecl)] internal static extern UIntPtr lua_rawlen(IntPtr L, int idx);
-        [DllImport(Lib, CallingConvention = CallingConvention.Cdecl)] internal static extern int lua_rawequal(IntPtr L, int a, int b);
         [DllImport(Lib, CallingConvention = CallingConvention.Cdecl)] internal static extern void lua_pushnil(IntPtr L);
         [DllImport(Lib, CallingConvention = CallingConvention.Cdecl)] internal static extern void lua_pushboolean(IntPtr L, int b);
         [DllImport(Lib, CallingConvention = CallingConvention.Cdecl)] internal static extern void lua_pushinteger(IntPtr L, long n);
@@ -156,17 +136,12 @@ namespace XLua.LuaDLL
         [DllImport(Lib, CallingConvention = CallingConvention.Cdecl)] internal static extern void lua_rawset(IntPtr L, int idx);
         [DllImport(Lib, CallingConvention = CallingConvention.Cdecl)] internal static extern int lua_rawgeti(IntPtr L, int idx, long n);
         [DllImport(Lib, CallingConvention = CallingConvention.Cdecl)] internal static extern void lua_rawseti(IntPtr L, int idx, long n);
-        [DllImport(Lib, CallingConvention = CallingConvention.Cdecl)] internal static extern int lua_next(IntPtr L, int idx);
         [DllImport(Lib, CallingConvention = CallingConvention.Cdecl)] internal static extern int lua_pcallk(IntPtr L, int nargs, int nresults, int errfunc, IntPtr ctx, IntPtr k);
         [DllImport(Lib, CallingConvention = CallingConvention.Cdecl)] internal static extern int luaL_loadbufferx(IntPtr L, byte[] buff, UIntPtr sz, string name, string mode);
-        [DllImport(Lib, CallingConvention = CallingConvention.Cdecl)] internal static extern IntPtr lua_setupvalue(IntPtr L, int funcindex, int n);
         [DllImport(Lib, CallingConvention = CallingConvention.Cdecl)] internal static extern int luaL_ref(IntPtr L, int t);
         [DllImport(Lib, CallingConvention = CallingConvention.Cdecl)] internal static extern void luaL_unref(IntPtr L, int t, int r);
-        [DllImport(Lib, CallingConvention = CallingConvention.Cdecl)] internal static extern int lua_gc(IntPtr L, int what, int data);
 
         internal static void Pop(IntPtr L, int n) => lua_settop(L, -n - 1);
-
-        internal static void Insert(IntPtr L, int idx) => lua_rotate(L, idx, 1);
 
         internal static int PCall(IntPtr L, int nargs, int nresults, int errfunc) => lua_pcallk(L, nargs, nresults, errfunc, IntPtr.Zero, IntPtr.Zero);
 

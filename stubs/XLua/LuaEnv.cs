@@ -13,8 +13,6 @@ namespace XLua
 {
     public class LuaEnv : IDisposable
     {
-        public delegate byte[] CustomLoader(ref string filepath);
-
         const int REG = Lua.LUA_REGISTRYINDEX;
         const string RegistrarName = "XLua.CSObjectWrap.XLua_Gen_Initer_Register__";
 
@@ -25,16 +23,13 @@ namespace XLua
 
         internal IntPtr rawL;
         internal ObjectTranslator translator;
-        readonly List<CustomLoader> customLoaders = new List<CustomLoader>();
-
-        public ObjectTranslator Translator => translator;
 
         public LuaTable Global { get; }
 
         // The Lua side of the binding. `chk` turns the (sentinel, message) pair a C# function returns
         // on failure into a Lua error raised from Lua, so no error long-jumps through managed frames.
         const string Bootstrap = @"
-local E, fb_index, fb_newindex, fb_cls_index, fb_cls_newindex, fb_ctor, fb_call, fb_len, import_type, gc, eq, tostr, log, searcher = ...
+local E, fb_index, fb_newindex, fb_cls_index, fb_cls_newindex, fb_ctor, fb_call, import_type, gc, eq, tostr, log = ...
 local error, select, rawget, rawset, setmetatable, tostring, concat = error, select, rawget, rawset, setmetatable, tostring, table.concat
 local function chk(...)
     if ... == E then error((select(2, ...)), 2) end
@@ -42,7 +37,7 @@ local function chk(...)
 end
 local function wrap(f) return function(...) return chk(f(...)) end end
 fb_index, fb_newindex, fb_cls_index, fb_cls_newindex = wrap(fb_index), wrap(fb_newindex), wrap(fb_cls_index), wrap(fb_cls_newindex)
-fb_ctor, fb_call, fb_len, import_type, log, searcher = wrap(fb_ctor), wrap(fb_call), wrap(fb_len), wrap(import_type), wrap(log), wrap(searcher)
+fb_ctor, fb_call, import_type, log = wrap(fb_ctor), wrap(fb_call), wrap(import_type), wrap(log)
 local function obj_meta(mt, methods, getters, setters)
     mt.__methods, mt.__getters, mt.__setters = methods, getters, setters
     mt.__index = function(o, k)
@@ -60,7 +55,6 @@ local function obj_meta(mt, methods, getters, setters)
     mt.__gc = gc
     mt.__eq = mt.__eq or eq
     mt.__tostring = mt.__tostring or tostr
-    mt.__len = mt.__len or fb_len
     mt.__call = mt.__call or fb_call
 end
 local function cls_meta(cls, mt, getters, setters)
@@ -95,11 +89,9 @@ function print(...)
     for i = 1, select('#', ...) do t[i] = tostring((select(i, ...))) end
     log(concat(t, '\t'))
 end
-table.insert(package.searchers, 2, searcher)
 local cache = setmetatable({}, { __mode = 'v' })
-local function get(t, k) return t[k] end
 local function set(t, k, v) t[k] = v end
-return wrap, obj_meta, cls_meta, cache, get, set, debug.traceback
+return wrap, obj_meta, cls_meta, cache, set, debug.traceback
 ";
 
         public LuaEnv()
@@ -107,7 +99,7 @@ return wrap, obj_meta, cls_meta, cache, get, set, debug.traceback
             PrepareAssemblies();
             rawL = Native.luaL_newstate();
             Native.luaL_openlibs(rawL);
-            translator = new ObjectTranslator(this, rawL);
+            translator = new ObjectTranslator(rawL);
             ObjectTranslatorPool.Instance.Add(rawL, translator);
             IntPtr L = rawL;
             ObjectTranslator tr = translator;
@@ -120,7 +112,7 @@ return wrap, obj_meta, cls_meta, cache, get, set, debug.traceback
             ObjectTranslator.PushSentinel(L);
             var fns = new lua_CSFunction[]
             {
-                tr.FbIndex, tr.FbNewIndex, tr.FbClsIndex, tr.FbClsNewIndex, tr.FbCtor, tr.FbCall, tr.FbLen, tr.ImportType,
+                tr.FbIndex, tr.FbNewIndex, tr.FbClsIndex, tr.FbClsNewIndex, tr.FbCtor, tr.FbCall, tr.ImportType,
             };
             foreach (lua_CSFunction f in fns)
             {
@@ -130,14 +122,12 @@ return wrap, obj_meta, cls_meta, cache, get, set, debug.traceback
             Native.lua_pushcclosure(L, ObjectTranslator.eqPtr, 0);
             Native.lua_pushcclosure(L, ObjectTranslator.tostringPtr, 0);
             tr.PushRawFunction(L, LuaLog);
-            tr.PushRawFunction(L, Searcher);
-            if (Native.PCall(L, 14, 7, 0) != 0)
+            if (Native.PCall(L, 12, 6, 0) != 0)
             {
                 throw new LuaException(Lua.lua_tostring(L, -1));
             }
             tr.tracebackRef = Native.luaL_ref(L, REG);
             tr.setRef = Native.luaL_ref(L, REG);
-            tr.getRef = Native.luaL_ref(L, REG);
             tr.cacheRef = Native.luaL_ref(L, REG);
             tr.clsMetaRef = Native.luaL_ref(L, REG);
             tr.objMetaRef = Native.luaL_ref(L, REG);
@@ -166,17 +156,7 @@ return wrap, obj_meta, cls_meta, cache, get, set, debug.traceback
             }
         }
 
-        public void AddLoader(CustomLoader loader)
-        {
-            customLoaders.Add(loader);
-        }
-
-        public object[] DoString(string chunk, string chunkName = "chunk", LuaTable env = null)
-        {
-            return DoString(Encoding.UTF8.GetBytes(chunk ?? ""), chunkName, env);
-        }
-
-        public object[] DoString(byte[] chunk, string chunkName = "chunk", LuaTable env = null)
+        public object[] DoString(string chunk, string chunkName = "chunk")
         {
             if (translator == null || translator.disposed)
             {
@@ -184,18 +164,14 @@ return wrap, obj_meta, cls_meta, cache, get, set, debug.traceback
             }
             IntPtr L = rawL;
             translator.ReleasePending();
+            byte[] code = Encoding.UTF8.GetBytes(chunk ?? "");
             int top = Native.lua_gettop(L);
             try
             {
                 Native.lua_rawgeti(L, REG, translator.tracebackRef);
-                if (Native.luaL_loadbufferx(L, chunk, (UIntPtr)chunk.Length, chunkName, null) != 0)
+                if (Native.luaL_loadbufferx(L, code, (UIntPtr)code.Length, chunkName, null) != 0)
                 {
                     throw new LuaException(ObjectTranslator.ErrorText(L, -1));
-                }
-                if (env != null)
-                {
-                    Native.lua_rawgeti(L, REG, env.luaReference);
-                    Native.lua_setupvalue(L, -2, 1);
                 }
                 if (Native.PCall(L, 0, Lua.LUA_MULTRET, top + 1) != 0)
                 {
@@ -219,27 +195,6 @@ return wrap, obj_meta, cls_meta, cache, get, set, debug.traceback
             }
         }
 
-        public void Tick()
-        {
-            translator?.ReleasePending();
-        }
-
-        public void GC()
-        {
-            Tick();
-        }
-
-        public void FullGc()
-        {
-            if (translator != null && !translator.disposed)
-            {
-                Native.lua_gc(rawL, 2, 0); // LUA_GCCOLLECT
-                translator.ReleasePending();
-            }
-        }
-
-        public int Memory => translator == null || translator.disposed ? 0 : Native.lua_gc(rawL, 3, 0); // LUA_GCCOUNT, KB
-
         public void Dispose()
         {
             if (translator == null || translator.disposed)
@@ -257,29 +212,6 @@ return wrap, obj_meta, cls_meta, cache, get, set, debug.traceback
         {
             UnityEngine.Debug.Log("LUA: " + Lua.lua_tostring(L, 1));
             return 0;
-        }
-
-        // package.searchers entry over the custom loaders: (name) -> loader, path | message
-        int Searcher(IntPtr L)
-        {
-            string name = Lua.lua_tostring(L, 1);
-            foreach (CustomLoader loader in customLoaders)
-            {
-                string path = name;
-                byte[] bytes = loader(ref path);
-                if (bytes == null)
-                {
-                    continue;
-                }
-                if (Native.luaL_loadbufferx(L, bytes, (UIntPtr)bytes.Length, "@" + path, null) != 0)
-                {
-                    return Lua.luaL_error(L, "error loading module " + name + " from " + path + ":\n" + Lua.lua_tostring(L, -1));
-                }
-                Lua.lua_pushstring(L, path);
-                return 2;
-            }
-            Lua.lua_pushstring(L, "\n\tno custom loader for '" + name + "'");
-            return 1;
         }
 
         // ---- types by name ----------------------------------------------------------------------

@@ -65,7 +65,6 @@ namespace XLua
         const int REG = Lua.LUA_REGISTRYINDEX;
         const long Magic = 0x314A424F41554C58; // "XLUAOBJ1"
 
-        internal readonly LuaEnv luaEnv;
         internal IntPtr L;
         internal string pendingError;
         internal bool disposed;
@@ -86,7 +85,7 @@ namespace XLua
         internal readonly ConcurrentQueue<int> releaseQueue = new ConcurrentQueue<int>();
 
         // Registry references to the bootstrap's helpers.
-        internal int cacheRef, wrapRef, objMetaRef, clsMetaRef, tracebackRef, getRef, setRef;
+        internal int cacheRef, wrapRef, objMetaRef, clsMetaRef, tracebackRef, setRef;
 
         static readonly IntPtr sentinel = Marshal.AllocHGlobal(8);
         static readonly unsafe IntPtr dispatchPtr = (IntPtr)(delegate* unmanaged[Cdecl]<IntPtr, int>)&Dispatch;
@@ -94,9 +93,8 @@ namespace XLua
         internal static readonly unsafe IntPtr eqPtr = (IntPtr)(delegate* unmanaged[Cdecl]<IntPtr, int>)&EqMeta;
         internal static readonly unsafe IntPtr tostringPtr = (IntPtr)(delegate* unmanaged[Cdecl]<IntPtr, int>)&ToStringMeta;
 
-        internal ObjectTranslator(LuaEnv env, IntPtr L)
+        internal ObjectTranslator(IntPtr L)
         {
-            luaEnv = env;
             this.L = L;
         }
 
@@ -287,47 +285,20 @@ namespace XLua
                 case bool b:
                     Native.lua_pushboolean(L, b ? 1 : 0);
                     return;
-                case int i:
-                    Native.lua_pushinteger(L, i);
-                    return;
-                case long l:
-                    Native.lua_pushinteger(L, l);
-                    return;
-                case float f:
-                    Native.lua_pushnumber(L, f);
-                    return;
-                case double d:
-                    Native.lua_pushnumber(L, d);
-                    return;
-                case uint ui:
-                    Native.lua_pushinteger(L, ui);
-                    return;
-                case short sh:
-                    Native.lua_pushinteger(L, sh);
-                    return;
-                case ushort us:
-                    Native.lua_pushinteger(L, us);
-                    return;
-                case byte by:
-                    Native.lua_pushinteger(L, by);
-                    return;
-                case sbyte sb:
-                    Native.lua_pushinteger(L, sb);
-                    return;
-                case char c:
-                    Native.lua_pushinteger(L, c);
+                case sbyte or byte or short or ushort or int or uint or long or char:
+                    Native.lua_pushinteger(L, Convert.ToInt64(o));
                     return;
                 case ulong ul:
                     Native.lua_pushinteger(L, (long)ul);
                     return;
-                case decimal dec:
-                    Native.lua_pushnumber(L, (double)dec);
+                case float or double or decimal:
+                    Native.lua_pushnumber(L, Convert.ToDouble(o));
                     return;
                 case IntPtr ptr:
                     Native.lua_pushlightuserdata(L, ptr);
                     return;
-                case LuaBase lb:
-                    Native.lua_rawgeti(L, REG, lb.luaReference);
+                case LuaTable lt:
+                    Native.lua_rawgeti(L, REG, lt.luaReference);
                     return;
                 case Delegate del when bridges.TryGetValue(del, out DelegateBridge br):
                     Native.lua_rawgeti(L, REG, br.reference);
@@ -500,8 +471,6 @@ namespace XLua
 
         public bool Assignable<T>(IntPtr L, int index) => Score(L, index, typeof(T)) > 0;
 
-        public bool Assignable(IntPtr L, int index, Type type) => Score(L, index, type) > 0;
-
         public void Get<T>(IntPtr L, int index, out T v)
         {
             object o = GetObject(L, index, typeof(T));
@@ -510,26 +479,21 @@ namespace XLua
 
         public T GetDelegate<T>(IntPtr L, int index) where T : class
         {
-            return (T)(object)GetDelegate(L, index, typeof(T));
-        }
-
-        internal Delegate GetDelegate(IntPtr L, int index, Type type)
-        {
             switch ((LuaTypes)Native.lua_type(L, index))
             {
                 case LuaTypes.LUA_TNONE:
                 case LuaTypes.LUA_TNIL:
                     return null;
                 case LuaTypes.LUA_TFUNCTION:
-                    return CreateDelegate(L, index, type);
+                    return (T)(object)CreateDelegate(L, index, typeof(T));
                 case LuaTypes.LUA_TUSERDATA:
-                    if (FastGetCSObj(L, index) is Delegate d && type.IsInstanceOfType(d))
+                    if (FastGetCSObj(L, index) is T d)
                     {
                         return d;
                     }
                     break;
             }
-            throw new InvalidCastException("cannot convert lua " + LuaTypeName(L, index) + " to " + type);
+            throw new InvalidCastException("cannot convert lua " + LuaTypeName(L, index) + " to " + typeof(T));
         }
 
         Delegate CreateDelegate(IntPtr L, int index, Type type)
@@ -609,8 +573,6 @@ namespace XLua
             return null;
         }
 
-        static bool IsDictionary(Type t) => t.IsGenericType && (t.GetGenericTypeDefinition() == typeof(Dictionary<,>) || t.GetGenericTypeDefinition() == typeof(IDictionary<,>));
-
         internal bool IsClassTable(IntPtr L, int index, out Type type)
         {
             type = null;
@@ -661,29 +623,13 @@ namespace XLua
                     }
                     return 0;
                 case LuaTypes.LUA_TSTRING:
-                    return nt == typeof(string) ? 3 : nt.IsEnum ? 1 : 0;
+                    return nt == typeof(string) ? 3 : 0;
                 case LuaTypes.LUA_TLIGHTUSERDATA:
                     return nt == typeof(IntPtr) ? 3 : 0;
                 case LuaTypes.LUA_TFUNCTION:
-                    if (nt == typeof(LuaFunction))
-                    {
-                        return 3;
-                    }
                     return typeof(Delegate).IsAssignableFrom(nt) && nt != typeof(Delegate) && nt != typeof(MulticastDelegate) ? 2 : 0;
                 case LuaTypes.LUA_TTABLE:
-                    if (nt == typeof(LuaTable))
-                    {
-                        return 3;
-                    }
-                    if (nt == typeof(Type))
-                    {
-                        return IsClassTable(L, index, out _) ? 3 : 0;
-                    }
-                    if (nt.IsArray || ListElement(nt) != null || IsDictionary(nt))
-                    {
-                        return 2;
-                    }
-                    return nt.IsValueType && !nt.IsPrimitive && !nt.IsEnum ? 1 : 0;
+                    return nt.IsArray || ListElement(nt) != null ? 2 : 0;
                 case LuaTypes.LUA_TUSERDATA:
                     object o = FastGetCSObj(L, index);
                     if (o == null)
@@ -732,10 +678,6 @@ namespace XLua
                     {
                         return Lua.lua_tostring(L, index);
                     }
-                    if (nt.IsEnum)
-                    {
-                        return Enum.Parse(nt, Lua.lua_tostring(L, index));
-                    }
                     break;
                 case LuaTypes.LUA_TLIGHTUSERDATA:
                     if (nt == typeof(IntPtr))
@@ -744,10 +686,6 @@ namespace XLua
                     }
                     break;
                 case LuaTypes.LUA_TFUNCTION:
-                    if (nt == typeof(LuaFunction))
-                    {
-                        return new LuaFunction(this, L, index);
-                    }
                     if (typeof(Delegate).IsAssignableFrom(nt))
                     {
                         return CreateDelegate(L, index, nt);
@@ -791,8 +729,6 @@ namespace XLua
                     return FastGetCSObj(L, index);
                 case LuaTypes.LUA_TTABLE:
                     return new LuaTable(this, L, index);
-                case LuaTypes.LUA_TFUNCTION:
-                    return new LuaFunction(this, L, index);
             }
             return null;
         }
@@ -824,81 +760,36 @@ namespace XLua
                 case TypeCode.Single: return (float)d;
                 case TypeCode.Double: return d;
                 case TypeCode.Decimal: return (decimal)d;
-                case TypeCode.String: return isInt ? l.ToString() : d.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
             return null;
         }
 
+        // A Lua table as an array or list of the element type.
         object FromTable(IntPtr L, int index, Type t)
         {
-            if (t == typeof(LuaTable))
+            Type et = t.IsArray ? t.GetElementType() : ListElement(t);
+            if (et == null)
             {
-                return new LuaTable(this, L, index);
-            }
-            if (t == typeof(Type))
-            {
-                return IsClassTable(L, index, out Type ct) ? ct : null;
+                return null;
             }
             Native.lua_checkstack(L, 4);
-            Type et = t.IsArray ? t.GetElementType() : ListElement(t);
-            if (et != null)
+            int n = (int)Native.lua_rawlen(L, index);
+            IList list = t.IsArray ? Array.CreateInstance(et, n) : (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(et));
+            for (int i = 0; i < n; i++)
             {
-                int n = (int)Native.lua_rawlen(L, index);
-                IList list = t.IsArray ? Array.CreateInstance(et, n) : (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(et));
-                for (int i = 0; i < n; i++)
+                Native.lua_rawgeti(L, index, i + 1);
+                object v = GetObject(L, -1, et);
+                Native.Pop(L, 1);
+                if (t.IsArray)
                 {
-                    Native.lua_rawgeti(L, index, i + 1);
-                    object v = GetObject(L, -1, et);
-                    Native.Pop(L, 1);
-                    if (t.IsArray)
-                    {
-                        list[i] = v;
-                    }
-                    else
-                    {
-                        list.Add(v);
-                    }
+                    list[i] = v;
                 }
-                return list;
-            }
-            if (IsDictionary(t))
-            {
-                Type[] ga = t.GetGenericArguments();
-                var dict = (IDictionary)Activator.CreateInstance(typeof(Dictionary<,>).MakeGenericType(ga));
-                Native.lua_pushnil(L);
-                while (Native.lua_next(L, index) != 0)
+                else
                 {
-                    dict[GetObject(L, -2, ga[0])] = GetObject(L, -1, ga[1]);
-                    Native.Pop(L, 1);
+                    list.Add(v);
                 }
-                return dict;
             }
-            if (t.IsValueType && !t.IsPrimitive && !t.IsEnum)
-            {
-                // A struct from its named fields/properties, e.g. {x=1, y=2, z=0} for a Vector3.
-                object box = Activator.CreateInstance(t);
-                Native.lua_pushnil(L);
-                while (Native.lua_next(L, index) != 0)
-                {
-                    if (Native.lua_type(L, -2) == (int)LuaTypes.LUA_TSTRING)
-                    {
-                        string name = Lua.lua_tostring(L, -2);
-                        FieldInfo f = t.GetField(name, BindingFlags.Public | BindingFlags.Instance);
-                        PropertyInfo p = f == null ? t.GetProperty(name, BindingFlags.Public | BindingFlags.Instance) : null;
-                        if (f != null)
-                        {
-                            f.SetValue(box, GetObject(L, -1, f.FieldType));
-                        }
-                        else if (p != null && p.CanWrite && p.GetIndexParameters().Length == 0)
-                        {
-                            p.SetValue(box, GetObject(L, -1, p.PropertyType));
-                        }
-                    }
-                    Native.Pop(L, 1);
-                }
-                return box;
-            }
-            return null;
+            return list;
         }
     }
 }

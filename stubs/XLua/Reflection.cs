@@ -357,18 +357,7 @@ namespace XLua
                 return 1;
             }
             string name = Lua.lua_tostring(L, 2);
-            object member = FindMember(t, name, true);
-            if (member == null && name == "__CastFrom" && t.IsEnum)
-            {
-                PushFunction(L, L2 =>
-                {
-                    Push(L2, GetObject(L2, 1, t));
-                    return 1;
-                });
-                RawSetTop(L, name);
-                return 1;
-            }
-            switch (member)
+            switch (FindMember(t, name, true))
             {
                 case MethodGroup g:
                     PushFunction(L, MethodFunction(g));
@@ -461,14 +450,6 @@ namespace XLua
             MethodInfo inv = d.GetType().GetMethod("Invoke");
             var g = MakeGroup(d.GetType(), "Invoke", new MethodBase[] { inv }, true);
             return CallGroup(L, g, 2, d);
-        }
-
-        // (obj): # operator.
-        internal int FbLen(IntPtr L)
-        {
-            object o = FastGetCSObj(L, 1);
-            Native.lua_pushinteger(L, o is ICollection c ? c.Count : 0);
-            return 1;
         }
 
         // (fqn): the class table of the type with that full name, or nil.

@@ -9,13 +9,11 @@ namespace XLua
 {
     public static class Utils
     {
-        public const int OBJ_META_IDX = -4;
         public const int METHOD_IDX = -3;
         public const int GETTER_IDX = -2;
         public const int SETTER_IDX = -1;
 
         public const int CLS_IDX = -4;
-        public const int CLS_META_IDX = -3;
         public const int CLS_GETTER_IDX = -2;
         public const int CLS_SETTER_IDX = -1;
 
@@ -32,7 +30,7 @@ namespace XLua
         public static void EndObjectRegister(Type type, IntPtr L, ObjectTranslator translator, lua_CSFunction csIndexer,
             lua_CSFunction csNewIndexer, Type base_type, lua_CSFunction arrayIndexer, lua_CSFunction arrayNewIndexer)
         {
-            (translator ?? ObjectTranslatorPool.Instance.Find(L)).FinishRegister(L, type, false);
+            translator.FinishRegister(L, type, false);
         }
 
         public static void BeginClassRegister(Type type, IntPtr L, lua_CSFunction creator, int class_field_count,
@@ -57,7 +55,7 @@ namespace XLua
 
         public static void EndClassRegister(Type type, IntPtr L, ObjectTranslator translator)
         {
-            (translator ?? ObjectTranslatorPool.Instance.Find(L)).FinishRegister(L, type, true);
+            translator.FinishRegister(L, type, true);
         }
 
         public static void RegisterFunc(IntPtr L, int idx, string name, lua_CSFunction func)
