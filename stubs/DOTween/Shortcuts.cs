@@ -11,15 +11,9 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
-        static TweenerCore<Vector3, Vector3, VectorOptions> V3(object target, DOGetter<Vector3> g, DOSetter<Vector3> s, Vector3 end, float duration, bool snapping = false)
+        static TweenerCore<Vector3, Vector3, VectorOptions> V3(object target, DOGetter<Vector3> g, DOSetter<Vector3> s, Vector3 end, float duration)
         {
-            return new TweenerCore<Vector3, Vector3, VectorOptions>(target, g, s, end, duration, v => v,
-                (a, b, t) => Snap(Vector3.LerpUnclamped(a, b, t), snapping));
-        }
-
-        internal static Vector3 Snap(Vector3 v, bool snapping)
-        {
-            return snapping ? new Vector3(Mathf.Round(v.x), Mathf.Round(v.y), Mathf.Round(v.z)) : v;
+            return new TweenerCore<Vector3, Vector3, VectorOptions>(target, g, s, end, duration, v => v, Vector3.LerpUnclamped);
         }
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOScale(this Transform target, Vector3 endValue, float duration)
@@ -32,9 +26,9 @@ namespace DG.Tweening
             return DOScale(target, new Vector3(endValue, endValue, endValue), duration);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMove(this Transform target, Vector3 endValue, float duration)
         {
-            return V3(target, () => target.position, x => target.position = x, endValue, duration, snapping);
+            return V3(target, () => target.position, x => target.position = x, endValue, duration);
         }
 
         // Fast takes the shortest way per axis; FastBeyond360 goes the full angle difference (0 -> 360 = one turn).
@@ -66,7 +60,8 @@ namespace DG.Tweening
                 new Vector3(strength, strength, strength), vibrato, randomness, fadeOut);
         }
 
-        public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target, complete); }
+        // Kills the tweens whose target is exactly this object; returns how many.
+        public static int DOKill(this Component target, bool complete = false) { return TweenManager.Kill(target, complete); }
     }
 
     // Shake: random offsets around the start value, decaying when fadeOut, ending exactly at the start.
@@ -145,14 +140,9 @@ namespace DG.Tweening
             return new TweenerCore<Vector2, Vector2, VectorOptions>(target, g, s, end, duration, v => v, lerp);
         }
 
-        static Func<Vector2, Vector2, float, Vector2> Lerp2(bool snapping)
+        public static TweenerCore<Vector2, Vector2, VectorOptions> DOAnchorPos(this RectTransform target, Vector2 endValue, float duration)
         {
-            return (a, b, t) => ShortcutExtensions.Snap(Vector2.LerpUnclamped(a, b, t), snapping);
-        }
-
-        public static TweenerCore<Vector2, Vector2, VectorOptions> DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
-        {
-            return V2(target, () => target.anchoredPosition, x => target.anchoredPosition = x, endValue, duration, Lerp2(snapping));
+            return V2(target, () => target.anchoredPosition, x => target.anchoredPosition = x, endValue, duration, Vector2.LerpUnclamped);
         }
 
         // Only y moves; x is kept as it is at each step.
@@ -166,9 +156,9 @@ namespace DG.Tweening
                 });
         }
 
-        public static TweenerCore<Vector2, Vector2, VectorOptions> DOSizeDelta(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
+        public static TweenerCore<Vector2, Vector2, VectorOptions> DOSizeDelta(this RectTransform target, Vector2 endValue, float duration)
         {
-            return V2(target, () => target.sizeDelta, x => target.sizeDelta = x, endValue, duration, Lerp2(snapping));
+            return V2(target, () => target.sizeDelta, x => target.sizeDelta = x, endValue, duration, Vector2.LerpUnclamped);
         }
     }
 }

@@ -60,7 +60,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InOutSine, OutQuad, InCubic, OutCubic, OutExpo, InBack, OutBack, InOutBack, OutBounce }
+    public enum Ease { Linear, InOutSine, OutQuad, InCubic, OutCubic, OutExpo, InBack, OutBack, InOutBack, OutBounce }
 
     public enum LoopType { Restart, Yoyo }
 
@@ -186,7 +186,7 @@ namespace DG.Tweening
                     if (t < 2.5f / 2.75f) { t -= 2.25f / 2.75f; return 7.5625f * t * t + 0.9375f; }
                     t -= 2.625f / 2.75f;
                     return 7.5625f * t * t + 0.984375f;
-                default: return -t * (t - 2f); // OutQuad (also Unset)
+                default: return -t * (t - 2f); // OutQuad
             }
         }
     }
@@ -236,9 +236,6 @@ namespace DG.Tweening
         {
             return new TweenerCore<float, float, FloatOptions>(null, getter, setter, endValue, duration, v => v, Mathf.LerpUnclamped);
         }
-
-        // Kills the tweens whose target is exactly this object; returns how many.
-        public static int Kill(object targetOrId, bool complete = false) { return TweenManager.Kill(targetOrId, complete); }
     }
 
     public static class TweenSettingsExtensions
@@ -276,7 +273,6 @@ namespace DG.Tweening
         // Resumes a paused tween (a completed one stays completed, as in DOTween).
         public static T Play<T>(this T t) where T : Tween { t.playing = true; return t; }
         public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
-        public static void Kill(this Tween t, bool complete = false) { t.Kill(complete); }
         public static YieldInstruction WaitForCompletion(this Tween t) { return new WaitForTween(t); }
     }
 

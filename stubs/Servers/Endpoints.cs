@@ -14,7 +14,7 @@ namespace StubServers
 {
     public partial class ServerHost
     {
-        public const string TimeFormat = "yyyy-MM-dd HH:mm:ss";
+        private const string TimeFormat = "yyyy-MM-dd HH:mm:ss";
         private const string ResourceFilesUrl = "https://resources.example/files/";
         private static readonly string[] RedeemMessages = { "ok", "code not found", "code already used" };
 
@@ -36,15 +36,14 @@ namespace StubServers
             }
         }
 
-        public DateTime Now() => FixedTime ?? DateTime.Now;
-
         // Points the summary answer for a part (null, "" or "*": every part not listed) at another
-        // version folder: a folder name under data/resources/files ("v2") or a full URL.
-        public void SetResourceVersion(string part, string path, int? version = null)
+        // version folder: a folder name under data/resources/files ("v2") or a full URL; the version
+        // is the number in the folder name.
+        public void SetResourceVersion(string part, string path)
         {
             string url = path.Contains("://") ? path : ResourceFilesUrl + path.Trim('/');
             var digits = Regex.Match(url.Split('/').Last(), @"\d+");
-            var entry = (version ?? (digits.Success ? int.Parse(digits.Value) : 0), url);
+            var entry = (digits.Success ? int.Parse(digits.Value) : 0, url);
             lock (mLock)
             {
                 if (string.IsNullOrEmpty(part) || part == "*") mDefaultPart = entry;
@@ -72,7 +71,7 @@ namespace StubServers
                 case "drawing-api.example/doodle/client/log/color": if (Is(c, "POST")) JsonLog(c, mColorLogs); return;
                 case "drawing-api.example/doodle/client/img/upload": if (Is(c, "POST")) ImageUpload(c); return;
                 case "drawing-api.example/doodle/client/server/time":
-                    string now = Now().ToString(TimeFormat);
+                    string now = (FixedTime ?? DateTime.Now).ToString(TimeFormat);
                     c.Json(new JsonObject { ["code"] = 200, ["data"] = now }, now);
                     return;
             }
@@ -161,14 +160,14 @@ namespace StubServers
             c.Json(answer, "act=" + answer["act"]);
         }
 
-        // Report: the body is a ReportRequestModel; the "sign" header (or query argument) must be the
+        // Report: the body is a ReportRequestModel; the "sign" header must be the
         // lower-case hex MD5 of body + the app key that data/promote/app_keys.json gives its appId.
         private void Report(Call c)
         {
             string body = c.Rec.BodyText;
             string appId = Str(ParseJson(c.Rec.Body), "appId");
             string key = appId == null ? null : Str(ReadData("promote/app_keys.json"), appId);
-            string sign = c.Rec.Headers.TryGetValue("sign", out var h) ? h : c.Args.GetValueOrDefault("sign");
+            c.Rec.Headers.TryGetValue("sign", out var sign);
             string error = appId == null ? "bad request" : key == null ? "unknown app" : sign == null ? "missing sign"
                 : !string.Equals(sign, Md5Hex(body + key), StringComparison.OrdinalIgnoreCase) ? "bad sign" : null;
             if (error == null)
@@ -266,10 +265,10 @@ namespace StubServers
             }
             mUploads.Add(up);
             c.Json(new JsonObject { ["code"] = 200, ["msg"] = "ok" }, "fields=" + string.Join(",", up.Fields.Keys)
-                + " files=" + string.Join(",", up.Files.Select(f => f.Name + ":" + f.FileName + "(" + f.Size + " bytes)")));
+                + " files=" + string.Join(",", up.Files.Select(f => f.Name + ":" + f.FileName + "(" + f.Data.Length + " bytes)")));
         }
 
-        internal static Upload ParseMultipart(byte[] body, string contentType)
+        private static Upload ParseMultipart(byte[] body, string contentType)
         {
             var m = Regex.Match(contentType, "boundary=\"?([^\";]+)\"?");
             if (!m.Success) return null;
@@ -295,11 +294,7 @@ namespace StubServers
                 var file = Regex.Match(head, ";\\s*filename=\"?([^\";\\r\\n]*)");
                 if (file.Success)
                 {
-                    up.Files.Add(new UploadFile
-                    {
-                        Name = name, FileName = file.Groups[1].Value, Data = content,
-                        ContentType = Regex.Match(head, "Content-Type:\\s*([^\\r\\n]+)", RegexOptions.IgnoreCase).Groups[1].Value,
-                    });
+                    up.Files.Add(new UploadFile { Name = name, FileName = file.Groups[1].Value, Data = content });
                 }
                 else
                 {

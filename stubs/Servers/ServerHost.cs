@@ -1,7 +1,7 @@
 // Stand-in for the game's remote servers: one loopback HttpListener serving every host by path.
 // The client's redirect turns https://host/path?q into http://127.0.0.1:<port>/host/path?q, so the
 // first path segment names the original host. Endpoints live in Endpoints.cs; this file holds the
-// listener, the working copy of the data, what was recorded and the /_control endpoints.
+// listener, the working copy of the data and what was recorded.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,20 +17,17 @@ namespace StubServers
 {
     public class Recorded
     {
-        public DateTime Time;
         public string Method, Host, Path, Query;
         public Dictionary<string, string> Headers;
         public byte[] Body;
-        public int Status;
         public string Result; // what the server decided, e.g. "data=0", "accepted", "bad sign"
         public string BodyText => Body == null ? "" : Encoding.UTF8.GetString(Body);
     }
 
     public class UploadFile
     {
-        public string Name, FileName, ContentType;
+        public string Name, FileName;
         public byte[] Data;
-        public int Size => Data.Length;
     }
 
     public class Upload
@@ -49,8 +46,8 @@ namespace StubServers
         private readonly List<string> mColorLogs = new List<string>();
         private readonly List<Upload> mUploads = new List<Upload>();
 
-        public int Port { get; private set; }
-        public string BaseUrl => "http://127.0.0.1:" + Port;
+        private int mPort;
+        public string BaseUrl => "http://127.0.0.1:" + mPort;
         public string DataDir { get; private set; } // the working copy of the data (a temp folder, deleted on Stop)
         public Action<string> Log;
         public DateTime? FixedTime; // when set, the drawing API's time request answers it instead of the clock
@@ -92,7 +89,7 @@ namespace StubServers
                 {
                     listener.Start();
                     host.mListener = listener;
-                    host.Port = p;
+                    host.mPort = p;
                     break;
                 }
                 catch (HttpListenerException) when (port == 0 && attempt < 5)
@@ -188,20 +185,17 @@ namespace StubServers
             req.InputStream.CopyTo(body);
             var c = new Call { Args = ParseForm(query), Rec = new Recorded
             {
-                Time = DateTime.Now, Method = req.HttpMethod, Host = segments.FirstOrDefault() ?? "",
+                Method = req.HttpMethod, Host = segments.FirstOrDefault() ?? "",
                 Path = "/" + string.Join("/", segments.Skip(1)), Query = query, Body = body.ToArray(),
                 Headers = req.Headers.AllKeys.Where(k => k != null).ToDictionary(k => k, k => req.Headers[k], StringComparer.OrdinalIgnoreCase),
             } };
-            bool control = c.Rec.Host == "_control";
             try
             {
                 lock (mLock)
                 {
                     if (segments.Any(s => s == ".." || s == "." || s.Contains('/') || s.Contains('\\'))) c.Fail(400, "bad path");
-                    else if (control) Control(c);
                     else Dispatch(c);
-                    c.Rec.Status = c.Status;
-                    if (!control) mRequests.Add(c.Rec);
+                    mRequests.Add(c.Rec);
                 }
             }
             catch (Exception e)
@@ -221,52 +215,7 @@ namespace StubServers
             catch (Exception) { }
         }
 
-        // GET /_control/requests lists what was recorded; the others take POST with query arguments.
-        private void Control(Call c)
-        {
-            string what = c.Rec.Path.TrimStart('/');
-            string value = c.Args.GetValueOrDefault("value");
-            if (what == "requests" && c.Rec.Method == "GET")
-            {
-                c.Json(new JsonArray(mRequests.Select(r => (JsonNode)new JsonObject
-                {
-                    ["time"] = r.Time.ToString(TimeFormat), ["method"] = r.Method, ["host"] = r.Host, ["path"] = r.Path,
-                    ["query"] = r.Query, ["status"] = r.Status, ["result"] = r.Result, ["bodyLength"] = r.Body.Length,
-                    ["body"] = r.Headers.GetValueOrDefault("Content-Type", "").StartsWith("multipart") ? null : r.BodyText,
-                }).ToArray()));
-            }
-            else if (c.Rec.Method != "POST")
-            {
-                c.Fail(405, "control endpoints take POST");
-            }
-            else if (what == "resources/version" && !string.IsNullOrEmpty(c.Args.GetValueOrDefault("path")))
-            {
-                SetResourceVersion(c.Args.GetValueOrDefault("part"), c.Args["path"],
-                    int.TryParse(c.Args.GetValueOrDefault("version"), out int v) ? v : (int?)null);
-                c.Json(new JsonObject { ["ok"] = true });
-            }
-            else if (what == "promote/enabled")
-            {
-                PromotionEnabled = value != "0" && value != "false";
-                c.Json(new JsonObject { ["enabled"] = PromotionEnabled });
-            }
-            else if (what == "time")
-            {
-                FixedTime = string.IsNullOrEmpty(value) ? (DateTime?)null : DateTime.ParseExact(value, TimeFormat, null);
-                c.Json(new JsonObject { ["time"] = Now().ToString(TimeFormat) });
-            }
-            else if (what == "reset")
-            {
-                ClearRecords();
-                c.Json(new JsonObject { ["ok"] = true });
-            }
-            else
-            {
-                c.Fail(404, "unknown control request");
-            }
-        }
-
-        internal static Dictionary<string, string> ParseForm(string s)
+        private static Dictionary<string, string> ParseForm(string s)
         {
             var d = new Dictionary<string, string>();
             foreach (var pair in s.Split('&', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=', 2)))

@@ -71,11 +71,7 @@ namespace Spine.Unity.Modules.AttachmentTools
             if (includeDefaultSkin && skeleton.data.defaultSkin != null) skeleton.data.defaultSkin.CopyTo(clone, true, unshareAttachments);
             if (skeleton.skin != null) skeleton.skin.CopyTo(clone, true, unshareAttachments);
             skeleton.SetSkin(clone);
-            if (state != null)
-            {
-                skeleton.SetToSetupPose();
-                state.Apply(skeleton);
-            }
+            if (state != null) skeleton.SetToSetupPose(); // the pose is the setup pose: no timelines apply
             return clone;
         }
     }

@@ -1,7 +1,7 @@
 // Stand-in for the Spine runtime's data model (namespace Spine): skeleton data (bones, slots, skins,
 // animation names and durations), the posed Skeleton with bones and slots, skins and region, mesh
 // and bounding-box attachments, and the texture atlas (pages and regions). Data is built from code
-// (SkeletonData.AddBone/AddSlot/AddSkin/AddAnimation, Skin.SetAttachment, new Atlas(pages, regions));
+// (SkeletonData.AddBone/AddSlot/AddAnimation, DefaultSkin.SetAttachment, new Atlas(pages, regions));
 // there is no JSON/binary loader. Fields the callers read directly are public.
 using System;
 using System.Collections;
@@ -11,18 +11,14 @@ namespace Spine
 {
     public class ExposedList<T> : IEnumerable<T>
     {
-        public T[] Items;
+        public T[] Items = new T[4];
         public int Count;
-        public ExposedList() : this(4) { }
-        public ExposedList(int capacity) { Items = new T[capacity]; }
 
         public void Add(T item)
         {
             if (Count == Items.Length) Array.Resize(ref Items, Math.Max(4, Count * 2));
             Items[Count++] = item;
         }
-
-        public void Clear() { Array.Clear(Items, 0, Count); Count = 0; }
 
         // Not in Spine; the painter indexes the list directly.
         public T this[int index]
@@ -31,11 +27,6 @@ namespace Spine
             {
                 if ((uint)index >= (uint)Count) throw new ArgumentOutOfRangeException(nameof(index));
                 return Items[index];
-            }
-            set
-            {
-                if ((uint)index >= (uint)Count) throw new ArgumentOutOfRangeException(nameof(index));
-                Items[index] = value;
             }
         }
 
@@ -55,9 +46,9 @@ namespace Spine
 
     public class Animation
     {
-        public Animation(string name, float duration) { Name = name; Duration = duration; }
+        internal Animation(string name, float duration) { Name = name; Duration = duration; }
         public string Name { get; private set; }
-        public float Duration { get; set; }
+        public float Duration { get; private set; }
     }
 
     public class BoneData
@@ -67,16 +58,12 @@ namespace Spine
         public BoneData parent;
         public float x, y, rotation, scaleX = 1f, scaleY = 1f;
 
-        public BoneData(int index, string name, BoneData parent)
+        internal BoneData(int index, string name, BoneData parent)
         {
             this.index = index;
             this.name = name;
             this.parent = parent;
         }
-
-        public int Index { get { return index; } }
-        public string Name { get { return name; } }
-        public BoneData Parent { get { return parent; } }
     }
 
     public class SlotData
@@ -86,7 +73,7 @@ namespace Spine
         public BoneData boneData;
         public string attachmentName;
 
-        public SlotData(int index, string name, BoneData boneData)
+        internal SlotData(int index, string name, BoneData boneData)
         {
             this.index = index;
             this.name = name;
@@ -95,13 +82,10 @@ namespace Spine
 
         public int Index { get { return index; } }
         public string Name { get { return name; } }
-        public BoneData BoneData { get { return boneData; } }
-        public string AttachmentName { get { return attachmentName; } set { attachmentName = value; } }
     }
 
     public class SkeletonData
     {
-        public string name;
         public ExposedList<BoneData> bones = new ExposedList<BoneData>();
         public ExposedList<SlotData> slots = new ExposedList<SlotData>();
         public ExposedList<Skin> skins = new ExposedList<Skin>();
@@ -113,11 +97,7 @@ namespace Spine
 
         // The data starts with its (empty) "default" skin, as loaded Spine data has.
         public SkeletonData() { defaultSkin = AddSkin("default"); }
-        public ExposedList<BoneData> Bones { get { return bones; } }
-        public ExposedList<SlotData> Slots { get { return slots; } }
-        public ExposedList<Skin> Skins { get { return skins; } }
-        public Skin DefaultSkin { get { return defaultSkin; } set { defaultSkin = value; } }
-        public ExposedList<Animation> Animations { get { return animations; } }
+        public Skin DefaultSkin { get { return defaultSkin; } }
 
         // Stand-in builders. Bones are added parents first.
         public BoneData AddBone(string name, string parentName = null, float x = 0f, float y = 0f, float rotation = 0f, float scaleX = 1f, float scaleY = 1f)
@@ -136,7 +116,7 @@ namespace Spine
             return s;
         }
 
-        public Skin AddSkin(string name)
+        internal Skin AddSkin(string name)
         {
             var s = new Skin(name);
             skins.Add(s);
@@ -150,17 +130,16 @@ namespace Spine
             return a;
         }
 
-        public BoneData FindBone(string boneName) { foreach (var b in bones) if (b.name == boneName) return b; return null; }
-        public SlotData FindSlot(string slotName) { foreach (var s in slots) if (s.name == slotName) return s; return null; }
-        public int FindSlotIndex(string slotName) { var s = FindSlot(slotName); return s == null ? -1 : s.index; }
+        BoneData FindBone(string boneName) { foreach (var b in bones) if (b.name == boneName) return b; return null; }
+        internal int FindSlotIndex(string slotName) { foreach (var s in slots) if (s.name == slotName) return s.index; return -1; }
 
-        public Skin FindSkin(string skinName)
+        internal Skin FindSkin(string skinName)
         {
             foreach (var s in skins) if (s.Name == skinName) return s;
             return makesMissingSkins && skinName != null ? AddSkin(skinName) : null;
         }
 
-        public Animation FindAnimation(string animationName) { foreach (var a in animations) if (a.Name == animationName) return a; return null; }
+        internal Animation FindAnimation(string animationName) { foreach (var a in animations) if (a.Name == animationName) return a; return null; }
     }
 
     public abstract class Attachment
@@ -183,10 +162,7 @@ namespace Spine
         public float Rotation { get { return rotation; } set { rotation = value; } }
         public float ScaleX { get { return scaleX; } set { scaleX = value; } }
         public float ScaleY { get { return scaleY; } set { scaleY = value; } }
-        public float Width { get { return width; } set { width = value; } }
-        public float Height { get { return height; } set { height = value; } }
         public object RendererObject { get; set; }
-        public float[] UVs { get { return uvs; } }
 
         public void SetUVs(float u, float v, float u2, float v2, bool rotate)
         {
@@ -219,9 +195,6 @@ namespace Spine
         public float RegionV { get; set; }
         public float RegionU2 { get; set; }
         public float RegionV2 { get; set; }
-        public bool RegionRotate { get; set; }
-        public float[] RegionUVs { get { return regionUVs; } set { regionUVs = value; } }
-        public float[] UVs { get { return uvs; } }
 
         // Maps the 0..1 region UVs into the atlas region.
         public void UpdateUVs()
@@ -230,16 +203,8 @@ namespace Spine
             if (uvs.Length != regionUVs.Length) uvs = new float[regionUVs.Length];
             for (int i = 0; i + 1 < regionUVs.Length; i += 2)
             {
-                if (RegionRotate)
-                {
-                    uvs[i] = u + regionUVs[i + 1] * w;
-                    uvs[i + 1] = v + h - regionUVs[i] * h;
-                }
-                else
-                {
-                    uvs[i] = u + regionUVs[i] * w;
-                    uvs[i + 1] = v + regionUVs[i + 1] * h;
-                }
+                uvs[i] = u + regionUVs[i] * w;
+                uvs[i + 1] = v + regionUVs[i + 1] * h;
             }
         }
 
@@ -270,7 +235,7 @@ namespace Spine
     public class Skin
     {
         readonly Dictionary<KeyValuePair<int, string>, Attachment> m_attachments = new Dictionary<KeyValuePair<int, string>, Attachment>();
-        public Skin(string name) { Name = name ?? throw new ArgumentNullException(nameof(name)); }
+        internal Skin(string name) { Name = name ?? throw new ArgumentNullException(nameof(name)); }
         public string Name { get; private set; }
 
         public void SetAttachment(int slotIndex, string name, Attachment attachment)
@@ -322,7 +287,7 @@ namespace Spine
         public float x, y, rotation, scaleX, scaleY;
         public float a, b, c, d, worldX, worldY;
 
-        public Bone(BoneData data, Skeleton skeleton, Bone parent)
+        internal Bone(BoneData data, Skeleton skeleton, Bone parent)
         {
             this.data = data;
             this.skeleton = skeleton;
@@ -330,13 +295,7 @@ namespace Spine
             SetToSetupPose();
         }
 
-        public BoneData Data { get { return data; } }
-        public Bone Parent { get { return parent; } }
-        public float WorldX { get { return worldX; } }
-        public float WorldY { get { return worldY; } }
-        public float WorldRotationX { get { return (float)(Math.Atan2(c, a) * 180.0 / Math.PI); } }
-
-        public void SetToSetupPose()
+        internal void SetToSetupPose()
         {
             x = data.x;
             y = data.y;
@@ -346,17 +305,16 @@ namespace Spine
         }
 
         // World transform from the local one and the parent's (shear and transform modes ignored).
-        public void UpdateWorldTransform()
+        internal void UpdateWorldTransform()
         {
             double r = rotation * Math.PI / 180.0;
             float cos = (float)Math.Cos(r), sin = (float)Math.Sin(r);
             float la = cos * scaleX, lb = -sin * scaleY, lc = sin * scaleX, ld = cos * scaleY;
             if (parent == null)
             {
-                float sx = skeleton.ScaleX, sy = skeleton.ScaleY;
-                a = la * sx; b = lb * sx; c = lc * sy; d = ld * sy;
-                worldX = x * sx + skeleton.x;
-                worldY = y * sy + skeleton.y;
+                a = la; b = lb; c = lc; d = ld;
+                worldX = x;
+                worldY = y;
                 return;
             }
             float pa = parent.a, pb = parent.b, pc = parent.c, pd = parent.d;
@@ -375,7 +333,7 @@ namespace Spine
         public Bone bone;
         Attachment m_attachment;
 
-        public Slot(SlotData data, Bone bone)
+        internal Slot(SlotData data, Bone bone)
         {
             this.data = data ?? throw new ArgumentNullException(nameof(data));
             this.bone = bone ?? throw new ArgumentNullException(nameof(bone));
@@ -383,10 +341,9 @@ namespace Spine
 
         public SlotData Data { get { return data; } }
         public Bone Bone { get { return bone; } }
-        public Skeleton Skeleton { get { return bone.skeleton; } }
         public Attachment Attachment { get { return m_attachment; } set { m_attachment = value; } }
 
-        public void SetToSetupPose()
+        internal void SetToSetupPose()
         {
             m_attachment = data.attachmentName == null ? null : bone.skeleton.GetAttachment(data.index, data.attachmentName);
         }
@@ -398,9 +355,8 @@ namespace Spine
         public ExposedList<Bone> bones = new ExposedList<Bone>();
         public ExposedList<Slot> slots = new ExposedList<Slot>();
         public Skin skin;
-        public float x, y;
 
-        public Skeleton(SkeletonData data)
+        internal Skeleton(SkeletonData data)
         {
             this.data = data ?? throw new ArgumentNullException(nameof(data));
             foreach (var bd in data.bones)
@@ -420,13 +376,10 @@ namespace Spine
         }
 
         public SkeletonData Data { get { return data; } }
-        public ExposedList<Bone> Bones { get { return bones; } }
         public ExposedList<Slot> Slots { get { return slots; } }
-        public Bone RootBone { get { return bones.Count == 0 ? null : bones.Items[0]; } }
-        public Skin Skin { get { return skin; } set { SetSkin(value); } }
-        public float ScaleX { get; set; } = 1f;
-        public float ScaleY { get; set; } = 1f;
-        public Bone FindBone(string boneName) { foreach (var b in bones) if (b.data.name == boneName) return b; return null; }
+        internal Bone RootBone { get { return bones.Count == 0 ? null : bones.Items[0]; } }
+        public Skin Skin { get { return skin; } }
+        internal Bone FindBone(string boneName) { foreach (var b in bones) if (b.data.name == boneName) return b; return null; }
         public Slot FindSlot(string slotName) { foreach (var s in slots) if (s.data.name == slotName) return s; return null; }
         public int FindSlotIndex(string slotName) { var s = FindSlot(slotName); return s == null ? -1 : s.data.index; }
 
@@ -439,7 +392,7 @@ namespace Spine
 
         // As Spine: with a previous skin, slots showing its attachments switch to the new skin's;
         // without one, slots get the new skin's attachment for their setup-pose name.
-        public void SetSkin(Skin newSkin)
+        internal void SetSkin(Skin newSkin)
         {
             if (newSkin != null)
             {
@@ -474,8 +427,8 @@ namespace Spine
 
         public void SetBonesToSetupPose() { foreach (var b in bones) b.SetToSetupPose(); }
         public void SetSlotsToSetupPose() { foreach (var s in slots) s.SetToSetupPose(); }
-        public void SetToSetupPose() { SetBonesToSetupPose(); SetSlotsToSetupPose(); }
-        public void UpdateWorldTransform() { foreach (var b in bones) b.UpdateWorldTransform(); }
+        internal void SetToSetupPose() { SetBonesToSetupPose(); SetSlotsToSetupPose(); }
+        internal void UpdateWorldTransform() { foreach (var b in bones) b.UpdateWorldTransform(); }
     }
 
     public class AtlasPage
@@ -491,7 +444,6 @@ namespace Spine
         public string name;
         public int x, y, width, height;
         public float u, v, u2, v2;
-        public float offsetX, offsetY;
         public int originalWidth, originalHeight;
         public int index;
         public bool rotate;
@@ -508,9 +460,7 @@ namespace Spine
             m_regions = regions ?? new List<AtlasRegion>();
         }
 
-        public List<AtlasPage> Pages { get { return m_pages; } }
-        public List<AtlasRegion> Regions { get { return m_regions; } }
-        public AtlasRegion FindRegion(string name) { foreach (var r in m_regions) if (r.name == name) return r; return null; }
+        internal List<AtlasPage> Pages { get { return m_pages; } }
         public IEnumerator<AtlasRegion> GetEnumerator() { return m_regions.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }

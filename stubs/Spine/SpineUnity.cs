@@ -12,10 +12,8 @@ namespace Spine.Unity
 {
     public abstract class AtlasAssetBase : ScriptableObject
     {
-        public abstract Material PrimaryMaterial { get; }
         public abstract IEnumerable<Material> Materials { get; }
-        public abstract Atlas GetAtlas();
-        public virtual void Clear() { }
+        internal abstract Atlas GetAtlas();
     }
 
     public class SpineAtlasAsset : AtlasAssetBase
@@ -34,15 +32,13 @@ namespace Spine.Unity
             return a;
         }
 
-        public override Material PrimaryMaterial { get { return materials.Length > 0 ? materials[0] : null; } }
         public override IEnumerable<Material> Materials { get { return materials; } }
-        public override Atlas GetAtlas() { return m_atlas; }
+        internal override Atlas GetAtlas() { return m_atlas; }
     }
 
     public class SkeletonDataAsset : ScriptableObject
     {
         public AtlasAssetBase[] atlasAssets = new AtlasAssetBase[0];
-        public float scale = 0.01f;
         [NonSerialized] SkeletonData m_data;
 
         // Stand-in only: a data asset over code-built skeleton data (there is no JSON loader).
@@ -54,9 +50,9 @@ namespace Spine.Unity
             return a;
         }
 
-        public SkeletonData GetSkeletonData(bool quiet)
+        internal SkeletonData GetSkeletonData()
         {
-            if (m_data == null && !quiet) Debug.LogError("SkeletonDataAsset '" + name + "' has no skeleton data.");
+            if (m_data == null) Debug.LogError("SkeletonDataAsset '" + name + "' has no skeleton data.");
             return m_data;
         }
 
@@ -74,16 +70,15 @@ namespace Spine.Unity
 
         // Spine drops its cached data here and reloads it from the source file on the next
         // GetSkeletonData; the code-built data is its own source, so it is kept.
-        public void Clear() { foreach (var aa in atlasAssets) if (aa != null) aa.Clear(); }
+        public void Clear() { }
     }
 
     [RequireComponent(typeof(MeshRenderer), typeof(MeshFilter))]
     public class SkeletonRenderer : MonoBehaviour
     {
         public SkeletonDataAsset skeletonDataAsset;
-        public string initialSkinName;
         public float zSpacing;
-        [NonSerialized] public bool valid;
+        [NonSerialized] internal bool valid;
         [NonSerialized] public Skeleton skeleton;
         [NonSerialized] readonly Dictionary<Slot, Material> m_customSlotMaterials = new Dictionary<Slot, Material>();
         public SkeletonDataAsset SkeletonDataAsset { get { return skeletonDataAsset; } }
@@ -101,12 +96,10 @@ namespace Spine.Unity
             if (valid && !overwrite) return;
             valid = false;
             skeleton = null;
-            var data = skeletonDataAsset == null ? null : skeletonDataAsset.GetSkeletonData(false);
+            var data = skeletonDataAsset == null ? null : skeletonDataAsset.GetSkeletonData();
             if (data == null) return;
             valid = true;
             skeleton = new Skeleton(data);
-            if (!string.IsNullOrEmpty(initialSkinName) && initialSkinName != "default") skeleton.SetSkin(initialSkinName);
-            skeleton.UpdateWorldTransform();
         }
     }
 
@@ -155,7 +148,6 @@ namespace Spine.Unity
         {
             if (!valid) return;
             m_state.Update(Time.deltaTime * timeScale);
-            m_state.Apply(skeleton);
             skeleton.UpdateWorldTransform();
         }
     }
@@ -163,38 +155,32 @@ namespace Spine.Unity
     public class SkeletonGraphic : MaskableGraphic
     {
         public SkeletonDataAsset skeletonDataAsset;
-        public string initialSkinName = "default";
         public string startingAnimation;
         public bool startingLoop;
         public float timeScale = 1f;
-        public bool freeze;
         [NonSerialized] Skeleton m_skeleton;
         [NonSerialized] AnimationState m_state;
         public SkeletonDataAsset SkeletonDataAsset { get { return skeletonDataAsset; } }
         public Skeleton Skeleton { get { Initialize(false); return m_skeleton; } }
         public AnimationState AnimationState { get { Initialize(false); return m_state; } }
-        public bool IsValid { get { return m_skeleton != null; } }
         protected override void Awake() { base.Awake(); Initialize(false); }
 
         // Without a data asset the stand-in gives the graphic an empty skeleton whose data makes any
         // skin asked for (so skin switches by name work on a bare component).
         public void Initialize(bool overwrite)
         {
-            if (IsValid && !overwrite) return;
-            var data = skeletonDataAsset == null ? null : skeletonDataAsset.GetSkeletonData(false);
-            if (data == null) data = new SkeletonData { name = "empty", makesMissingSkins = true };
+            if (m_skeleton != null && !overwrite) return;
+            var data = skeletonDataAsset == null ? null : skeletonDataAsset.GetSkeletonData();
+            if (data == null) data = new SkeletonData { makesMissingSkins = true };
             m_skeleton = new Skeleton(data);
             m_state = new AnimationState(data);
-            if (!string.IsNullOrEmpty(initialSkinName) && initialSkinName != "default") m_skeleton.SetSkin(initialSkinName);
             if (!string.IsNullOrEmpty(startingAnimation)) m_state.SetAnimation(0, startingAnimation, startingLoop);
         }
 
         public virtual void Update()
         {
-            if (freeze) return;
             Initialize(false);
             m_state.Update(Time.deltaTime * timeScale);
-            m_state.Apply(m_skeleton);
             m_skeleton.UpdateWorldTransform();
         }
     }
@@ -203,8 +189,7 @@ namespace Spine.Unity
     {
         public Transform boneRoot;
         [NonSerialized] public List<SkeletonUtilityBone> boneComponents = new List<SkeletonUtilityBone>();
-        public SkeletonRenderer skeletonRenderer { get { return GetComponent<SkeletonRenderer>(); } }
-        internal Skeleton Skeleton { get { var r = skeletonRenderer; return r == null ? null : r.Skeleton; } }
+        internal Skeleton Skeleton { get { var r = GetComponent<SkeletonRenderer>(); return r == null ? null : r.Skeleton; } }
 
         public Transform GetBoneRoot()
         {
@@ -218,26 +203,22 @@ namespace Spine.Unity
         }
 
         // One GameObject per bone under the bone root, mirroring the bone tree.
-        public GameObject SpawnHierarchy(SkeletonUtilityBone.Mode mode = SkeletonUtilityBone.Mode.Follow, bool pos = true, bool rot = true, bool sca = true)
+        public GameObject SpawnHierarchy()
         {
             var root = Skeleton == null ? null : Skeleton.RootBone;
             if (root == null) return null;
             GetBoneRoot();
-            return SpawnBone(root, boneRoot, mode, pos, rot, sca);
+            return SpawnBone(root, boneRoot);
         }
 
-        GameObject SpawnBone(Bone bone, Transform parent, SkeletonUtilityBone.Mode mode, bool pos, bool rot, bool sca)
+        GameObject SpawnBone(Bone bone, Transform parent)
         {
             var go = new GameObject(bone.data.name);
             go.transform.SetParent(parent, false);
             var b = go.AddComponent<SkeletonUtilityBone>();
             b.boneName = bone.data.name;
-            b.mode = mode;
-            b.position = pos;
-            b.rotation = rot;
-            b.scale = sca;
             RegisterBone(b);
-            foreach (var child in bone.children) SpawnBone(child, go.transform, mode, pos, rot, sca);
+            foreach (var child in bone.children) SpawnBone(child, go.transform);
             return go;
         }
 
@@ -255,7 +236,7 @@ namespace Spine.Unity
             foreach (var b in boneComponents.ToArray()) if (b != null) b.DoUpdate();
         }
 
-        public static PolygonCollider2D AddBoundingBoxGameObject(Skeleton skeleton, string skinName, string slotName, string attachmentName, Transform parent, bool isTrigger = true)
+        public static PolygonCollider2D AddBoundingBoxGameObject(Skeleton skeleton, string skinName, string slotName, string attachmentName, Transform parent, bool isTrigger)
         {
             var skin = string.IsNullOrEmpty(skinName) ? skeleton.data.defaultSkin : skeleton.data.FindSkin(skinName);
             if (skin == null)
@@ -293,10 +274,7 @@ namespace Spine.Unity
     // A GameObject following one bone: its local transform is the bone's local pose.
     public class SkeletonUtilityBone : MonoBehaviour
     {
-        public enum Mode { Follow, Override }
         public string boneName;
-        public Mode mode;
-        public bool position = true, rotation = true, scale = true;
         [NonSerialized] public Bone bone;
         [NonSerialized] internal SkeletonUtility hierarchy;
 
@@ -323,10 +301,9 @@ namespace Spine.Unity
                 bone = sk.FindBone(boneName);
                 if (bone == null) return;
             }
-            if (mode != Mode.Follow) return;
-            if (position) transform.localPosition = new Vector3(bone.x, bone.y, 0f);
-            if (rotation) transform.localRotation = Quaternion.Euler(0f, 0f, bone.rotation);
-            if (scale) transform.localScale = new Vector3(bone.scaleX, bone.scaleY, 1f);
+            transform.localPosition = new Vector3(bone.x, bone.y, 0f);
+            transform.localRotation = Quaternion.Euler(0f, 0f, bone.rotation);
+            transform.localScale = new Vector3(bone.scaleX, bone.scaleY, 1f);
         }
     }
 

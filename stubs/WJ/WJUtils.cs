@@ -26,31 +26,27 @@ public static class WJUtils
     public static readonly List<string> Calls = new List<string>();
 
     // Stand-in only: what the device would answer. Each value is the override when set (set null to
-    // go back), else the environment variable, else the default.
+    // go back), else the environment variable (where one is named), else the default.
     public static class Settings
     {
-        static string s_channel, s_bundle, s_device, s_lang, s_version, s_os;
-        static bool? s_network, s_videoReady, s_videoRewards, s_forceFree;
+        static string s_channel, s_device, s_lang;
+        static bool? s_network, s_videoReady, s_videoRewards;
 
         public static readonly Dictionary<int, string> RemoteConfig = new Dictionary<int, string>();
 
         public static string Channel { get { return s_channel ?? Env("UNITY_STUB_CHANNEL", "GOOGLE"); } set { s_channel = value; } }
-        public static string BundleId { get { return s_bundle ?? Env("UNITY_STUB_BUNDLE", "com.example.game"); } set { s_bundle = value; } }
         public static string DeviceId { get { return s_device ?? Env("UNITY_STUB_DEVICE", "stub-device-0001"); } set { s_device = value; } }
         // A SystemLanguage name (WJChannelUtils.GetLanguageByChannel parses it).
         public static string Language { get { return s_lang ?? Env("UNITY_STUB_LANG", "English"); } set { s_lang = value; } }
-        public static string Version { get { return s_version ?? Env("UNITY_STUB_VERSION", "1.0.0"); } set { s_version = value; } }
-        public static string OSName { get { return s_os ?? Env("UNITY_STUB_OS", "Android 10"); } set { s_os = value; } }
-        public static bool NetworkAvailable { get { return s_network ?? Flag("UNITY_STUB_NETWORK", true); } set { s_network = value; } }
+        public static bool NetworkAvailable { get { return s_network ?? true; } set { s_network = value; } }
         public static bool RewardVideoReady { get { return s_videoReady ?? Flag("UNITY_STUB_VIDEO_READY", false); } set { s_videoReady = value; } }
         // Whether a played video is watched to the end (rewarded=1, key unlocked) or closed early (0).
-        public static bool RewardVideoRewards { get { return s_videoRewards ?? Flag("UNITY_STUB_VIDEO_REWARD", true); } set { s_videoRewards = value; } }
-        public static bool ForceGetFreeItem { get { return s_forceFree ?? Flag("UNITY_STUB_FORCE_FREE", false); } set { s_forceFree = value; } }
+        public static bool RewardVideoRewards { get { return s_videoRewards ?? true; } set { s_videoRewards = value; } }
 
         public static void Restore()
         {
-            s_channel = s_bundle = s_device = s_lang = s_version = s_os = null;
-            s_network = s_videoReady = s_videoRewards = s_forceFree = null;
+            s_channel = s_device = s_lang = null;
+            s_network = s_videoReady = s_videoRewards = null;
             RemoteConfig.Clear();
         }
 
@@ -131,10 +127,10 @@ public static class WJUtils
 
     // ---- device facts ----
     public static string GetChannelName() { return Settings.Channel; }
-    public static string GetAppBundleID() { return Settings.BundleId; }
+    public static string GetAppBundleID() { return Settings.Env("UNITY_STUB_BUNDLE", "com.example.game"); }
     public static string GetDeviceUID() { return Settings.DeviceId; }
-    public static string GetThisAppVerName() { return Settings.Version; }
-    public static string GetDeviceOSFullname() { return Settings.OSName; }
+    public static string GetThisAppVerName() { return Settings.Env("UNITY_STUB_VERSION", "1.0.0"); }
+    public static string GetDeviceOSFullname() { return "Android 10"; }
     public static bool IsNetworkAvailable() { return Settings.NetworkAvailable; }
 
     // Remote config answer for the action id: Settings.RemoteConfig, else env UNITY_STUB_REMOTE_<id>, else "".
