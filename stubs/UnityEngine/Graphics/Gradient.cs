@@ -33,30 +33,12 @@ namespace UnityEngine
         private GradientAlphaKey[] m_AlphaKeys = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
 
         // Keys are kept sorted by time, as Unity does.
-        public GradientColorKey[] colorKeys
-        {
-            get { return (GradientColorKey[])m_ColorKeys.Clone(); }
-            set
-            {
-                m_ColorKeys = value != null ? (GradientColorKey[])value.Clone() : new GradientColorKey[0];
-                System.Array.Sort(m_ColorKeys, (p, q) => p.time.CompareTo(q.time));
-            }
-        }
-
-        public GradientAlphaKey[] alphaKeys
-        {
-            get { return (GradientAlphaKey[])m_AlphaKeys.Clone(); }
-            set
-            {
-                m_AlphaKeys = value != null ? (GradientAlphaKey[])value.Clone() : new GradientAlphaKey[0];
-                System.Array.Sort(m_AlphaKeys, (p, q) => p.time.CompareTo(q.time));
-            }
-        }
-
         public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
         {
-            this.colorKeys = colorKeys;
-            this.alphaKeys = alphaKeys;
+            m_ColorKeys = colorKeys != null ? (GradientColorKey[])colorKeys.Clone() : new GradientColorKey[0];
+            System.Array.Sort(m_ColorKeys, (p, q) => p.time.CompareTo(q.time));
+            m_AlphaKeys = alphaKeys != null ? (GradientAlphaKey[])alphaKeys.Clone() : new GradientAlphaKey[0];
+            System.Array.Sort(m_AlphaKeys, (p, q) => p.time.CompareTo(q.time));
         }
 
         public Color Evaluate(float time)

@@ -76,8 +76,6 @@ namespace UnityEngine
             dest.m_Pixels = pixels;
         }
 
-        public static void DrawTexture(Rect screenRect, Texture texture) { DrawTexture(screenRect, texture, null); }
-
         public static void DrawTexture(Rect screenRect, Texture texture, Material mat)
         {
             RenderTexture rt = RenderTexture.active;

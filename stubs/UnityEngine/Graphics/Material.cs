@@ -7,23 +7,13 @@ namespace UnityEngine.Rendering
 {
     public enum BlendMode
     {
-        Zero = 0,
         One = 1,
-        DstColor = 2,
-        SrcColor = 3,
-        OneMinusDstColor = 4,
         SrcAlpha = 5,
-        OneMinusSrcColor = 6,
-        DstAlpha = 7,
-        OneMinusDstAlpha = 8,
-        SrcAlphaSaturate = 9,
         OneMinusSrcAlpha = 10,
     }
 
     public enum CullMode
     {
-        Off = 0,
-        Front = 1,
         Back = 2,
     }
 }
@@ -92,11 +82,6 @@ namespace UnityEngine
             set { SetTexture("_MainTex", value); }
         }
 
-        public bool HasProperty(string name)
-        {
-            return m_Floats.ContainsKey(name) || m_Colors.ContainsKey(name) || m_Vectors.ContainsKey(name) || m_Textures.ContainsKey(name);
-        }
-
         public void SetFloat(string name, float value) { m_Floats[name] = value; }
 
         public float GetFloat(string name)
@@ -104,9 +89,6 @@ namespace UnityEngine
             float f;
             return m_Floats.TryGetValue(name, out f) ? f : 0f;
         }
-
-        public void SetInt(string name, int value) { SetFloat(name, value); }
-        public int GetInt(string name) { return (int)GetFloat(name); }
 
         // Colours and vectors share storage in Unity, so each is readable as the other.
         public void SetColor(string name, Color value)

@@ -6,19 +6,14 @@ namespace UnityEngine
     public class RenderTexture : Texture
     {
         private static RenderTexture s_Active;
-        private bool m_Created;
 
         static RenderTexture()
         {
             Player.Resetting += () => s_Active = null;
         }
 
-        public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
-
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
         {
-            this.depth = depth;
-            this.format = format;
             m_Quantize = format == RenderTextureFormat.ARGB32 || format == RenderTextureFormat.Default;
             Allocate(width, height);
         }
@@ -29,22 +24,11 @@ namespace UnityEngine
             set { s_Active = value; }
         }
 
-        public int depth { get; set; }
-        public RenderTextureFormat format { get; private set; }
         public bool useMipMap { get; set; }
-
-        public bool Create()
-        {
-            m_Created = true;
-            return true;
-        }
-
-        public bool IsCreated() { return m_Created; }
 
         // The contents are lost, as when Unity frees the GPU memory.
         public void Release()
         {
-            m_Created = false;
             m_Pixels = new Color[m_Width * m_Height];
         }
 

@@ -18,13 +18,7 @@ namespace UnityEngine
 
     public sealed class MeshFilter : Component
     {
-        public Mesh sharedMesh { get; set; }
-
-        public Mesh mesh
-        {
-            get { return sharedMesh; }
-            set { sharedMesh = value; }
-        }
+        public Mesh mesh { get; set; }
     }
 
     public class Renderer : Component
@@ -69,14 +63,6 @@ namespace UnityEngine
 
         public Material[] materials
         {
-            get
-            {
-                for (int i = 0; i < m_Materials.Length; i++)
-                {
-                    Own(i);
-                }
-                return (Material[])m_Materials.Clone();
-            }
             set { sharedMaterials = value; }
         }
 
@@ -100,7 +86,6 @@ namespace UnityEngine
     public sealed class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public sealed class Sprite : Object
@@ -111,10 +96,8 @@ namespace UnityEngine
 
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; }
 
-        // pivot is given in 0..1 of the rect, and stored in pixels as Unity's Sprite.pivot is.
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
         {
             if (texture == null)
@@ -125,7 +108,6 @@ namespace UnityEngine
             {
                 texture = texture,
                 rect = rect,
-                pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height),
                 pixelsPerUnit = pixelsPerUnit,
             };
         }

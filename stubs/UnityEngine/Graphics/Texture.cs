@@ -7,8 +7,6 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        ARGB4444 = 2,
         RGB24 = 3,
         RGBA32 = 4,
         ARGB32 = 5,
@@ -18,25 +16,19 @@ namespace UnityEngine
     public enum RenderTextureFormat
     {
         ARGB32 = 0,
-        Depth = 1,
-        ARGBHalf = 2,
         Default = 7,
-        ARGBFloat = 11,
     }
 
     public enum TextureWrapMode
     {
         Repeat = 0,
         Clamp = 1,
-        Mirror = 2,
-        MirrorOnce = 3,
     }
 
     public enum FilterMode
     {
         Point = 0,
         Bilinear = 1,
-        Trilinear = 2,
     }
 
     public class Texture : Object

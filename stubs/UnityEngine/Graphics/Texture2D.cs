@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Texture2D and ImageConversion: a CPU pixel buffer (row 0 at the
+// Stand-in for UnityEngine's Texture2D and ImageConversion (as instance methods): a CPU pixel buffer (row 0 at the
 // bottom) with Unity's Get/SetPixel(s) API, ReadPixels from RenderTexture.active, and PNG/JPG
 // decoding (StbImageSharp) and PNG encoding (StbImageWriteSharp).
 using System;
@@ -178,8 +178,6 @@ namespace UnityEngine
             return true;
         }
 
-        public bool LoadImage(byte[] data, bool markNonReadable) { return LoadImage(data); }
-
         public byte[] EncodeToPNG()
         {
             int comp = m_NoAlpha ? 3 : 4;
@@ -207,12 +205,5 @@ namespace UnityEngine
                 return ms.ToArray();
             }
         }
-    }
-
-    public static class ImageConversion
-    {
-        public static bool LoadImage(this Texture2D tex, byte[] data) { return tex.LoadImage(data); }
-        public static bool LoadImage(this Texture2D tex, byte[] data, bool markNonReadable) { return tex.LoadImage(data); }
-        public static byte[] EncodeToPNG(this Texture2D tex) { return tex.EncodeToPNG(); }
     }
 }

@@ -4,12 +4,11 @@
 // operation sees the result on its next step.
 using System;
 using System.Collections.Generic;
-using System.Net;
 using System.Text;
 
 namespace UnityEngine.Networking
 {
-    public class DownloadHandler : IDisposable
+    public class DownloadHandler
     {
         private byte[] m_Data = new byte[0];
 
@@ -25,22 +24,15 @@ namespace UnityEngine.Networking
                 return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s;
             }
         }
-
-        public void Dispose() { }
     }
 
     public sealed class DownloadHandlerBuffer : DownloadHandler
     {
     }
 
-    public class UploadHandler : IDisposable
+    public class UploadHandler
     {
         internal byte[] m_Data;
-
-        public byte[] data { get { return m_Data; } }
-        public string contentType { get; set; }
-
-        public void Dispose() { }
     }
 
     public sealed class UploadHandlerRaw : UploadHandler
@@ -53,27 +45,13 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        internal UnityWebRequestAsyncOperation(UnityWebRequest request)
-        {
-            webRequest = request;
-        }
-
-        public UnityWebRequest webRequest { get; private set; }
-
         internal void Finish() { isDone = true; }
     }
 
     public class UnityWebRequest : IDisposable
     {
-        public const string kHttpVerbGET = "GET";
-        public const string kHttpVerbPOST = "POST";
-
         private readonly Dictionary<string, string> m_Headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private bool m_Sent;
-
-        public UnityWebRequest() : this(null, kHttpVerbGET) { }
-
-        public UnityWebRequest(string url) : this(url, kHttpVerbGET) { }
 
         public UnityWebRequest(string url, string method)
         {
@@ -91,34 +69,13 @@ namespace UnityEngine.Networking
         public string method { get; set; }
         public DownloadHandler downloadHandler { get; set; }
         public UploadHandler uploadHandler { get; set; }
-        // Seconds; 0 means no limit of its own.
-        public int timeout { get; set; }
-        public bool isDone { get; private set; }
         public bool isNetworkError { get; private set; }
         public bool isHttpError { get; private set; }
         public string error { get; private set; }
-        public long responseCode { get; private set; }
 
         public static UnityWebRequest Get(string uri)
         {
-            return new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null);
-        }
-
-        // As Unity, the string is URL-escaped and sent as a urlencoded form body.
-        public static UnityWebRequest Post(string uri, string postData)
-        {
-            var up = new UploadHandlerRaw(Encoding.UTF8.GetBytes(WebUtility.UrlEncode(postData ?? ""))) { contentType = "application/x-www-form-urlencoded" };
-            return new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), up);
-        }
-
-        public static UnityWebRequest Post(string uri, WWWForm formData)
-        {
-            var req = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(formData.data));
-            foreach (var h in formData.headers)
-            {
-                req.SetRequestHeader(h.Key, h.Value);
-            }
-            return req;
+            return new UnityWebRequest(uri, "GET", new DownloadHandlerBuffer(), null);
         }
 
         public void SetRequestHeader(string name, string value) { m_Headers[name] = value; }
@@ -131,13 +88,8 @@ namespace UnityEngine.Networking
             }
             m_Sent = true;
             var headers = new Dictionary<string, string>(m_Headers, StringComparer.OrdinalIgnoreCase);
-            byte[] body = uploadHandler != null ? uploadHandler.data ?? new byte[0] : null;
-            if (body != null && !headers.ContainsKey("Content-Type") && uploadHandler.contentType != null)
-            {
-                headers["Content-Type"] = uploadHandler.contentType;
-            }
-            StubNet.Response res = StubNet.Send(method, url, body, headers, timeout);
-            responseCode = res.code;
+            byte[] body = uploadHandler != null ? uploadHandler.m_Data ?? new byte[0] : null;
+            StubNet.Response res = StubNet.Send(method, url, body, headers, 0);
             isNetworkError = res.networkError;
             if (res.networkError)
             {
@@ -152,8 +104,7 @@ namespace UnityEngine.Networking
             {
                 downloadHandler.Receive(res.body);
             }
-            isDone = true;
-            var op = new UnityWebRequestAsyncOperation(this);
+            var op = new UnityWebRequestAsyncOperation();
             op.Finish();
             return op;
         }

@@ -11,7 +11,7 @@ using UnityEngine.Networking;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         private byte[] m_Bytes = new byte[0];
         private readonly int m_Frame = Time.frameCount;
@@ -20,13 +20,10 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
 
-        public WWW(string url, byte[] postData) : this(url, postData, new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }) { }
-
         public WWW(string url, byte[] postData, Hashtable headers) : this(url, postData, ToPairs(headers)) { }
 
         private WWW(string url, byte[] postData, IEnumerable<KeyValuePair<string, string>> headers)
         {
-            this.url = url;
             StubNet.Response res = StubNet.Send(postData != null ? "POST" : "GET", url, postData, headers, 0);
             m_Bytes = res.body;
             if (res.networkError)
@@ -52,7 +49,6 @@ namespace UnityEngine
             return list;
         }
 
-        public string url { get; private set; }
         public bool isDone { get { return Time.frameCount > m_Frame; } }
         public float progress { get { return isDone ? 1f : 0f; } }
         public string error { get; private set; }
@@ -68,8 +64,6 @@ namespace UnityEngine
         }
 
         public override bool keepWaiting { get { return !isDone; } }
-
-        public void Dispose() { }
     }
 
     public class WWWForm
@@ -79,8 +73,6 @@ namespace UnityEngine
         private readonly string m_Boundary = "stub" + Guid.NewGuid().ToString("N");
 
         public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 
         public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
         {

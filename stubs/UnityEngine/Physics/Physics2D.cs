@@ -10,7 +10,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger { get; set; }
-        public Vector2 offset { get; set; }
 
         internal virtual bool ContainsLocal(Vector2 p) { return false; }
 
@@ -18,12 +17,12 @@ namespace UnityEngine
         internal Vector2 ToLocal(Vector2 world)
         {
             Vector3 l = transform.InverseTransformPoint(new Vector3(world.x, world.y, transform.position.z));
-            return new Vector2(l.x, l.y) - offset;
+            return new Vector2(l.x, l.y);
         }
 
         internal Vector2 ToWorld(Vector2 local)
         {
-            return transform.TransformPoint(local + offset);
+            return transform.TransformPoint(local);
         }
 
         internal bool Live { get { return this && enabled && gameObject.activeInHierarchy; } }
@@ -34,27 +33,6 @@ namespace UnityEngine
     public sealed class PolygonCollider2D : Collider2D
     {
         private List<Vector2[]> m_Paths = new List<Vector2[]> { new Vector2[0] };
-
-        public int pathCount
-        {
-            get { return m_Paths.Count; }
-            set
-            {
-                while (m_Paths.Count < value) m_Paths.Add(new Vector2[0]);
-                if (value >= 0 && m_Paths.Count > value) m_Paths.RemoveRange(value, m_Paths.Count - value);
-            }
-        }
-
-        public Vector2[] points
-        {
-            get { return m_Paths.Count > 0 ? (Vector2[])m_Paths[0].Clone() : new Vector2[0]; }
-            set
-            {
-                m_Paths = new List<Vector2[]> { value != null ? (Vector2[])value.Clone() : new Vector2[0] };
-            }
-        }
-
-        public Vector2[] GetPath(int index) { return (Vector2[])m_Paths[index].Clone(); }
 
         public void SetPath(int index, Vector2[] points)
         {
@@ -104,7 +82,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
         public float distance { get; internal set; }
     }
 
@@ -112,7 +89,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Transform transform { get; internal set; }
     }
@@ -142,7 +118,7 @@ namespace UnityEngine
                 }
                 if (t >= 0f && t <= distance)
                 {
-                    hits.Add(new RaycastHit2D { collider = c, point = origin + dir * t, distance = t });
+                    hits.Add(new RaycastHit2D { collider = c, distance = t });
                 }
             }
             // Nearest first; equal distances keep FindObjectsOfType's order.
