@@ -7,17 +7,13 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+    public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+    public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
 
-    public enum DeviceType { Unknown = 0, Handheld = 1, Console = 2, Desktop = 3 }
+    public enum DeviceType { Handheld = 1 }
 
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8,
-        Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
-    }
+    public enum RuntimePlatform { Android = 11 }
 
     public enum SystemLanguage
     {
@@ -30,23 +26,17 @@ namespace UnityEngine
     }
 
     [Flags]
-    public enum HideFlags
-    {
-        None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8,
-        DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61
-    }
+    public enum HideFlags { DontSaveInEditor = 4, DontSaveInBuild = 16, HideAndDontSave = 61 }
 
     public static class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
         public static event LogCallback logMessageReceived;
-        public static event LogCallback logMessageReceivedThreaded;
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type)
         {
             logMessageReceived?.Invoke(condition, stackTrace, type);
-            logMessageReceivedThreaded?.Invoke(condition, stackTrace, type);
         }
 
         static string Dir(string sub)
@@ -71,7 +61,6 @@ namespace UnityEngine
 
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return true; } }
         public static NetworkReachability internetReachability { get { return Player.Reachability; } }
 
         // Logged and recorded in Player.OpenedUrls; nothing is opened.
@@ -96,70 +85,34 @@ namespace UnityEngine
         static void Write(LogType type, object message, string trace)
         {
             string text = message == null ? "Null" : message.ToString();
-            if (Player.LogToConsole)
-                Console.WriteLine(type == LogType.Log ? text : "[" + type + "] " + text);
+            Console.WriteLine(type == LogType.Log ? text : "[" + type + "] " + text);
             Application.RaiseLog(text, trace ?? "", type);
         }
 
         static string Trace() { return new StackTrace(2, true).ToString(); }
 
         public static void Log(object message) { Write(LogType.Log, message, null); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Write(LogType.Warning, message, Trace()); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Write(LogType.Error, message, Trace()); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args), null); }
-        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args), Trace()); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args), Trace()); }
 
         public static void LogException(Exception exception)
         {
             Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace);
-        }
-
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
-
-        public static void Assert(bool condition)
-        {
-            if (!condition) Write(LogType.Assert, "Assertion failed", Trace());
-        }
-
-        public static void Assert(bool condition, object message)
-        {
-            if (!condition) Write(LogType.Assert, message, Trace());
         }
     }
 
     public static class SystemInfo
     {
         public static DeviceType deviceType { get { return DeviceType.Handheld; } }
-        public static string deviceModel { get { return "Stub Device"; } }
-        public static string operatingSystem { get { return "Android OS 10 / API-29"; } }
-
-        public static string deviceUniqueIdentifier
-        {
-            get
-            {
-                var v = Environment.GetEnvironmentVariable("UNITY_STUB_DEVICE_ID");
-                return string.IsNullOrEmpty(v) ? "00000000-0000-0000-0000-000000000001" : v;
-            }
-        }
     }
 
     public static class Random
     {
-        static System.Random s_rng = new System.Random();
-
-        public static void InitState(int seed) { s_rng = new System.Random(seed); }
+        static readonly System.Random s_rng = new System.Random();
 
         // Max exclusive; min when the range is empty.
         public static int Range(int min, int max) { return max <= min ? min : s_rng.Next(min, max); }
-
-        // Both ends inclusive.
-        public static float Range(float min, float max) { return min + (float)s_rng.NextDouble() * (max - min); }
-
-        public static float value { get { return (float)s_rng.NextDouble(); } }
     }
 
     // Unity's input/GUI event; only named as a return type here.

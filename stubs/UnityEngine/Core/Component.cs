@@ -14,29 +14,13 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_go; } }
         public Transform transform { get { return m_go is null ? null : m_go.transform; } }
         public string tag { get { return m_go.tag; } set { m_go.tag = value; } }
-        public bool CompareTag(string tag) { return m_go.tag == tag; }
 
         public T GetComponent<T>() { return m_go is null ? default(T) : m_go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return m_go?.GetComponent(type); }
-        public Component GetComponent(string type) { return m_go?.GetComponent(type); }
         public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return m_go.GetComponents(type); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return m_go.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type t, bool includeInactive = false) { return m_go.GetComponentInChildren(t, includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_go.GetComponentsInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) { return m_go.GetComponentsInChildren(t, includeInactive); }
         public T GetComponentInParent<T>() { return m_go.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return m_go.GetComponentsInParent<T>(includeInactive); }
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            m_go.SendMessage(methodName, value, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            m_go.BroadcastMessage(methodName, parameter, options);
-        }
 
         internal override void DestroyNow()
         {
@@ -111,7 +95,7 @@ namespace UnityEngine
         internal void CallOnDestroy()
         {
             Player.StopCoroutines(this, null);
-            Player.CancelInvokes(this, null);
+            Player.CancelInvokes(this);
             if (!m_awoken || m_destroyCalled) return;
             m_destroyCalled = true;
             Player.Send(this, "OnDestroy");
@@ -130,24 +114,9 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine) { if (routine != null) Player.StopCoroutines(this, routine); }
 
-        public void StopCoroutine(IEnumerator routine) { if (routine != null) Player.StopCoroutines(this, routine); }
+        public void Invoke(string methodName, float time) { Player.AddInvoke(this, methodName, time); }
 
-        public void StopAllCoroutines() { Player.StopCoroutines(this, null); }
-
-        public void Invoke(string methodName, float time) { Player.AddInvoke(this, methodName, time, -1f); }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Player.AddInvoke(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke() { Player.CancelInvokes(this, null); }
-
-        public void CancelInvoke(string methodName) { Player.CancelInvokes(this, methodName); }
-
-        public bool IsInvoking() { return Player.IsInvoking(this, null); }
-
-        public bool IsInvoking(string methodName) { return Player.IsInvoking(this, methodName); }
+        public void CancelInvoke() { Player.CancelInvokes(this); }
 
         public static void print(object message) { Debug.Log(message); }
     }

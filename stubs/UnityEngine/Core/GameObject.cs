@@ -2,12 +2,9 @@
 // through the hierarchy (Awake/OnEnable/OnDisable run as in Unity), lookup of components and objects.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> m_comps = new List<Component>();
@@ -43,7 +40,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return m_active; } }
         public bool activeInHierarchy { get { return !m_template && !m_destroyed && ActiveChain; } }
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         // activeSelf of this object and all its parents (also for prefab templates).
         internal bool ActiveChain
@@ -84,7 +80,7 @@ namespace UnityEngine
                 return null;
             }
             foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var r in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                foreach (var r in rc.m_Types)
                     if (r != null && !r.IsAbstract && GetComponent(r) == null) AddComponent(r);
             if (NeedsRect(componentType)) EnsureRect();
             var c = Cloner.Create(componentType);
@@ -133,23 +129,10 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (var c in m_comps) if (c.GetType().Name == type || c.GetType().FullName == type) return c;
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
             foreach (var c in m_comps) if (c is T t) list.Add(t);
-            return list.ToArray();
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            var list = new List<Component>();
-            foreach (var c in m_comps) if (type.IsInstanceOfType(c)) list.Add(c);
             return list.ToArray();
         }
 
@@ -159,23 +142,10 @@ namespace UnityEngine
             return all.Length > 0 ? all[0] : default(T);
         }
 
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            var all = GetComponentsInChildren(type, includeInactive);
-            return all.Length > 0 ? all[0] : null;
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
             if (includeInactive || ActiveChain) CollectInChildren(list, includeInactive);
-            return list.ToArray();
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            var list = new List<Component>();
-            foreach (var c in GetComponentsInChildren<Component>(includeInactive)) if (type.IsInstanceOfType(c)) list.Add(c);
             return list.ToArray();
         }
 
@@ -197,14 +167,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            for (var t = transform; !(t is null); t = t.m_parent)
-                if (includeInactive || t.gameObject.ActiveChain) list.AddRange(t.gameObject.GetComponents<T>());
-            return list.ToArray();
-        }
-
         // MonoBehaviours of this object and its children, in hierarchy order.
         internal List<MonoBehaviour> CollectBehaviours()
         {
@@ -213,62 +175,11 @@ namespace UnityEngine
             return list;
         }
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            if (!Send(methodName, value) && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool any = false;
-            foreach (var go in GetComponentsInChildren<Transform>()) any |= go.gameObject.Send(methodName, parameter);
-            if (!any && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        bool Send(string methodName, object value)
-        {
-            bool any = false;
-            foreach (var c in m_comps.ToArray())
-            {
-                if (!(c is MonoBehaviour mb)) continue;
-                MethodInfo m = Player.FindMessage(mb.GetType(), methodName, 1) ?? Player.FindMessage(mb.GetType(), methodName, 0);
-                if (m == null) continue;
-                any = true;
-                Player.Call(mb, m, m.GetParameters().Length == 1 ? new[] { value } : null);
-            }
-            return any;
-        }
-
         public static GameObject Find(string name)
         {
-            foreach (var go in Player.LiveGameObjects())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (name.IndexOf('/') < 0) { if (go.name == name) return go; }
-                else if (go.transform.m_parent is null)
-                {
-                    var path = name.TrimStart('/');
-                    int cut = path.IndexOf('/');
-                    if (cut < 0) { if (path == go.name) return go; continue; }
-                    if (path.Substring(0, cut) != go.name) continue;
-                    var t = go.transform.Find(path.Substring(cut + 1));
-                    if (t && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
-            }
+            foreach (var go in Player.LiveGameObjects()) if (go.activeInHierarchy && go.name == name) return go;
             return null;
         }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (var go in Player.LiveGameObjects()) if (go.activeInHierarchy && go.tag == tag) return go;
-            return null;
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
         internal override void DestroyNow()
         {

@@ -52,27 +52,15 @@ namespace UnityEngine
         // Called by DestroyImmediate and by the deferred destroy at the end of the frame.
         internal virtual void DestroyNow() { m_destroyed = true; }
 
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
+        public static void Destroy(Object obj) { if (obj) Player.ScheduleDestroy(obj); }
 
-        public static void Destroy(Object obj, float t)
-        {
-            if (obj) Player.ScheduleDestroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            if (obj) obj.DestroyNow();
-        }
+        public static void DestroyImmediate(Object obj) { if (obj) obj.DestroyNow(); }
 
         public static void DontDestroyOnLoad(Object target) { }
 
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
-        public static Object FindObjectOfType(Type type)
+        public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (var o in Player.LiveObjects(type)) return o;
+            foreach (var o in Player.LiveObjects(typeof(T))) return (T)o;
             return null;
         }
 
@@ -83,36 +71,18 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public static Object[] FindObjectsOfType(Type type) { return new List<Object>(Player.LiveObjects(type)).ToArray(); }
-
-        public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null);
-        }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Instantiate(original, null, false, position, rotation);
-        }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, false, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original, null, false, null, null); }
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
-            return (T)Instantiate((Object)original, parent, worldPositionStays);
+            return (T)Cloner.Instantiate(original, parent, worldPositionStays, null, null);
         }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Instantiate((Object)original, position, rotation);
+            return (T)Cloner.Instantiate(original, null, false, position, rotation);
         }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
-            return (T)Instantiate((Object)original, position, rotation, parent);
+            return (T)Cloner.Instantiate(original, parent, false, position, rotation);
         }
 
         internal Object CloneShallow() { return (Object)MemberwiseClone(); }

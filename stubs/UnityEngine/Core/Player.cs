@@ -16,7 +16,7 @@ namespace UnityEngine
 
         static readonly Vector2 DefaultScreen = new Vector2(1920f, 1080f);
         static Rect? s_safeArea;
-        static string s_dataRoot, s_resources;
+        static string s_dataRoot;
 
         public static Vector2 ScreenSize { get; set; } = DefaultScreen;
         public static Rect SafeArea
@@ -30,8 +30,6 @@ namespace UnityEngine
         public static readonly List<string> OpenedUrls = new List<string>();
         // Exceptions thrown by scripts in messages, coroutines and Invoke (Unity logs and goes on).
         public static readonly List<Exception> Exceptions = new List<Exception>();
-        // Debug.Log output to stdout (Application.logMessageReceived is raised either way).
-        public static bool LogToConsole { get; set; } = true;
 
         // Root of Application's data paths: set here, else env UNITY_STUB_DATA, else <temp>/unity-stub.
         public static string DataRoot
@@ -45,12 +43,8 @@ namespace UnityEngine
             set { s_dataRoot = value; }
         }
 
-        // Folder Resources.Load reads: default <app base>/Resources.
-        public static string ResourcesPath
-        {
-            get { return s_resources ?? Path.Combine(AppContext.BaseDirectory, "Resources"); }
-            set { s_resources = value; Resources.ClearCache(); }
-        }
+        // Folder Resources.Load reads.
+        internal static string ResourcesPath { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
         // ---- frame loop ----
 
@@ -59,15 +53,13 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> s_startQueue = new List<MonoBehaviour>();
         static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
         static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
-        static readonly List<KeyValuePair<Object, double>> s_destroys = new List<KeyValuePair<Object, double>>();
+        static readonly List<Object> s_destroys = new List<Object>();
 
         public static void Tick(float dt = 1f / 60f)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = dt;
-            Time.deltaTime = dt * Time.timeScale;
-            Time.s_time += Time.deltaTime;
-            Time.s_unscaled += dt;
+            Time.deltaTime = dt;
+            Time.s_time += dt;
 
             foreach (var mb in s_startQueue.ToArray())
             {
@@ -90,11 +82,10 @@ namespace UnityEngine
             SendAll("LateUpdate");
             ResumeCoroutines(true);
             foreach (var d in s_destroys.ToArray())
-                if (d.Value <= Time.s_time + 1e-6)
-                {
-                    s_destroys.Remove(d);
-                    Object.DestroyImmediate(d.Key);
-                }
+            {
+                s_destroys.Remove(d);
+                Object.DestroyImmediate(d);
+            }
         }
 
         public static void Run(float seconds, float dt = 1f / 60f)
@@ -115,7 +106,7 @@ namespace UnityEngine
         }
 
         // Destroys every object, drops coroutines and timers, resets Time and the settings (except
-        // DataRoot and ResourcesPath), clears the recorded lists, then raises Resetting.
+        // DataRoot), clears the recorded lists, then raises Resetting.
         public static void Reset()
         {
             foreach (var go in s_live.ToArray())
@@ -126,10 +117,9 @@ namespace UnityEngine
             s_coroutines.Clear();
             s_invokes.Clear();
             s_destroys.Clear();
-            Time.s_time = Time.s_unscaled = 0;
-            Time.deltaTime = Time.unscaledDeltaTime = 0f;
+            Time.s_time = 0;
+            Time.deltaTime = 0f;
             Time.frameCount = 0;
-            Time.timeScale = 1f;
             ScreenSize = DefaultScreen;
             s_safeArea = null;
             Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -144,17 +134,12 @@ namespace UnityEngine
         }
 
         // Raises OnApplicationPause(paused) on every live MonoBehaviour.
-        public static void Pause(bool paused) { Broadcast("OnApplicationPause", paused); }
-
-        // Raises OnApplicationFocus(focused) on every live MonoBehaviour.
-        public static void Focus(bool focused) { Broadcast("OnApplicationFocus", focused); }
-
-        static void Broadcast(string message, bool arg)
+        public static void Pause(bool paused)
         {
             foreach (var mb in s_behaviours.ToArray())
             {
-                var m = FindMessage(mb.GetType(), message, 1);
-                if (m != null && !mb.m_destroyed) Call(mb, m, new object[] { arg });
+                var m = FindMessage(mb.GetType(), "OnApplicationPause", 1);
+                if (m != null && !mb.m_destroyed) Call(mb, m, new object[] { paused });
             }
         }
 
@@ -176,10 +161,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void ScheduleDestroy(Object obj, float delay)
-        {
-            s_destroys.Add(new KeyValuePair<Object, double>(obj, Time.s_time + Math.Max(0f, delay)));
-        }
+        internal static void ScheduleDestroy(Object obj) { s_destroys.Add(obj); }
 
         // ---- messages ----
 
@@ -257,17 +239,17 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var c = new Coroutine { owner = owner, routine = routine };
+            var c = new Coroutine { owner = owner };
             c.stack.Push(routine);
             s_coroutines.Add(c);
             Step(c);
             return c;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, object which)
+        internal static void StopCoroutines(MonoBehaviour owner, Coroutine which)
         {
             foreach (var c in s_coroutines)
-                if (ReferenceEquals(c.owner, owner) && (which == null || ReferenceEquals(which, c) || ReferenceEquals(which, c.routine)))
+                if (ReferenceEquals(c.owner, owner) && (which == null || ReferenceEquals(which, c)))
                     Finish(c);
             s_coroutines.RemoveAll(c => c.done);
         }
@@ -366,25 +348,19 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public string name;
             public double at;
-            public float repeat;
             public bool cancelled;
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string name, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string name, float delay)
         {
-            s_invokes.Add(new InvokeEntry { owner = owner, name = name, at = Time.s_time + Math.Max(0f, delay), repeat = repeat });
+            s_invokes.Add(new InvokeEntry { owner = owner, name = name, at = Time.s_time + Math.Max(0f, delay) });
         }
 
-        internal static void CancelInvokes(MonoBehaviour owner, string name)
+        internal static void CancelInvokes(MonoBehaviour owner)
         {
             foreach (var i in s_invokes)
-                if (ReferenceEquals(i.owner, owner) && (name == null || i.name == name)) i.cancelled = true;
+                if (ReferenceEquals(i.owner, owner)) i.cancelled = true;
             s_invokes.RemoveAll(i => i.cancelled);
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string name)
-        {
-            return s_invokes.Exists(i => !i.cancelled && ReferenceEquals(i.owner, owner) && (name == null || i.name == name));
         }
 
         static void RunInvokes()
@@ -394,14 +370,9 @@ namespace UnityEngine
                 if (i.cancelled || i.at > Time.s_time + 1e-5) continue;
                 if (i.owner.m_destroyed) { i.cancelled = true; continue; }
                 if (!i.owner.m_go.activeInHierarchy) continue;
-                if (i.repeat > 0f) i.at += i.repeat;
-                else i.cancelled = true;
+                i.cancelled = true;
                 var m = FindMessage(i.owner.GetType(), i.name, 0);
-                if (m == null)
-                {
-                    Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.name + " couldn't be called.");
-                    i.cancelled = true;
-                }
+                if (m == null) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.name + " couldn't be called.");
                 else Call(i.owner, m, null);
             }
             s_invokes.RemoveAll(i => i.cancelled);
@@ -412,16 +383,10 @@ namespace UnityEngine
 
     public static class Time
     {
-        internal static double s_time, s_unscaled;
+        internal static double s_time;
 
         public static float time { get { return (float)s_time; } }
-        public static float timeSinceLevelLoad { get { return (float)s_time; } }
-        public static float unscaledTime { get { return (float)s_unscaled; } }
-        // Simulated, like every other clock here, so runs are repeatable.
-        public static float realtimeSinceStartup { get { return (float)s_unscaled; } }
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
     }
 
@@ -439,27 +404,20 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public virtual void Reset() { }
     }
 
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
         internal override bool KeepWaiting => !isDone;
     }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator routine;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         internal WaitKind kind;
