@@ -8,10 +8,7 @@ namespace UnityEngine
 {
     public sealed class AudioClip : Object
     {
-        public float length { get; internal set; }
-        public int samples { get; internal set; }
-        public int channels { get; internal set; } = 1;
-        public int frequency { get; internal set; } = 44100;
+        internal float length;
 
         internal AudioClip() { }
 
@@ -21,22 +18,21 @@ namespace UnityEngine
             var clip = new AudioClip { name = name };
             try
             {
-                int pos = 12, bits = 16;
+                int pos = 12, bits = 16, channels = 1, frequency = 44100;
                 while (pos + 8 <= data.Length)
                 {
                     string id = System.Text.Encoding.ASCII.GetString(data, pos, 4);
                     int size = BitConverter.ToInt32(data, pos + 4);
                     if (id == "fmt ")
                     {
-                        clip.channels = Math.Max(1, (int)BitConverter.ToInt16(data, pos + 10));
-                        clip.frequency = Math.Max(1, BitConverter.ToInt32(data, pos + 12));
+                        channels = Math.Max(1, (int)BitConverter.ToInt16(data, pos + 10));
+                        frequency = Math.Max(1, BitConverter.ToInt32(data, pos + 12));
                         bits = Math.Max(8, (int)BitConverter.ToInt16(data, pos + 22));
                     }
                     else if (id == "data")
                     {
                         size = Math.Min(size, data.Length - pos - 8);
-                        clip.samples = size / (clip.channels * bits / 8);
-                        clip.length = clip.samples / (float)clip.frequency;
+                        clip.length = size / (channels * bits / 8) / (float)frequency;
                         break;
                     }
                     pos += 8 + size + (size & 1);
@@ -55,13 +51,8 @@ namespace UnityEngine
         double m_until = -1;
 
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
-        public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
 
-        public bool isPlaying { get { return isActiveAndEnabled && (m_until == double.MaxValue || Time.s_time < m_until); } }
+        public bool isPlaying { get { return isActiveAndEnabled && Time.s_time < m_until; } }
 
         void Begin(AudioClip c)
         {
@@ -75,83 +66,38 @@ namespace UnityEngine
             if (clip == null || !isActiveAndEnabled) return;
             m_until = -1;
             Begin(clip);
-            if (loop) m_until = double.MaxValue;
         }
 
-        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
+        public void PlayOneShot(AudioClip clip)
         {
             if (clip != null && isActiveAndEnabled) Begin(clip);
         }
-
-        public void Stop() { m_until = -1; }
-        public void Pause() { m_until = -1; }
     }
 
     public static class AudioListener
     {
         public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 
     public sealed class Font : Object
     {
-        public Font() { }
-        public Font(string name) { this.name = name; }
-        public bool dynamic { get { return true; } }
+        internal Font(string name) { this.name = name; }
     }
 
     public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
 
     public sealed class Canvas : Behaviour
     {
-        float m_scale = 1f;
-
         public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
         public bool overrideSorting { get; set; }
         public string sortingLayerName { get; set; } = "Default";
         public int sortingOrder { get; set; }
-        public float planeDistance { get; set; } = 100f;
-        public bool pixelPerfect { get; set; }
-
-        // A root screen-space canvas covers ScreenSize / scaleFactor and is scaled by it (CanvasScaler sets it).
-        public float scaleFactor
-        {
-            get { return m_scale; }
-            set
-            {
-                m_scale = value;
-                if (isRootCanvas) transform.localScale = new Vector3(value, value, value);
-            }
-        }
-
-        public bool isRootCanvas { get { return rootCanvas == this; } }
-
-        public Canvas rootCanvas
-        {
-            get
-            {
-                Canvas root = this;
-                for (var t = transform == null ? null : transform.parent; t != null; t = t.parent)
-                {
-                    var c = t.GetComponent<Canvas>();
-                    if (c != null) root = c;
-                }
-                return root;
-            }
-        }
-
-        public static void ForceUpdateCanvases() { }
     }
 
     public sealed class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
     }
 
     public sealed class Camera : Behaviour
@@ -159,14 +105,6 @@ namespace UnityEngine
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public float aspect { get { return Player.ScreenSize.x / Player.ScreenSize.y; } }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
 
         // Player.MainCamera when set, else the first enabled camera on an object tagged MainCamera.
         public static Camera main
@@ -197,15 +135,6 @@ namespace UnityEngine
             float k = HalfHeight(position.z) / (size.y / 2f);
             var local = new Vector3((position.x - size.x / 2f) * k, (position.y - size.y / 2f) * k, position.z);
             return transform.position + transform.rotation * local;
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            var size = Player.ScreenSize;
-            var local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float half = HalfHeight(local.z);
-            float k = half == 0f ? 0f : (size.y / 2f) / half;
-            return new Vector3(local.x * k + size.x / 2f, local.y * k + size.y / 2f, local.z);
         }
     }
 }

@@ -21,23 +21,17 @@ namespace UnityEngine
             Error = (sender, args) => args.ErrorContext.Handled = true,
         };
 
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-
-        public static string ToJson(object obj, bool prettyPrint)
+        public static string ToJson(object obj)
         {
-            if (obj == null) return "";
-            return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, s_settings);
+            return obj == null ? "" : JsonConvert.SerializeObject(obj, Formatting.None, s_settings);
         }
 
-        public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
-
-        public static object FromJson(string json, Type type)
+        public static T FromJson<T>(string json)
         {
-            if (type == null) throw new ArgumentNullException(nameof(type));
-            if (string.IsNullOrWhiteSpace(json)) return type.IsValueType ? Activator.CreateInstance(type) : null;
-            var obj = Activator.CreateInstance(type, true);
+            if (string.IsNullOrWhiteSpace(json)) return default(T);
+            var obj = Activator.CreateInstance(typeof(T), true);
             Populate(json, obj);
-            return obj;
+            return (T)obj;
         }
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)

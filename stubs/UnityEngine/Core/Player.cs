@@ -128,7 +128,6 @@ namespace UnityEngine
             Exceptions.Clear();
             AudioSource.Played.Clear();
             AudioListener.volume = 1f;
-            AudioListener.pause = false;
             Resources.ClearCache();
             Resetting?.Invoke();
         }

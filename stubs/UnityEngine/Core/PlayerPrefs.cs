@@ -1,8 +1,7 @@
-// Stand-in for UnityEngine.PlayerPrefs: int, float and string values kept in a JSON file,
+// Stand-in for UnityEngine.PlayerPrefs: int and string values kept in a JSON file,
 // persistentDataPath/playerprefs.json, read on first use (again after Player.DataRoot changes)
 // and written on every change.
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -31,7 +30,6 @@ namespace UnityEngine
                         {
                             var v = p.Value;
                             if (v.Type == JTokenType.Integer) s_values[p.Name] = (int)v;
-                            else if (v.Type == JTokenType.Float) s_values[p.Name] = (float)v;
                             else if (v.Type == JTokenType.String) s_values[p.Name] = (string)v;
                         }
                     }
@@ -58,43 +56,20 @@ namespace UnityEngine
         static void Write()
         {
             var o = new JObject();
-            foreach (var kv in s_values)
-            {
-                // Floats keep a decimal point so they read back as floats.
-                if (kv.Value is float f) o[kv.Key] = new JValue(double.Parse(f.ToString("R", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture));
-                else o[kv.Key] = JToken.FromObject(kv.Value);
-            }
+            foreach (var kv in s_values) o[kv.Key] = JToken.FromObject(kv.Value);
             File.WriteAllText(s_file, o.ToString(Formatting.Indented));
         }
 
-        public static int GetInt(string key) { return Get(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
-        public static float GetFloat(string key) { return Get(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
         public static string GetString(string key) { return Get(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
-
-        public static bool HasKey(string key)
-        {
-            lock (s_lock) return Values.ContainsKey(key);
-        }
 
         public static void DeleteKey(string key)
         {
             lock (s_lock)
                 if (Values.Remove(key)) Write();
-        }
-
-        public static void DeleteAll()
-        {
-            lock (s_lock)
-            {
-                Values.Clear();
-                Write();
-            }
         }
 
         // Every change is written at once, so Save has nothing left to do.

@@ -1,37 +1,32 @@
 // Stand-in for UnityEngine.Resources and ScriptableObject. Load reads Player.ResourcesPath
-// (<app base>/Resources): .png/.jpg as Texture2D or Sprite, .wav as AudioClip, .ttf/.otf as Font,
+// (<app base>/Resources): .png as Texture2D or Sprite, .wav as AudioClip, .ttf as Font,
 // .asset.json as a ScriptableObject ({"type": "ClassName", field: value, ...}) and .prefab.json as a
 // GameObject prefab (format in DESIGN.md). Prefabs load as inactive templates: nothing runs on them
 // until Instantiate. Loaded assets are cached; a path with no file gives null.
 //
-// Prefab node: { "name", "active", "tag", "layer", "components": [ { "type": "ClassName", field: value } ],
+// Prefab node: { "name", "active", "components": [ { "type": "ClassName", field: value } ],
 // "children": [ nodes ] }. Variant: { "base": "OtherPrefab", "remove": ["child/path"],
-// "set": { "child/path" (or "" for the root): { "active", "name", "tag", "layer",
-// "components": [ { "type", field: value } ] } } } where each component entry sets fields of that
-// node's component of that type (added when missing).
+// "set": { "child/path" (or "" for the root): { "components": [ { "type", field: value } ] } } }
+// where each component entry sets fields of that node's component of that type (added when missing).
+// A value is a number, string, bool, enum name, [x, y] (Vector2), [r, g, b(, a)] (Color), an array,
+// "@path/from/root" or "res:path".
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Globalization;
 using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
     public class ScriptableObject : Object
     {
-        public static ScriptableObject CreateInstance(Type type)
+        public static T CreateInstance<T>() where T : ScriptableObject
         {
-            if (type == null || !typeof(ScriptableObject).IsAssignableFrom(type) || type.IsAbstract) return null;
-            var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            var so = (T)Activator.CreateInstance(typeof(T), true);
             Player.Send(so, "Awake");
             Player.Send(so, "OnEnable");
             return so;
         }
-
-        public static ScriptableObject CreateInstance(string className) { return CreateInstance(Resources.FindType(className, typeof(ScriptableObject))); }
-
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
     }
 
     public static class Resources
@@ -41,42 +36,30 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-
-        public static Object Load(string path, Type systemTypeInstance)
+        static Object Load(string path, Type type)
         {
-            if (string.IsNullOrEmpty(path) || systemTypeInstance == null) return null;
-            var type = systemTypeInstance;
-            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
-            {
-                var go = (GameObject)Cached(path, "prefab", ".prefab.json", f => LoadPrefab(f, path));
-                return go == null || type == typeof(GameObject) ? go : go.GetComponent(type);
-            }
+            if (string.IsNullOrEmpty(path)) return null;
+            if (type == typeof(GameObject))
+                return Cached(path, "prefab", ".prefab.json", f => LoadPrefab(f, path));
             if (type == typeof(Sprite))
-                return Cached(path, "sprite", ".png|.jpg", f =>
+                return Cached(path, "sprite", ".png", f =>
                 {
                     var tex = LoadTexture(f, path);
                     var s = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
                     s.name = tex.name;
                     return s;
                 });
-            if (type.IsAssignableFrom(typeof(Texture2D)) && type != typeof(Object))
-                return Cached(path, "texture", ".png|.jpg", f => LoadTexture(f, path));
+            if (type.IsAssignableFrom(typeof(Texture2D)))
+                return Cached(path, "texture", ".png", f => LoadTexture(f, path));
             if (type == typeof(AudioClip))
                 return Cached(path, "audio", ".wav", f => AudioClip.FromWav(AssetName(path), File.ReadAllBytes(f)));
             if (type == typeof(Font))
-                return Cached(path, "font", ".ttf|.otf", f => new Font(AssetName(path)));
+                return Cached(path, "font", ".ttf", f => new Font(AssetName(path)));
             if (typeof(ScriptableObject).IsAssignableFrom(type))
             {
                 var so = Cached(path, "asset", ".asset.json", f => LoadAsset(f, path));
                 return type.IsInstanceOfType(so) ? so : null;
             }
-            if (type == typeof(Object))
-                foreach (var t in new[] { typeof(GameObject), typeof(ScriptableObject), typeof(Texture2D), typeof(AudioClip), typeof(Font) })
-                {
-                    var o = Load(path, t);
-                    if (o != null) return o;
-                }
             return null;
         }
 
@@ -92,19 +75,15 @@ namespace UnityEngine
 
         static string AssetName(string path) { return Path.GetFileName(path); }
 
-        static Object Cached(string path, string kind, string exts, Func<string, Object> load)
+        static Object Cached(string path, string kind, string ext, Func<string, Object> load)
         {
             var key = kind + ":" + path;
             if (s_cache.TryGetValue(key, out var o) && o) return o;
-            foreach (var ext in exts.Split('|'))
-            {
-                var file = FindFile(path + ext);
-                if (file == null) continue;
-                o = load(file);
-                if (o != null) s_cache[key] = o;
-                return o;
-            }
-            return null;
+            var file = FindFile(path + ext);
+            if (file == null) return null;
+            o = load(file);
+            if (o != null) s_cache[key] = o;
+            return o;
         }
 
         // Resources paths are case-insensitive in Unity; so is the lookup here.
@@ -258,9 +237,6 @@ namespace UnityEngine
             internal void ApplyNode(GameObject go, JObject node, bool fresh, List<Type> types = null)
             {
                 if (node["active"] != null) go.m_active = (bool)node["active"];
-                if (node["tag"] != null) go.tag = (string)node["tag"];
-                if (node["layer"] != null) go.layer = (int)node["layer"];
-                if (!fresh && node["name"] != null) go.name = (string)node["name"];
                 if (!(node["components"] is JArray comps)) return;
                 var claimed = new HashSet<Component>();
                 for (int i = 0; i < comps.Count; i++)
@@ -321,7 +297,6 @@ namespace UnityEngine
 
             object Convert(JToken v, Type t)
             {
-                if (v == null || v.Type == JTokenType.Null) return t.IsValueType ? Activator.CreateInstance(t) : null;
                 if (v.Type == JTokenType.String)
                 {
                     var s = (string)v;
@@ -331,50 +306,22 @@ namespace UnityEngine
                         if (s.StartsWith("@")) return Reference(s.Substring(1), t);
                     }
                     if (t.IsEnum) return Enum.Parse(t, s, true);
-                    if ((t == typeof(Color) || t == typeof(Color32)) && s.StartsWith("#")) return ParseColor(s, t);
                 }
                 if (v is JArray a)
                 {
                     if (t == typeof(Vector2)) return new Vector2(F(a, 0), F(a, 1));
-                    if (t == typeof(Vector3)) return new Vector3(F(a, 0), F(a, 1), F(a, 2));
-                    if (t == typeof(Vector4)) return new Vector4(F(a, 0), F(a, 1), F(a, 2), F(a, 3));
                     if (t == typeof(Color)) return new Color(F(a, 0), F(a, 1), F(a, 2), a.Count > 3 ? F(a, 3) : 1f);
-                    if (t == typeof(Color32)) return new Color32((byte)F(a, 0), (byte)F(a, 1), (byte)F(a, 2), a.Count > 3 ? (byte)F(a, 3) : (byte)255);
-                    if (t == typeof(Rect)) return new Rect(F(a, 0), F(a, 1), F(a, 2), F(a, 3));
-                    if (t == typeof(Quaternion))
-                        return a.Count == 4 ? new Quaternion(F(a, 0), F(a, 1), F(a, 2), F(a, 3)) : Quaternion.Euler(F(a, 0), F(a, 1), F(a, 2));
                     if (t.IsArray)
                     {
                         var arr = Array.CreateInstance(t.GetElementType(), a.Count);
                         for (int i = 0; i < a.Count; i++) arr.SetValue(Convert(a[i], t.GetElementType()), i);
                         return arr;
                     }
-                    if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-                    {
-                        var list = (System.Collections.IList)Activator.CreateInstance(t);
-                        foreach (var e in a) list.Add(Convert(e, t.GetGenericArguments()[0]));
-                        return list;
-                    }
-                }
-                if (v is JObject o && !typeof(Object).IsAssignableFrom(t))
-                {
-                    object n = t.IsValueType ? Activator.CreateInstance(t) : Activator.CreateInstance(t, true);
-                    foreach (var p in o.Properties()) SetMember(n, p.Name, p.Value);
-                    return n;
                 }
                 return v.ToObject(t);
             }
 
             static float F(JArray a, int i) { return i < a.Count ? (float)a[i] : 0f; }
-
-            static object ParseColor(string s, Type t)
-            {
-                var hex = s.Substring(1);
-                byte B(int i) { return i + 2 <= hex.Length ? byte.Parse(hex.Substring(i, 2), NumberStyles.HexNumber) : (byte)255; }
-                var c32 = new Color32(B(0), B(2), B(4), B(6));
-                if (t == typeof(Color32)) return c32;
-                return new Color(c32.r / 255f, c32.g / 255f, c32.b / 255f, c32.a / 255f);
-            }
 
             // "@path/from/root": that node's GameObject, or its component of the wanted type.
             object Reference(string path, Type t)

@@ -3,12 +3,11 @@
 // pivot, sizeDelta, anchoredPosition, offsets, rect computed from the parent's rect as Unity does;
 // a root screen-space Canvas covers the screen and sits at its centre, so UI world units are pixels).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform m_parent;
         internal readonly List<Transform> m_children = new List<Transform>();
@@ -19,16 +18,6 @@ namespace UnityEngine
         internal Transform() { }
 
         public Transform parent { get { return m_parent; } set { SetParent(value); } }
-
-        public Transform root
-        {
-            get
-            {
-                var t = this;
-                while (!(t.m_parent is null)) t = t.m_parent;
-                return t;
-            }
-        }
 
         public int childCount { get { return m_children.Count; } }
 
@@ -67,16 +56,6 @@ namespace UnityEngine
             list.Remove(this);
             list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
         }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-        public void DetachChildren()
-        {
-            foreach (var c in m_children.ToArray()) c.SetParent(null);
-        }
-
-        public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
 
@@ -119,7 +98,6 @@ namespace UnityEngine
         public virtual Vector3 localPosition { get { return m_pos; } set { m_pos = value; } }
         public Quaternion localRotation { get { return m_rot; } set { m_rot = value; } }
         public Vector3 localScale { get { return m_scale; } set { m_scale = value; } }
-        public Vector3 localEulerAngles { get { return m_rot.eulerAngles; } set { m_rot = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -133,8 +111,6 @@ namespace UnityEngine
             set { m_rot = m_parent is null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-
         public Vector3 lossyScale { get { return m_parent is null ? m_scale : Vector3.Scale(m_parent.lossyScale, m_scale); } }
 
         public Vector3 right { get { return rotation * Vector3.right; } }
@@ -147,34 +123,17 @@ namespace UnityEngine
             return m_parent is null ? v : m_parent.TransformPoint(v);
         }
 
-        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
-
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             var v = m_parent is null ? p : m_parent.InverseTransformPoint(p);
             return Div(Quaternion.Inverse(m_rot) * (v - localPosition), m_scale);
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-        public Vector3 TransformVector(Vector3 v) { return TransformPoint(v) - TransformPoint(Vector3.zero); }
-        public Vector3 InverseTransformVector(Vector3 v) { return InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero); }
-
-        public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
-
-        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-        public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
-        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
             var dir = worldPosition - position;
             if (dir.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(dir, worldUp);
         }
-
-        public void Rotate(Vector3 eulers) { m_rot = m_rot * Quaternion.Euler(eulers); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-        public void Translate(Vector3 translation) { position = position + translation; }
 
         internal static Vector3 Div(Vector3 a, Vector3 b)
         {
@@ -184,9 +143,6 @@ namespace UnityEngine
 
     public sealed class RectTransform : Transform
     {
-        public enum Axis { Horizontal = 0, Vertical = 1 }
-        public enum Edge { Left = 0, Right = 1, Top = 2, Bottom = 3 }
-
         internal Vector2 m_anchorMin = new Vector2(0.5f, 0.5f), m_anchorMax = new Vector2(0.5f, 0.5f);
         internal Vector2 m_pivot = new Vector2(0.5f, 0.5f), m_sizeDelta = new Vector2(100f, 100f), m_anchored;
 
@@ -197,12 +153,6 @@ namespace UnityEngine
         public Vector2 pivot { get { return m_pivot; } set { m_pivot = value; } }
         public Vector2 sizeDelta { get { return m_sizeDelta; } set { m_sizeDelta = value; } }
         public Vector2 anchoredPosition { get { return m_anchored; } set { m_anchored = value; } }
-
-        public Vector3 anchoredPosition3D
-        {
-            get { return new Vector3(m_anchored.x, m_anchored.y, m_pos.z); }
-            set { m_anchored = new Vector2(value.x, value.y); m_pos.z = value.z; }
-        }
 
         public Vector2 offsetMin
         {
@@ -243,11 +193,7 @@ namespace UnityEngine
             {
                 Vector2 size;
                 var canvas = ScreenCanvas;
-                if (canvas != null)
-                {
-                    float s = canvas.scaleFactor > 0f ? canvas.scaleFactor : 1f;
-                    size = Player.ScreenSize / s;
-                }
+                if (canvas != null) size = Player.ScreenSize;
                 else
                 {
                     var ps = m_parent is RectTransform pr ? pr.rect.size : Vector2.zero;
@@ -284,28 +230,6 @@ namespace UnityEngine
             }
         }
 
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            var ps = m_parent is RectTransform pr ? pr.rect.size : Vector2.zero;
-            if (axis == Axis.Horizontal) m_sizeDelta.x = size - ps.x * (m_anchorMax.x - m_anchorMin.x);
-            else m_sizeDelta.y = size - ps.y * (m_anchorMax.y - m_anchorMin.y);
-        }
-
-        public void GetLocalCorners(Vector3[] fourCornersArray)
-        {
-            var r = rect;
-            fourCornersArray[0] = new Vector3(r.x, r.y, 0f);
-            fourCornersArray[1] = new Vector3(r.x, r.y + r.height, 0f);
-            fourCornersArray[2] = new Vector3(r.x + r.width, r.y + r.height, 0f);
-            fourCornersArray[3] = new Vector3(r.x + r.width, r.y, 0f);
-        }
-
-        public void GetWorldCorners(Vector3[] fourCornersArray)
-        {
-            GetLocalCorners(fourCornersArray);
-            for (int i = 0; i < 4; i++) fourCornersArray[i] = TransformPoint(fourCornersArray[i]);
-        }
-
         internal override void CopyLocal(Transform src)
         {
             base.CopyLocal(src);
@@ -320,7 +244,6 @@ namespace UnityEngine
 
     public class UnityException : Exception
     {
-        public UnityException() { }
         public UnityException(string message) : base(message) { }
     }
 }
