@@ -30,8 +30,6 @@ namespace UnityEngine.EventSystems
 
         [SerializeField] List<Entry> m_Delegates;
 
-        protected EventTrigger() { }
-
         public List<Entry> triggers
         {
             get { return m_Delegates ?? (m_Delegates = new List<Entry>()); }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvent / UnityEvent<T0> with
-// runtime listeners (AddListener, RemoveListener, RemoveAllListeners, Invoke) as Unity runs them.
+// runtime listeners (AddListener, RemoveAllListeners, Invoke) as Unity runs them.
 using System;
 using System.Collections.Generic;
 
@@ -32,8 +32,6 @@ namespace UnityEngine.Events
 
         internal void AddCall(Delegate call) { if (call != null) Listeners.Add(call); }
 
-        internal void RemoveCall(Delegate call) { if (call != null) Listeners.RemoveAll(d => d.Equals(call)); }
-
         public void RemoveAllListeners() { Listeners.Clear(); }
 
         // Listeners added or removed while invoking take effect on the next Invoke, as in Unity.
@@ -52,11 +50,7 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
-        public UnityEvent() { }
-
         public void AddListener(UnityAction call) { AddCall(call); }
-
-        public void RemoveListener(UnityAction call) { RemoveCall(call); }
 
         public void Invoke()
         {
@@ -68,8 +62,6 @@ namespace UnityEngine.Events
     public abstract class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { AddCall(call); }
-
-        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
 
         public void Invoke(T0 arg0)
         {

@@ -1,6 +1,6 @@
-// Stand-in for UnityEngine.UI: Graphic, MaskableGraphic, Image, RawImage, Text, Selectable,
+// Stand-in for UnityEngine.UI: Graphic, MaskableGraphic, Image, RawImage, Text,
 // Button, InputField and CanvasScaler. They carry state only (nothing is drawn); a pointer click
-// on an interactable Button invokes onClick, setting InputField.text raises onValueChanged, and
+// on an active Button invokes onClick, setting InputField.text raises onValueChanged, and
 // SetNativeSize sizes the RectTransform from the sprite or texture as Unity does.
 using System;
 using UnityEngine.Events;
@@ -14,14 +14,7 @@ namespace UnityEngine.UI
         static Material s_DefaultUI;
         static Texture2D s_WhiteTexture;
 
-        [SerializeField] protected Material m_Material;
-        [SerializeField] Color m_Color = Color.white;
-        [SerializeField] bool m_RaycastTarget = true;
-
-        public static Material defaultGraphicMaterial
-        {
-            get { return s_DefaultUI ? s_DefaultUI : (s_DefaultUI = new Material(Shader.Find("UI/Default")) { name = "Default UI Material" }); }
-        }
+        [SerializeField] Material m_Material;
 
         // Unity's Texture2D.whiteTexture: what a Graphic shows when it has no texture of its own.
         static Texture2D WhiteTexture
@@ -37,20 +30,21 @@ namespace UnityEngine.UI
             }
         }
 
-        public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-        public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
+        public virtual Color color { get; set; } = Color.white;
+        public virtual bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
 
-        public virtual Material defaultMaterial { get { return defaultGraphicMaterial; } }
         public virtual Material material
         {
-            get { return m_Material != null ? m_Material : defaultMaterial; }
+            get
+            {
+                if (m_Material != null) return m_Material;
+                return s_DefaultUI ? s_DefaultUI : (s_DefaultUI = new Material(Shader.Find("UI/Default")) { name = "Default UI Material" });
+            }
             set { m_Material = value; }
         }
         // No IMaterialModifier (Mask) exists here, so the rendered material is the material.
         public virtual Material materialForRendering { get { return material; } }
-
-        public virtual Texture mainTexture { get { return WhiteTexture; } }
 
         // The texture of material, else white: Unity's fallback for Image and RawImage.
         protected Texture MaterialOrWhite()
@@ -73,44 +67,31 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        [SerializeField] Sprite m_Sprite;
-
-        public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
-
-        public override Texture mainTexture { get { return m_Sprite != null ? m_Sprite.texture : MaterialOrWhite(); } }
+        public Sprite sprite { get; set; }
 
         // Size in canvas units: sprite pixels scaled by the reference 100 pixels per unit.
         public override void SetNativeSize()
         {
-            if (m_Sprite == null) return;
-            float ppu = m_Sprite.pixelsPerUnit / 100f;
-            SetSize(m_Sprite.rect.width / ppu, m_Sprite.rect.height / ppu);
+            if (sprite == null) return;
+            float ppu = sprite.pixelsPerUnit / 100f;
+            SetSize(sprite.rect.width / ppu, sprite.rect.height / ppu);
         }
     }
 
     public class RawImage : MaskableGraphic
     {
-        [SerializeField] Texture m_Texture;
-        [SerializeField] Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
-
-        public Texture texture { get { return m_Texture; } set { m_Texture = value; } }
-        public Rect uvRect { get { return m_UVRect; } set { m_UVRect = value; } }
-
-        public override Texture mainTexture { get { return m_Texture != null ? m_Texture : MaterialOrWhite(); } }
+        public Texture texture { get; set; }
 
         public override void SetNativeSize()
         {
-            var tex = mainTexture;
-            if (tex == null) return;
-            SetSize(Mathf.RoundToInt(tex.width * m_UVRect.width), Mathf.RoundToInt(tex.height * m_UVRect.height));
+            var tex = texture != null ? texture : MaterialOrWhite();
+            SetSize(tex.width, tex.height);
         }
     }
 
     public class Text : MaskableGraphic
     {
-        [SerializeField] protected string m_Text = string.Empty;
-        [SerializeField] Font m_Font;
-        [SerializeField] float m_LineSpacing = 1f;
+        string m_Text = string.Empty;
 
         public virtual string text
         {
@@ -118,84 +99,52 @@ namespace UnityEngine.UI
             set { m_Text = value ?? string.Empty; }
         }
 
-        public Font font { get { return m_Font; } set { m_Font = value; } }
-        public float lineSpacing { get { return m_LineSpacing; } set { m_LineSpacing = value; } }
+        public Font font { get; set; }
+        public float lineSpacing { get; set; } = 1f;
     }
 
-    public class Selectable : UIBehaviour
-    {
-        [SerializeField] bool m_Interactable = true;
-
-        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-
-        public virtual bool IsInteractable() { return m_Interactable; }
-    }
-
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : UIBehaviour, IPointerClickHandler
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent { }
 
-        [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-
-        public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
-
-        void Press()
-        {
-            if (!IsActive() || !IsInteractable()) return;
-            m_OnClick.Invoke();
-        }
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left) return;
-            Press();
+            if (IsActive()) onClick.Invoke();
         }
-
-        public virtual void OnSubmit(BaseEventData eventData) { Press(); }
     }
 
-    public class InputField : Selectable
+    public class InputField : UIBehaviour
     {
         [Serializable]
         public class OnChangeEvent : UnityEvent<string> { }
 
-        [SerializeField] protected string m_Text = string.Empty;
-        [SerializeField] int m_CharacterLimit;
-        [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
+        string m_Text = string.Empty;
 
-        public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+        public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
 
-        public int characterLimit { get { return m_CharacterLimit; } set { m_CharacterLimit = Math.Max(0, value); } }
-
-        // As Unity's single-line field: nulls, line breaks and tabs are dropped, the character limit
-        // applied, and onValueChanged raised with the new text.
+        // As Unity's single-line field: nulls, line breaks and tabs are dropped, and onValueChanged
+        // raised with the new text.
         public string text
         {
             get { return m_Text; }
             set
             {
                 if (m_Text == value) return;
-                value = (value ?? "").Replace("\0", "").Replace("\n", "").Replace("\t", "");
-                m_Text = m_CharacterLimit > 0 && value.Length > m_CharacterLimit ? value.Substring(0, m_CharacterLimit) : value;
-                m_OnValueChanged?.Invoke(m_Text);
+                m_Text = (value ?? "").Replace("\0", "").Replace("\n", "").Replace("\t", "");
+                onValueChanged?.Invoke(m_Text);
             }
         }
     }
 
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public enum ScreenMatchMode { MatchWidthOrHeight = 0, Expand = 1, Shrink = 2 }
+        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize }
 
-        [SerializeField] ScaleMode m_UiScaleMode = ScaleMode.ConstantPixelSize;
-        [SerializeField] Vector2 m_ReferenceResolution = new Vector2(800, 600);
-        [SerializeField] ScreenMatchMode m_ScreenMatchMode = ScreenMatchMode.MatchWidthOrHeight;
-        [SerializeField] float m_MatchWidthOrHeight;
-
-        public ScaleMode uiScaleMode { get { return m_UiScaleMode; } set { m_UiScaleMode = value; } }
-        public Vector2 referenceResolution { get { return m_ReferenceResolution; } set { m_ReferenceResolution = value; } }
-        public ScreenMatchMode screenMatchMode { get { return m_ScreenMatchMode; } set { m_ScreenMatchMode = value; } }
-        public float matchWidthOrHeight { get { return m_MatchWidthOrHeight; } set { m_MatchWidthOrHeight = value; } }
+        public ScaleMode uiScaleMode { get; set; }
+        public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
+        public float matchWidthOrHeight { get; set; }
     }
 }
