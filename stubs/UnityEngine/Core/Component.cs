@@ -17,10 +17,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return m_go is null ? default(T) : m_go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return m_go?.GetComponent(type); }
-        public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return m_go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return m_go.GetComponentInParent<T>(); }
 
         internal override void DestroyNow()
         {

@@ -156,17 +156,6 @@ namespace UnityEngine
                 if (includeInactive || ch.gameObject.m_active) ch.gameObject.CollectInChildren(list, includeInactive);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; !(t is null); t = t.m_parent)
-                if (t.gameObject.ActiveChain)
-                {
-                    var c = t.gameObject.GetComponent<T>();
-                    if (c != null) return c;
-                }
-            return default(T);
-        }
-
         // MonoBehaviours of this object and its children, in hierarchy order.
         internal List<MonoBehaviour> CollectBehaviours()
         {
