@@ -49,7 +49,7 @@ namespace UnityEngine
     public class Material : Object
     {
         private Dictionary<string, float> m_Floats = new Dictionary<string, float>();
-        private Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
+        // Colours and vectors share storage in Unity, so each is readable as the other.
         private Dictionary<string, Vector4> m_Vectors = new Dictionary<string, Vector4>();
         private Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
 
@@ -63,7 +63,6 @@ namespace UnityEngine
             name = source.name;
             shader = source.shader;
             m_Floats = new Dictionary<string, float>(source.m_Floats);
-            m_Colors = new Dictionary<string, Color>(source.m_Colors);
             m_Vectors = new Dictionary<string, Vector4>(source.m_Vectors);
             m_Textures = new Dictionary<string, Texture>(source.m_Textures);
         }
@@ -90,36 +89,21 @@ namespace UnityEngine
             return m_Floats.TryGetValue(name, out f) ? f : 0f;
         }
 
-        // Colours and vectors share storage in Unity, so each is readable as the other.
-        public void SetColor(string name, Color value)
-        {
-            m_Colors[name] = value;
-            m_Vectors.Remove(name);
-        }
+        public void SetColor(string name, Color value) { m_Vectors[name] = value; }
 
         // A colour never set reads as white, the usual default of shader colour properties.
         public Color GetColor(string name)
         {
-            Color c;
             Vector4 v;
-            if (m_Colors.TryGetValue(name, out c)) return c;
-            if (m_Vectors.TryGetValue(name, out v)) return v;
-            return Color.white;
+            return m_Vectors.TryGetValue(name, out v) ? (Color)v : Color.white;
         }
 
-        public void SetVector(string name, Vector4 value)
-        {
-            m_Vectors[name] = value;
-            m_Colors.Remove(name);
-        }
+        public void SetVector(string name, Vector4 value) { m_Vectors[name] = value; }
 
         public Vector4 GetVector(string name)
         {
-            Color c;
             Vector4 v;
-            if (m_Vectors.TryGetValue(name, out v)) return v;
-            if (m_Colors.TryGetValue(name, out c)) return c;
-            return Vector4.zero;
+            return m_Vectors.TryGetValue(name, out v) ? v : Vector4.zero;
         }
 
         public void SetTexture(string name, Texture value) { m_Textures[name] = value; }
