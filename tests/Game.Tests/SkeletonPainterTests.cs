@@ -19,12 +19,7 @@ namespace Game.Tests
 
         SkeletonAnimationPainter Build()
         {
-            Player.ScreenSize = new Vector2(128, 128);
-            var cam = new GameObject("cam").AddComponent<Camera>();
-            cam.orthographic = true;
-            cam.orthographicSize = 0.64f;
-            cam.transform.position = new Vector3(0, 0, -10);
-            Player.MainCamera = cam;
+            PixelCamera(128);
 
             page = new Texture2D(128, 64) { name = "skel" };
             for (int y = 0; y < 64; y++)

@@ -26,6 +26,20 @@ namespace Game.Tests
         {
             Player.Reset();
         }
+
+        /// <summary>
+        /// A square screen of that many pixels over an orthographic main camera at the origin,
+        /// one screen pixel per 0.01 world unit.
+        /// </summary>
+        protected static void PixelCamera(int pixels)
+        {
+            Player.ScreenSize = new Vector2(pixels, pixels);
+            var cam = new GameObject("cam").AddComponent<Camera>();
+            cam.orthographic = true;
+            cam.orthographicSize = pixels / 200f;
+            cam.transform.position = new Vector3(0, 0, -10);
+            Player.MainCamera = cam;
+        }
     }
 
     /// <summary>

@@ -12,12 +12,7 @@ namespace Game.Tests
         // canvas pixel of a 64x64 painter at the origin, so screen points are pixel coordinates.
         static TexturePainterManager Canvas(PT type, bool particles, params Color[] pens)
         {
-            Player.ScreenSize = new Vector2(64, 64);
-            var cam = new GameObject("cam").AddComponent<Camera>();
-            cam.orthographic = true;
-            cam.orthographicSize = 0.32f;
-            cam.transform.position = new Vector3(0, 0, -10);
-            Player.MainCamera = cam;
+            PixelCamera(64);
             var m = new GameObject("painter").AddComponent<TexturePainterManager>();
             m.CanvasSize = new Vector2(64, 64);
             m.PenColors = pens;
