@@ -40,6 +40,7 @@ public class MoreGameButtonScript : MonoBehaviour
         listener.OnUnityClick.RemoveAllListeners();
         listener.OnUnityClick.AddListener(() =>
         {
+            go.GetComponent<IconScript>().OnClicked();
             if (OnClick != null)
             {
                 OnClick();

@@ -40,7 +40,7 @@ namespace Game.Tests
             Player.Run(16);
 
             var files = Directory.GetFiles(CacheDir).Select(Path.GetFileName).OrderBy(f => f, System.StringComparer.Ordinal);
-            Assert.Equal(new[] { "icon1.png", "icon1_low.png", "icon2.png", "icon2_low.png", "icon3.png", "icon3_low.png" }, files);
+            Assert.Equal(new[] { "banner1.png", "banner2.png", "icon1.png", "icon1_low.png", "icon2.png", "icon2_low.png", "icon3.png", "icon3_low.png" }, files);
             Assert.Equal(1, Count("/promote_app/more/icon_info/v1"));
             var icon = pm.GetRandomIcon();
             Assert.True(icon.icon);

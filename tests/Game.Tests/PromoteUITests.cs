@@ -32,9 +32,7 @@ namespace Game.Tests
         [Fact]
         public void PanelOpensWithTheServerListsAndCloseCallsBack()
         {
-            var pm = PromoteManager.Instance;
-            Player.Run(0.5f);
-            pm.GetBanners();
+            PromoteManager.Instance.GetRandomIcon();
             Player.Run(16);
             var panel = NewPanel();
             panel.OpenP1(false, null, null, null);
@@ -48,6 +46,7 @@ namespace Game.Tests
             Assert.Contains("moregame_butt_main_entry", Queued());
 
             Click(button.en);
+            Assert.Contains("\"actionType\":\"click\",\"adSource\":\"moregame\",\"adShowType\":\"moregame_butt_main_entry\"", Queued());
             Player.Run(1.5f);
             Assert.False(button.gameObject.activeSelf);
             Assert.Equal(Vector2.zero, panel.P2.anchoredPosition);
@@ -93,8 +92,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WithoutImagesTheButtonOpensTheDefaultUrl()
+        public void WithoutDataTheButtonOpensTheDefaultUrl()
         {
+            Host.PromotionEnabled = false;
             PromoteManager.Instance.GetRandomIcon();
             Player.Run(0.5f);
             Player.ScreenSize = new Vector2(1080, 1920);
@@ -151,6 +151,15 @@ namespace Game.Tests
             Assert.Equal(new Vector2(882.5f, 1840), rect.rect.size);
             Click(rect.GetComponent<InterstitialUIScript>().close);
             Player.Run(1);
+
+            // A server with no ad to offer answers ifAdOpen false: nothing opens.
+            File.WriteAllText(Host.DataDir + "/promote/interstitial.json", "{\"act\":1,\"msg\":\"ok\",\"candidates\":[]}");
+            Object.DestroyImmediate(pm.gameObject);
+            pm = PromoteManager.Instance;
+            Player.Run(0.5f);
+            Assert.Null(pm.GetInterstitialInfo());
+            panel.OpenInterstitial();
+            Assert.Empty(Object.FindObjectsOfType<InterstitialUIScript>());
             Assert.Empty(Player.Exceptions);
         }
 

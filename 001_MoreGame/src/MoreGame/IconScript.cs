@@ -39,6 +39,8 @@ namespace MoreGame
             if (mGetTextureAction != null)
             {
                 var dm = mGetTextureAction();
+                if (dm == null)
+                    return;
                 PromoteManager.Instance.ReportAd(dm.packageName, "click", dm.textureId, "moregame", "moregame_butt_main_entry", "moregame_1");
             }
         }

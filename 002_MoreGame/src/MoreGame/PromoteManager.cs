@@ -136,6 +136,10 @@ namespace MoreGame
 
 		public List<DisplayModel> GetBanners()
 		{
+			if (mMoreGameData == null)
+			{
+				return null;
+			}
 			var banners = new List<DisplayModel>();
 			// At most five banners are returned, even if the server sends more.
 			var size = Mathf.Min(5, mMoreGameData.appBannerData.Count);
@@ -162,6 +166,10 @@ namespace MoreGame
 
 		public List<DisplayModel> GetTables()
 		{
+			if (mMoreGameData == null)
+			{
+				return null;
+			}
 			var tables = new List<DisplayModel>();
 			var size = mMoreGameData.appTableData.Count;
 			for (int i = 0; i < size; ++ i)
@@ -624,6 +632,9 @@ namespace MoreGame
 							if (t.act == 1)
 							{
 								mMoreGameData = t.data;
+								// Requests the banner and list images now, so the first tap finds them.
+								mMoreGameData.appBannerData?.ForEach(b => GetTexture(b.banPic, true));
+								mMoreGameData.appTableData?.ForEach(b => GetTexture(b.icon, true));
 							}
 						}
 					);
@@ -643,7 +654,7 @@ namespace MoreGame
 						}),
 						(request, t) =>
 						{
-							if (t.act == 1)
+							if (t.act == 1 && t.data.ifAdOpen)
 							{
 								mInterstitialData = t.data;
 							}
