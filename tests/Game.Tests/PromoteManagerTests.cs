@@ -26,6 +26,9 @@ namespace Game.Tests
         }
 
         protected static string CacheDir => Application.persistentDataPath + "/more_game";
+
+        // The icon picks draw from every cached image; without the more-game lists only entry icons are cached.
+        protected void WithoutMoreGameLists() => File.WriteAllText(Host.DataDir + "/promote/more_game.json", "{\"act\":0}");
     }
 
     public class PromoteManagerTests : PromoteServerEnv
@@ -35,12 +38,13 @@ namespace Game.Tests
         [Fact]
         public void EntryIconsAreCachedOnDiskAndGivenWithTheirLinks()
         {
+            WithoutMoreGameLists();
             var pm = PromoteManager.Instance;
             Assert.True(Player.RunUntil(() => pm.IsEntryDataReady, 1));
             Player.Run(16);
 
             var files = Directory.GetFiles(CacheDir).Select(Path.GetFileName).OrderBy(f => f, System.StringComparer.Ordinal);
-            Assert.Equal(new[] { "banner1.png", "banner2.png", "icon1.png", "icon1_low.png", "icon2.png", "icon2_low.png", "icon3.png", "icon3_low.png" }, files);
+            Assert.Equal(new[] { "icon1.png", "icon1_low.png", "icon2.png", "icon2_low.png", "icon3.png", "icon3_low.png" }, files);
             Assert.Equal(1, Count("/promote_app/more/icon_info/v1"));
             var icon = pm.GetRandomIcon();
             Assert.True(icon.icon);

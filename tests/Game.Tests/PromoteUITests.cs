@@ -166,6 +166,7 @@ namespace Game.Tests
         [Fact]
         public void PromotedIconOpensItsLinkOncePerSixtyFrames()
         {
+            WithoutMoreGameLists();
             var pm = PromoteManager.Instance;
             Player.Run(16);
             var go = new GameObject("icon", typeof(RectTransform));
