@@ -53,7 +53,7 @@ public class GameSettingPanelScript : MonoBehaviour
     Canvas mRenderCanvas;
     /// <summary>
     /// Show may be called after Awake has already looked up storeBtn, so the purchased badge is set
-    /// again here with the current isPurchased value.
+    /// again here with the current isPurchased value and orientation.
     /// </summary>
     public void Show(bool isLandscape,
                      Canvas renderCanvas,
@@ -91,6 +91,8 @@ public class GameSettingPanelScript : MonoBehaviour
             // The store button's third child must be an Image, or GetChild(2) throws.
             purchasedIcon = storeBtn.transform.GetChild(2).GetComponent<Image>();
             purchasedIcon.gameObject.SetActive(mIsPurchased);
+            purchasedIcon.sprite = Resources.Load<Sprite>(string.Format("imgs/purchased_{0}_{1}", mIsLandscape ? "l" : "p", I18N.isChinese ? "zh" : "en"));
+            purchasedIcon.SetNativeSize();
         }
         StartCoroutine(Open(tran));
     }
@@ -196,7 +198,7 @@ public class GameSettingPanelScript : MonoBehaviour
         }
         RegisterEvent();
         // Awake runs before Show, so mIsPurchased and mIsLandscape are still false here. The badge
-        // starts hidden with the portrait sprite until Show sets it again.
+        // starts hidden with the portrait sprite until Show sets it for its orientation.
         if (storeBtn)
         {
             purchasedIcon = storeBtn.transform.GetChild(2).GetComponent<Image>();

@@ -46,6 +46,7 @@ namespace Game.Tests
             Assert.Equal("Music", Button("music").GetChild(1).GetComponent<Text>().text);
             Assert.Equal("facebook", Button("follow").GetChild(0).GetComponent<Image>().sprite.name);
             Assert.True(Button("store").GetChild(2).gameObject.activeSelf);
+            Assert.Equal("purchased_l_en", Button("store").GetChild(2).GetComponent<Image>().sprite.name);
             var icon = Button("music").GetChild(2).GetComponent<Image>();
 
             Click("music");
