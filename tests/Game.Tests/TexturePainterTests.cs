@@ -174,6 +174,8 @@ namespace Game.Tests
         {
             var m = Canvas(PT.None, false, Color.white);
             m.SourceTex = Solid(64, 64, Color.green);
+            // Set before the first brush exists: the brush's new canvas starts with it.
+            m.CanvasColor = Color.red;
             foreach (var type in new[] { PT.GlitterLine, PT.Scribble, PT.Spray, PT.SequenceImage })
             {
                 m.PType = type;
@@ -183,6 +185,7 @@ namespace Game.Tests
                 Assert.Same(m.CanvasMat, m.GetComponent<MeshRenderer>().sharedMaterial);
                 Player.Tick(0.02f);
             }
+            Assert.Equal(Color.red, Px(m.Rt, 32, 5));
             m.PenTexs = new Texture[] { Solid(4, 4, Color.blue), Solid(4, 4, Color.yellow) };
             Stroke(m, 2, 32, 62, 32);
             var canvas = Texture2DIO.RenderTextureToTexture2D(m.Rt);

@@ -622,6 +622,7 @@ namespace SkeletonPainter {
             _iPainter.SortingLayerName = sortingLayerName;
             _iPainter.SortingOrder = sortingOrder;
             _iPainter.CanvasSize = canvasSize;
+            _iPainter.CanvasColor = canvasColor;
             _iPainter.CullMode = cullMode;
             _iPainter.Rt = rt;
             _iPainter.CanvasMat = canvasMat;
