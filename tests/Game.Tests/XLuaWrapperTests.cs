@@ -88,6 +88,7 @@ namespace Game.Tests
             go.SetActive(false);
             var console = go.AddComponent<ConsoleLogWindow>();
             console.panelGo = new GameObject("panel");
+            console.contentGo = new GameObject("content");
             console.clearBtn = new GameObject("clear").AddComponent<Button>();
             console.closeBtn = new GameObject("close").AddComponent<Button>();
             go.SetActive(true);
@@ -99,6 +100,9 @@ namespace Game.Tests
             Assert.Contains("LUA: hello from lua", ConsoleLogWindow.m_logEntries);
             Assert.Equal(LogType.Error, ConsoleLogWindow.m_logTypeEntries[ConsoleLogWindow.m_logEntries.IndexOf("broken")]);
             Assert.True(console.panelGo.activeSelf);
+            var lines = console.contentGo.GetComponentsInChildren<Text>();
+            Assert.Equal(new[] { "LUA: hello from lua", "broken" }, System.Array.ConvertAll(lines, t => t.text));
+            Assert.Equal(new[] { Color.white, Color.red }, System.Array.ConvertAll(lines, t => t.color));
             Assert.Equal(new object[] { true, 2L }, Lua("return CS.UnityEngine.GameObject.Find('console'):GetComponent(typeof(CS.ConsoleLogWindow)).m_IsVisible, CS.ConsoleLogWindow.m_logEntries.Count"));
 
             Click(console.closeBtn.gameObject);
@@ -106,6 +110,8 @@ namespace Game.Tests
             Click(console.clearBtn.gameObject);
             Assert.Empty(ConsoleLogWindow.m_logEntries);
             Assert.Empty(ConsoleLogWindow.m_logTypeEntries);
+            Player.Tick();
+            Assert.Equal(0, console.contentGo.transform.childCount);
         }
 
         [Fact]

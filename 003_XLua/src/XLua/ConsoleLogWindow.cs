@@ -4,7 +4,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// In-game log console: keeps every line the application logs, with its type, while it is
-/// enabled; its panel shows or hides, and its buttons clear the lines or close the panel.
+/// enabled, and shows each as a Text under contentGo; its panel shows or hides, and its buttons
+/// clear the lines or close the panel.
 /// </summary>
 public class ConsoleLogWindow : MonoBehaviour
 {
@@ -48,12 +49,26 @@ public class ConsoleLogWindow : MonoBehaviour
     {
         m_logEntries.Add(condition);
         m_logTypeEntries.Add(type);
+        if (contentGo)
+        {
+            var line = new GameObject("line").AddComponent<Text>();
+            line.transform.SetParent(contentGo.transform, false);
+            line.text = condition;
+            line.color = type == LogType.Log ? Color.white : type == LogType.Warning ? Color.yellow : Color.red;
+        }
     }
 
     void Clear()
     {
         m_logEntries.Clear();
         m_logTypeEntries.Clear();
+        if (contentGo)
+        {
+            for (int i = 0; i < contentGo.transform.childCount; i++)
+            {
+                Destroy(contentGo.transform.GetChild(i).gameObject);
+            }
+        }
     }
 
     public void SetVisible(bool visible)
