@@ -1,3 +1,5 @@
+// Stand-in for an outside safe-area asset for Unity (Crystal.SafeArea), with the members the
+// generated wrapper calls.
 using UnityEngine;
 
 namespace Crystal
