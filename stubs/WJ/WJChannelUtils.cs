@@ -1,5 +1,6 @@
 // Stand-in for the WJ platform SDK's WJChannelUtils (per-channel answers) and its CBMyAction enum
-// (native action ids for WJUtils.CallAction_*). The language comes from WJUtils.Settings.
+// (native action ids for WJUtils.CallAction_*). The language and the forced free item come from
+// WJUtils.Settings.
 using System;
 using UnityEngine;
 
@@ -13,7 +14,7 @@ public static class WJChannelUtils
             ? lang : SystemLanguage.English;
     }
 
-    public static bool IsForceGetFreeItem() { return false; }
+    public static bool IsForceGetFreeItem() { return WJUtils.Settings.ForceGetFreeItem; }
 }
 
 // The real ids are the device SDK's; the stand-in only needs distinct values.

@@ -30,7 +30,7 @@ public static class WJUtils
     public static class Settings
     {
         static string s_channel, s_device, s_lang;
-        static bool? s_network, s_videoReady, s_videoRewards;
+        static bool? s_network, s_videoReady, s_videoRewards, s_forceFreeItem;
 
         public static readonly Dictionary<int, string> RemoteConfig = new Dictionary<int, string>();
 
@@ -42,11 +42,12 @@ public static class WJUtils
         public static bool RewardVideoReady { get { return s_videoReady ?? Flag("UNITY_STUB_VIDEO_READY", false); } set { s_videoReady = value; } }
         // Whether a played video is watched to the end (rewarded=1, key unlocked) or closed early (0).
         public static bool RewardVideoRewards { get { return s_videoRewards ?? true; } set { s_videoRewards = value; } }
+        public static bool ForceGetFreeItem { get { return s_forceFreeItem ?? Flag("UNITY_STUB_FORCE_FREE_ITEM", false); } set { s_forceFreeItem = value; } }
 
         public static void Restore()
         {
             s_channel = s_device = s_lang = null;
-            s_network = s_videoReady = s_videoRewards = null;
+            s_network = s_videoReady = s_videoRewards = s_forceFreeItem = null;
             RemoteConfig.Clear();
         }
 

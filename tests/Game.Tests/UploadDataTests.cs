@@ -24,6 +24,7 @@ namespace Game.Tests
         public override void Dispose()
         {
             Application.logMessageReceived -= OnLog;
+            WJUtils.Settings.Restore();
             base.Dispose();
         }
 
@@ -51,6 +52,14 @@ namespace Game.Tests
             Assert.Equal(Application.version.Replace(".", "") + "0", (string)install["configVersion"]);
             Assert.All(new[] { "language", "os" }, k => Assert.False(string.IsNullOrEmpty((string)install[k])));
             Assert.All(Host.Requests, r => Assert.Equal("drawing-api.example", r.Host));
+
+            // A new helper on the TOUTIAO channel with the free item forced sends the config's version.
+            WJUtils.Settings.Channel = "TOUTIAO";
+            WJUtils.Settings.ForceGetFreeItem = true;
+            UnityEngine.Object.DestroyImmediate(UploadDataHelper.GetInstance().gameObject);
+            UploadDataHelper.Init();
+            Settle();
+            Assert.Equal("1500", (string)JObject.Parse(Host.InstallLogs[1])["configVersion"]);
         }
 
         [Fact]
