@@ -27,6 +27,9 @@ namespace Game.Tests
 
         protected static string CacheDir => Application.persistentDataPath + "/more_game";
 
+        // The cached file of one of the server's images.
+        protected static string Cached(string image) => CacheDir + "/" + ServerHost.Md5Hex("https://gamepromote.example/images/" + image) + ".png";
+
         // The icon picks draw from every cached image; without the more-game lists only entry icons are cached.
         protected void WithoutMoreGameLists() => File.WriteAllText(Host.DataDir + "/promote/more_game.json", "{\"act\":0}");
     }
@@ -43,8 +46,8 @@ namespace Game.Tests
             Assert.True(Player.RunUntil(() => pm.IsEntryDataReady, 1));
             Player.Run(16);
 
-            var files = Directory.GetFiles(CacheDir).Select(Path.GetFileName).OrderBy(f => f, System.StringComparer.Ordinal);
-            Assert.Equal(new[] { "icon1.png", "icon1_low.png", "icon2.png", "icon2_low.png", "icon3.png", "icon3_low.png" }, files);
+            var files = Directory.GetFiles(CacheDir).OrderBy(f => f, System.StringComparer.Ordinal);
+            Assert.Equal(new[] { "icon1.png", "icon1_low.png", "icon2.png", "icon2_low.png", "icon3.png", "icon3_low.png" }.Select(Cached).OrderBy(f => f, System.StringComparer.Ordinal), files);
             Assert.Equal(1, Count("/promote_app/more/icon_info/v1"));
             var icon = pm.GetRandomIcon();
             Assert.True(icon.icon);
@@ -54,11 +57,11 @@ namespace Game.Tests
 
             // On the next launch a cache entry whose file is gone is dropped from the list.
             Object.DestroyImmediate(pm.gameObject);
-            File.Delete(CacheDir + "/icon1.png");
+            File.Delete(Cached("icon1.png"));
             pm = PromoteManager.Instance;
             var list = PlayerPrefs.GetString("more_game_texs");
-            Assert.DoesNotContain("icon1.png\n", list.Replace("\r", ""));
-            Assert.Contains("icon1_low.png", list);
+            Assert.DoesNotContain("images/icon1.png|", list);
+            Assert.Contains("images/icon1_low.png|", list);
         }
 
         [Fact]
@@ -82,7 +85,7 @@ namespace Game.Tests
             // Once fetched, the images come from the cache folder.
             Player.Run(1);
             Assert.True(pm.GetBanners().All(b => b.banner));
-            Assert.True(File.Exists(CacheDir + "/banner2.png"));
+            Assert.True(File.Exists(Cached("banner2.png")));
         }
 
         [Fact]
@@ -104,7 +107,12 @@ namespace Game.Tests
         public void QueuedReportsReachTheServerSignedInBatchesOfFive()
         {
             var pm = PromoteManager.Instance;
-            for (int i = 0; i < 12; i++) pm.ReportAd("com.example.farm", "show", "banner" + i + ".png", "moregame", "moregame_promotion", "banner_" + i);
+            // Made in a time zone with a half-hour offset.
+            var tz = System.Environment.GetEnvironmentVariable("TZ");
+            System.Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+            System.TimeZoneInfo.ClearCachedData();
+            try { for (int i = 0; i < 12; i++) pm.ReportAd("com.example.farm", "show", "banner" + i + ".png", "moregame", "moregame_promotion", "banner_" + i); }
+            finally { System.Environment.SetEnvironmentVariable("TZ", tz); System.TimeZoneInfo.ClearCachedData(); }
             Assert.Empty(Host.Reports);
 
             Assert.True(Player.RunUntil(() => Host.Reports.Count > 0, 11));
@@ -118,6 +126,7 @@ namespace Game.Tests
             Assert.All(Host.Requests.Where(r => r.Path == "/v2/promo"), r => Assert.Equal("accepted", r.Result));
             var first = JsonUtility.FromJson<ReportRequestModel>(reports[0]);
             Assert.Equal(("com.example.game", "com.example.farm", "banner0.png", "stub-device-0001"), (first.appId, first.promoteAppId, first.pictureId, first.udid));
+            Assert.Equal("+05:30", first.localTimeZone);
             var sign = Host.Requests.First(r => r.Path == "/v2/promo").Headers["sign"];
             Assert.Equal(ServerHost.Md5Hex(reports[0] + "com.example.game"), sign);
             Assert.Equal("", PlayerPrefs.GetString("MORE_GAME_REPORT_EVENT"));

@@ -17,7 +17,7 @@ namespace AssetBundleBrowser
 				string str;
 				if (WriteToString(json, out str))
 				{
-					Directory.CreateDirectory(Path.GetDirectoryName(file_name));
+					Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file_name)));
 					File.WriteAllText(file_name, str, Encoding.UTF8);
 					return true;
 				}

@@ -472,9 +472,8 @@ namespace MoreGame
 				mDownloading.Remove(url);
 			}
 
-			// Files are named by the URL's last segment, so two URLs ending the same share one
-			// file.
-			var name = url.Split('/').Last();
+			// Files are named by the URL's MD5, so two URLs ending the same keep their own file.
+			var name = CryptUtils.Md5(url, Encoding.UTF8) + ".png";
 			var path = SaveImage(t, name);
 			mCachedTextures[url] = path;
 		}
@@ -572,7 +571,7 @@ namespace MoreGame
 				pictureId = pictureId,
 				adLocation = adLocation,
 				localTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
-				localTimeZone = (System.TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.UtcNow).Hours.ToString("+00;-00") + ":00")
+				localTimeZone = DateTime.Now.ToString("zzz")
 			};
 
 			var json = JsonUtility.ToJson(model);

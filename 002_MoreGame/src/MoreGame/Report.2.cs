@@ -26,7 +26,7 @@ namespace MoreGame
 				pictureId = pictureId,
 				adLocation = adLocation,
 				localTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
-				localTimeZone = (TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.UtcNow).Hours.ToString("+00;-00") + ":00")
+				localTimeZone = DateTime.Now.ToString("zzz")
 			};
 
 			var data = JsonUtility.ToJson(model);
