@@ -135,6 +135,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheSameTypeKeepsTheBrushAndNoneRemovesOnlyTheBrush()
+        {
+            var m = Canvas(PT.Line, false, Color.red);
+            var brush = m.Painter;
+            m.InitPainterType(PT.Line);
+            Assert.Same(brush, m.Painter);
+            m.InitPainterType(PT.None);
+            Assert.Null(m.Painter);
+            m.ClickDraw(new Vector3(32, 32, 0), null);
+            Assert.Equal(Color.white, Px(m.Rt, 32, 32));
+            m.PType = PT.Line;
+            m.PType = PT.None;
+            Player.Tick(0.02f);
+            Assert.True(m && m.Painter == null);
+        }
+
+        [Fact]
         public void BucketFillsTheWholeCanvas()
         {
             var m = Canvas(PT.Bucket, true, Color.blue);

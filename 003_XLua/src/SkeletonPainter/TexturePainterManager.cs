@@ -363,7 +363,9 @@ namespace SkeletonPainter {
                     // Any value without a brush class resets the type to None.
                     default:
                         if (_iPainter != null)
-                            Destroy(_iPainter.SelfComponent.gameObject);
+                            Destroy(_iPainter.SelfComponent);
+                        _iPainter = null;
+                        m_inited = false;
                         _pType = PaintTypes.None;
                         break;
                 }
@@ -393,6 +395,7 @@ namespace SkeletonPainter {
             // The current type returns the existing brush unchanged. None or an unknown type
             // removes the brush component and returns null.
             if (_pType == type) return _iPainter; //type already inited
+            _pType = type;
             switch (type) {
                 case PaintTypes.Line:
                     return InitPainterType<LinePainter>();
@@ -408,6 +411,8 @@ namespace SkeletonPainter {
                     return InitPainterType<SprayPainter>();
                 default:
                     if (_iPainter != null) Destroy(_iPainter.SelfComponent);
+                    _iPainter = null;
+                    m_inited = false;
                     return null;
             }
         }
