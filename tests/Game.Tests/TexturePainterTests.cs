@@ -152,6 +152,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APushAfterUndoDropsTheUndoneState()
+        {
+            var m = Canvas(PT.Line, false, Color.red);
+            int undo, redo;
+            m.PushRecording(out undo, out redo);
+            Stroke(m, 2, 32, 62, 32);
+            m.PushRecording(out undo, out redo);
+            m.PopUndoRecording(out undo, out redo);
+            Stroke(m, 32, 2, 32, 62);
+            m.PushRecording(out undo, out redo);
+            Assert.Equal((1, 0), (undo, redo));
+            m.PopUndoRecording(out undo, out redo);
+            Assert.Equal((0, 1), (undo, redo));
+            Assert.Equal(Color.white, Px(m.Rt, 10, 32));
+        }
+
+        [Fact]
         public void BucketFillsTheWholeCanvas()
         {
             var m = Canvas(PT.Bucket, true, Color.blue);
