@@ -519,14 +519,14 @@ namespace SkeletonPainter {
         /// </summary> 
         public void PushRecording(out int undoNum, out int redoNum) {
             // Each call snapshots rt and pMRt as RGB24 Texture2D copies. Entries after the cursor
-            // (undone states) are dropped first. At the cap the oldest entry is removed and its
-            // textures are destroyed. Example: with a cap of 3, a fourth push leaves 3
+            // (undone states) are dropped first. At the cap the oldest entries are removed and
+            // their textures are destroyed. Example: with a cap of 3, a fourth push leaves 3
             // entries, cursor 2, undoNum 2.
             while (_renderCache.Count > cursor + 1) {
                 _renderCache[cursor + 1].Destroy();
                 _renderCache.RemoveAt(cursor + 1);
             }
-            if (recordingMaxNum > 0 && _renderCache.Count == recordingMaxNum) {
+            while (recordingMaxNum > 0 && _renderCache.Count >= recordingMaxNum) {
                 CacheNode oldNode = _renderCache[0];         //删除超出的记录
                 _renderCache.RemoveAt(0);
                 oldNode.Destroy();
