@@ -230,6 +230,16 @@ namespace Game.Tests
                 blue |= canvas.GetPixel(x, 32) == Color.blue;
             }
             Assert.True(yellow && blue);
+
+            // One image per 20 px of drag: at x 2, 22 and 42, none between.
+            var pens = m.PenTexs;
+            m = Canvas(PT.SequenceImage, false, Color.white);
+            m.PenTexs = pens;
+            m.ChangeRate = 20f;
+            Stroke(m, 2, 32, 62, 32);
+            Assert.NotEqual(Color.white, Px(m.Rt, 2, 32));
+            Assert.Equal(Color.white, Px(m.Rt, 12, 32));
+            Assert.NotEqual(Color.white, Px(m.Rt, 22, 32));
         }
 
         [Fact]

@@ -75,9 +75,8 @@ namespace SkeletonPainter
                 float damp = Mathf.Min(width, height) * m_drawLerpDamp;
                 m_uv.width = m_canvasSize.x;
                 m_uv.height = m_canvasSize.y;
-                // Drag length builds up across calls, so image changes follow total drag distance
-                // and not the length of a single segment.
-                dragLength += distance;
+                // Drag length builds up step by step and across calls, so image changes follow
+                // total drag distance and not the length of a single segment.
                 for (float l = 0; l < distance; l += damp)
                 {
                     // Once the accumulated length reaches m_changeRate it resets to zero, which
@@ -118,6 +117,7 @@ namespace SkeletonPainter
                             rects.Add(targetRect);
                         }
                     }
+                    dragLength += Mathf.Min(damp, distance - l);
                 }
             }
 
