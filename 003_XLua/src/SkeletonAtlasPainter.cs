@@ -380,9 +380,11 @@ public class SkeletonAtlasPainter : MonoBehaviour {
             skin.FindAttachmentsForSlot(skeleton.FindSlotIndex(slot.Data.Name), attLs);
 
             foreach (var att in attLs) {
-                // This lookup returns null when no utility bone matches the slot's bone, and the
-                // call below then throws on .transform.
+                // A slot whose bone has no utility bone gets no collider, as it gets no painter above.
                 var unSkeletonBone = bones.Find(b => b.bone == slot.Bone);
+                if (unSkeletonBone == null) {
+                    continue;
+                }
                 var polygonCollider = SkeletonUtility.AddBoundingBoxGameObject(skeletonAnimation.Skeleton, skin.Name, slot.Data.Name, att.Name, unSkeletonBone.transform, true);
 
                 if (polygonCollider != null) {
@@ -523,10 +525,10 @@ public class SkeletonAtlasPainter : MonoBehaviour {
                         painter.InitPainterType(m_paintType);
                         // The painter's level comes from the third underscore-separated token of
                         // its object name. Example: "hair_draw_3" gives level 3, a non-numeric
-                        // token stores -1, and a name with fewer than three tokens throws.
+                        // token or a name with fewer than three tokens stores -1.
                         var arrName = painter.gameObject.name.Split('_');
                         int level = -1;
-                        if (int.TryParse(arrName[2], out level)) {
+                        if (arrName.Length > 2 && int.TryParse(arrName[2], out level)) {
                             _listPainters.Add(new PainterNode(painter, region, level));
                         }
                         else {
@@ -647,13 +649,13 @@ public class SkeletonAtlasPainter : MonoBehaviour {
             foreach (var hit in hits) {
                 // Level is read from the third underscore-separated token of the hit box name.
                 // With a name like "arm_box_2" the level is 2, and a name with fewer than three
-                // tokens throws on arrName[2].
+                // tokens gives no level.
                 string boxName = hit.collider.gameObject.name;
                 if (boxName.Contains(boxAffix))
                 {
                     var arrName = boxName.Split('_');
                     int level = -1;
-                    if (int.TryParse(arrName[2], out level))
+                    if (arrName.Length > 2 && int.TryParse(arrName[2], out level))
                     {
                         return level;
                     }
@@ -824,9 +826,9 @@ public class SkeletonAtlasPainter : MonoBehaviour {
 
                 if (!string.IsNullOrEmpty(drawAffix) && region.name.Contains(drawAffix)) {
                     var slot = _skeletonAnimation.skeleton.FindSlot(region.name);
-                    // The painter is found by slot name. Regions without a registered painter
-                    // leave their block transparent.
-                    var node = _listPainters.Find(p => p.painter.name == slot.data.Name);
+                    // The painter is found by slot name. Regions without a slot or a registered
+                    // painter leave their block transparent.
+                    var node = slot == null ? null : _listPainters.Find(p => p.painter.name == slot.data.Name);
                     if (node == null)   //如果找不到对应的槽点的话，就跳出此次循环
                     {
                         continue;

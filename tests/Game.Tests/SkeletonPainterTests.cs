@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Spine;
 using Spine.Unity;
 using UnityEngine;
@@ -12,12 +13,13 @@ namespace Game.Tests
         // a blue "eye" region (32x32 beside it), a white "tail_draw_2" region stored rotated (8x24,
         // 24x8 in the page, left of the disk) and the bounding box "body_box_1" around the disk.
         // A 128x128 screen over a camera 1.28 units high: one screen pixel is one canvas pixel,
-        // the skeleton's origin is at screen (64, 64).
+        // the skeleton's origin is at screen (64, 64). With loose: a "spare_draw_3" region with no
+        // slot, and a box "arm_box_3" on a bone "arm" that the skeleton utility does not follow.
         Texture2D page;
         Material mat;
         SkeletonAnimation anim;
 
-        SkeletonAnimationPainter Build()
+        SkeletonAnimationPainter Build(string body = "body_draw_1", string box = "body_box_1", bool loose = false)
         {
             PixelCamera(128);
 
@@ -29,28 +31,37 @@ namespace Game.Tests
             for (int y = 56; y < 64; y++) for (int x = 96; x < 120; x++) page.SetPixel(x, y, Color.white);
             mat = new Material(Shader.Find("Spine/Skeleton")) { mainTexture = page };
             var atlasPage = new AtlasPage { name = "skel.png", width = 128, height = 64, rendererObject = mat };
-            var body = new AtlasRegion { page = atlasPage, name = "body_draw_1", width = 64, height = 64 };
+            var bodyRegion = new AtlasRegion { page = atlasPage, name = body, width = 64, height = 64 };
             var eye = new AtlasRegion { page = atlasPage, name = "eye", x = 64, width = 32, height = 32 };
             var tail = new AtlasRegion { page = atlasPage, name = "tail_draw_2", x = 96, width = 8, height = 24, rotate = true };
 
             var data = new SkeletonData();
             data.AddBone("root");
-            data.AddSlot("body_draw_1", "root", "body_draw_1");
+            data.AddSlot(body, "root", body);
             data.AddSlot("eye", "root", "eye");
-            data.AddSlot("body_box_1", "root", "body_box_1");
+            data.AddSlot(box, "root", box);
             data.AddSlot("tail_draw_2", "root", "tail_draw_2");
-            data.DefaultSkin.SetAttachment(0, "body_draw_1", new RegionAttachment("body_draw_1") { RendererObject = body });
+            data.DefaultSkin.SetAttachment(0, body, new RegionAttachment(body) { RendererObject = bodyRegion });
             data.DefaultSkin.SetAttachment(1, "eye", new RegionAttachment("eye") { X = 1f, RendererObject = eye });
-            data.DefaultSkin.SetAttachment(2, "body_box_1", new BoundingBoxAttachment("body_box_1") { Vertices = new[] { -.3f, -.3f, .3f, -.3f, .3f, .3f, -.3f, .3f } });
+            data.DefaultSkin.SetAttachment(2, box, new BoundingBoxAttachment(box) { Vertices = new[] { -.3f, -.3f, .3f, -.3f, .3f, .3f, -.3f, .3f } });
             data.DefaultSkin.SetAttachment(3, "tail_draw_2", new RegionAttachment("tail_draw_2") { X = -.45f, RendererObject = tail });
             data.AddAnimation("idle", 1f);
             data.AddAnimation("paint", 1f);
+            var regions = new List<AtlasRegion> { bodyRegion, eye, tail };
+            if (loose)
+            {
+                regions.Add(new AtlasRegion { page = atlasPage, name = "spare_draw_3", x = 64, y = 32, width = 32, height = 32 });
+                data.AddBone("arm", "root");
+                data.AddSlot("arm_box_3", "arm", "arm_box_3");
+                data.DefaultSkin.SetAttachment(4, "arm_box_3", new BoundingBoxAttachment("arm_box_3") { Vertices = new[] { .4f, .4f, .6f, .4f, .6f, .6f } });
+            }
 
             var go = new GameObject("skel");
             anim = go.AddComponent<SkeletonAnimation>();
-            anim.skeletonDataAsset = SkeletonDataAsset.Create(data, SpineAtlasAsset.Create(new Atlas(new List<AtlasPage> { atlasPage }, new List<AtlasRegion> { body, eye, tail })));
+            anim.skeletonDataAsset = SkeletonDataAsset.Create(data, SpineAtlasAsset.Create(new Atlas(new List<AtlasPage> { atlasPage }, regions)));
             anim.Initialize(true);
             go.AddComponent<SkeletonUtility>().SpawnHierarchy();
+            go.GetComponent<SkeletonUtility>().boneComponents.RemoveAll(b => b.boneName == "arm");
 
             var p = go.AddComponent<SkeletonAnimationPainter>();
             // The inspector values a scene would give the component.
@@ -92,6 +103,18 @@ namespace Game.Tests
             Assert.Equal(Color.blue, anim.GetComponentInChildren<SpriteRenderer>().sprite.texture.GetPixel(70, 40));
             Assert.Equal("[BoundingBox]body_box_1", anim.GetComponentInChildren<PolygonCollider2D>().name);
             Assert.False(anim.GetComponent<MeshRenderer>().enabled);
+        }
+
+        [Fact]
+        public void NamesWithoutALevelAndPartsWithoutABoneOrSlotAreLeftOut()
+        {
+            var p = Build("body_draw", "body_box", true);
+            Assert.Equal(-1, p.GetPainterNode("body_draw").level);
+            Assert.Equal("[BoundingBox]body_box", anim.GetComponentsInChildren<PolygonCollider2D>().Single().name);
+            Assert.Equal(-1, p.StartDraw(new Vector3(64, 64, 0)));
+            Texture2D[] atlases, masks;
+            p.CreateAtlases(out atlases, out masks);
+            Assert.Equal(Color.clear, atlases[0].GetPixel(80, 10));
         }
 
         [Fact]
