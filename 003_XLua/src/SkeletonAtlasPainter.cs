@@ -350,6 +350,7 @@ public class SkeletonAtlasPainter : MonoBehaviour {
                         Quaternion.Euler(0f, 0f, region.rotate ? (att.rotation - 90f) : (att.rotation)),
                         new Vector3(att.ScaleX, att.ScaleY, 1f)
                     );
+                    DestroyImmediate(maskTex);
                 }
                 else {
                     CreateSpriteRenderer(
@@ -887,6 +888,7 @@ public class SkeletonAtlasPainter : MonoBehaviour {
                     }
 
                     RenderTexture.active = null;
+                    DestroyImmediate(maskTex);
                 } else {
                     var spriteTex = region.ToTexture(TextureFormat.ARGB32, false);
                     if (!region.rotate) {
@@ -897,6 +899,7 @@ public class SkeletonAtlasPainter : MonoBehaviour {
                         var colors = spriteTex.GetPixels32();
                         tmpAtlas.SetPixels32(region.x, tmpAtlas.height - region.y - region.width, region.height, region.width, colors);
                     }
+                    DestroyImmediate(spriteTex);
                 }
                 // Apply runs once per region. This is correct but repeats the texture upload for
                 // every region.
