@@ -19,7 +19,7 @@ namespace SkeletonPainter
             if (camera == null)
                 camera = Camera.main;
             Vector3 hitUVPos = SpriteHitPoint2UV(camera.ScreenToWorldPoint(screenPos));
-            if (m_uv.Contains(hitUVPos))
+            if (new Rect(0, 0, 1, 1).Contains(hitUVPos))
             {
                 // A click starts a new drag, so the distance counted toward the next image change
                 // starts again from zero.

@@ -384,7 +384,8 @@ namespace SkeletonPainter
                 camera = Camera.main;
             }
             Vector3 paintPos = SpriteHitPoint2UV(camera.ScreenToWorldPoint(screenPos));
-            if (m_uv.Contains(paintPos))
+            // m_uv is resized to canvas pixels for the clipping below, so the UV square is its own rect.
+            if (new Rect(0, 0, 1, 1).Contains(paintPos))
             {
                 //把绘制范围控制死
                 var source = m_penTexs[m_penTexIndex];
