@@ -514,8 +514,9 @@ namespace SkeletonPainter
 		/// </summary>
         protected virtual void SetCurType()
         {
-            // 画板材质
-            m_canvasShader = Shader.Find("Painter/Canvas Particle Shader");
+            // 画板材质 (a shader assigned before Init is kept)
+            if (m_canvasShader == null)
+                m_canvasShader = Shader.Find("Painter/Canvas Particle Shader");
             // The canvas blend is One / OneMinusSrcAlpha, meaning the canvas expects premultiplied
             // alpha.
             InitMat(ref m_canvasMat, m_canvasShader, m_canvasColor, BlendMode.One, BlendMode.OneMinusSrcAlpha, 1, 0.02f);
