@@ -135,6 +135,40 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheSameTypeKeepsTheBrushAndNoneRemovesOnlyTheBrush()
+        {
+            var m = Canvas(PT.Line, false, Color.red);
+            var brush = m.Painter;
+            m.InitPainterType(PT.Line);
+            Assert.Same(brush, m.Painter);
+            m.InitPainterType(PT.None);
+            Assert.Null(m.Painter);
+            m.ClickDraw(new Vector3(32, 32, 0), null);
+            Assert.Equal(Color.white, Px(m.Rt, 32, 32));
+            m.PType = PT.Line;
+            m.PType = PT.None;
+            Player.Tick(0.02f);
+            Assert.True(m && m.Painter == null);
+        }
+
+        [Fact]
+        public void APushAfterUndoDropsTheUndoneState()
+        {
+            var m = Canvas(PT.Line, false, Color.red);
+            int undo, redo;
+            m.PushRecording(out undo, out redo);
+            Stroke(m, 2, 32, 62, 32);
+            m.PushRecording(out undo, out redo);
+            m.PopUndoRecording(out undo, out redo);
+            Stroke(m, 32, 2, 32, 62);
+            m.PushRecording(out undo, out redo);
+            Assert.Equal((1, 0), (undo, redo));
+            m.PopUndoRecording(out undo, out redo);
+            Assert.Equal((0, 1), (undo, redo));
+            Assert.Equal(Color.white, Px(m.Rt, 10, 32));
+        }
+
+        [Fact]
         public void BucketFillsTheWholeCanvas()
         {
             var m = Canvas(PT.Bucket, true, Color.blue);
@@ -196,6 +230,16 @@ namespace Game.Tests
                 blue |= canvas.GetPixel(x, 32) == Color.blue;
             }
             Assert.True(yellow && blue);
+
+            // One image per 20 px of drag: at x 2, 22 and 42, none between.
+            var pens = m.PenTexs;
+            m = Canvas(PT.SequenceImage, false, Color.white);
+            m.PenTexs = pens;
+            m.ChangeRate = 20f;
+            Stroke(m, 2, 32, 62, 32);
+            Assert.NotEqual(Color.white, Px(m.Rt, 2, 32));
+            Assert.Equal(Color.white, Px(m.Rt, 12, 32));
+            Assert.NotEqual(Color.white, Px(m.Rt, 22, 32));
         }
 
         [Fact]

@@ -19,7 +19,7 @@ namespace SkeletonPainter
             if (camera == null)
                 camera = Camera.main;
             Vector3 hitUVPos = SpriteHitPoint2UV(camera.ScreenToWorldPoint(screenPos));
-            if (m_uv.Contains(hitUVPos))
+            if (new Rect(0, 0, 1, 1).Contains(hitUVPos))
             {
                 // A click starts a new drag, so the distance counted toward the next image change
                 // starts again from zero.
@@ -75,9 +75,8 @@ namespace SkeletonPainter
                 float damp = Mathf.Min(width, height) * m_drawLerpDamp;
                 m_uv.width = m_canvasSize.x;
                 m_uv.height = m_canvasSize.y;
-                // Drag length builds up across calls, so image changes follow total drag distance
-                // and not the length of a single segment.
-                dragLength += distance;
+                // Drag length builds up step by step and across calls, so image changes follow
+                // total drag distance and not the length of a single segment.
                 for (float l = 0; l < distance; l += damp)
                 {
                     // Once the accumulated length reaches m_changeRate it resets to zero, which
@@ -118,6 +117,7 @@ namespace SkeletonPainter
                             rects.Add(targetRect);
                         }
                     }
+                    dragLength += Mathf.Min(damp, distance - l);
                 }
             }
 

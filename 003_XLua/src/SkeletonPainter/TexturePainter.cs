@@ -384,7 +384,8 @@ namespace SkeletonPainter
                 camera = Camera.main;
             }
             Vector3 paintPos = SpriteHitPoint2UV(camera.ScreenToWorldPoint(screenPos));
-            if (m_uv.Contains(paintPos))
+            // m_uv is resized to canvas pixels for the clipping below, so the UV square is its own rect.
+            if (new Rect(0, 0, 1, 1).Contains(paintPos))
             {
                 //把绘制范围控制死
                 var source = m_penTexs[m_penTexIndex];
@@ -513,8 +514,9 @@ namespace SkeletonPainter
 		/// </summary>
         protected virtual void SetCurType()
         {
-            // 画板材质
-            m_canvasShader = Shader.Find("Painter/Canvas Particle Shader");
+            // 画板材质 (a shader assigned before Init is kept)
+            if (m_canvasShader == null)
+                m_canvasShader = Shader.Find("Painter/Canvas Particle Shader");
             // The canvas blend is One / OneMinusSrcAlpha, meaning the canvas expects premultiplied
             // alpha.
             InitMat(ref m_canvasMat, m_canvasShader, m_canvasColor, BlendMode.One, BlendMode.OneMinusSrcAlpha, 1, 0.02f);

@@ -363,7 +363,9 @@ namespace SkeletonPainter {
                     // Any value without a brush class resets the type to None.
                     default:
                         if (_iPainter != null)
-                            Destroy(_iPainter.SelfComponent.gameObject);
+                            Destroy(_iPainter.SelfComponent);
+                        _iPainter = null;
+                        m_inited = false;
                         _pType = PaintTypes.None;
                         break;
                 }
@@ -393,6 +395,7 @@ namespace SkeletonPainter {
             // The current type returns the existing brush unchanged. None or an unknown type
             // removes the brush component and returns null.
             if (_pType == type) return _iPainter; //type already inited
+            _pType = type;
             switch (type) {
                 case PaintTypes.Line:
                     return InitPainterType<LinePainter>();
@@ -408,6 +411,8 @@ namespace SkeletonPainter {
                     return InitPainterType<SprayPainter>();
                 default:
                     if (_iPainter != null) Destroy(_iPainter.SelfComponent);
+                    _iPainter = null;
+                    m_inited = false;
                     return null;
             }
         }
@@ -513,10 +518,15 @@ namespace SkeletonPainter {
         /// 记录撤销
         /// </summary> 
         public void PushRecording(out int undoNum, out int redoNum) {
-            // Each call snapshots rt and pMRt as RGB24 Texture2D copies. At the cap the oldest
-            // entry is removed and its textures are destroyed. Example: with a cap of 3, a fourth
-            // push leaves 3 entries, cursor 2, undoNum 2.
-            if (recordingMaxNum > 0 && _renderCache.Count == recordingMaxNum) {
+            // Each call snapshots rt and pMRt as RGB24 Texture2D copies. Entries after the cursor
+            // (undone states) are dropped first. At the cap the oldest entries are removed and
+            // their textures are destroyed. Example: with a cap of 3, a fourth push leaves 3
+            // entries, cursor 2, undoNum 2.
+            while (_renderCache.Count > cursor + 1) {
+                _renderCache[cursor + 1].Destroy();
+                _renderCache.RemoveAt(cursor + 1);
+            }
+            while (recordingMaxNum > 0 && _renderCache.Count >= recordingMaxNum) {
                 CacheNode oldNode = _renderCache[0];         //删除超出的记录
                 _renderCache.RemoveAt(0);
                 oldNode.Destroy();
