@@ -47,7 +47,7 @@ namespace SkeletonPainter
             }
 
             Vector3 uv = SpriteHitPoint2UV(camera.ScreenToWorldPoint(screenPos));//可绘制范围
-            if (m_uv.Contains(uv))
+            if (new Rect(0, 0, 1, 1).Contains(uv))
             {
                 Texture source = m_penTexs[m_penTexIndex];
                 screenPos = new Vector3(uv.x * m_canvasSize.x, (1 - uv.y) * m_canvasSize.y, 0);

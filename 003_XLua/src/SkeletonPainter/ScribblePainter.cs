@@ -58,7 +58,7 @@ namespace SkeletonPainter
             if (camera == null)
                 camera = Camera.main;
             Vector3 hitUVPos = SpriteHitPoint2UV(camera.ScreenToWorldPoint(screenPos));
-            if (m_uv.Contains(hitUVPos))
+            if (new Rect(0, 0, 1, 1).Contains(hitUVPos))
             {
                 Texture penTex = m_penTexs[m_penTexIndex];
                 // UV y is flipped because the pixel matrix below puts y = 0 at the top of the
