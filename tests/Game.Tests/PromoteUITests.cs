@@ -112,6 +112,21 @@ namespace Game.Tests
             Assert.False(panel.P2.gameObject.activeSelf);
             panel.CloseAll();
             Assert.False(button.gameObject.activeSelf);
+            panel.OnClickMoreGame(null);   // no lists: nothing opens
+            Player.Run(1.5f);
+            Assert.False(panel.P2.gameObject.activeSelf);
+            Assert.Empty(Player.Exceptions);
+        }
+
+        [Fact]
+        public void MoreGameCallOpensThePanelBeforeAnyButtonTap()
+        {
+            PromoteManager.Instance.GetRandomIcon();
+            Player.Run(16);
+            var panel = NewPanel();
+            panel.OnClickMoreGame(null);
+            Player.Run(1.5f);
+            Assert.Equal((2, 3), (panel.bannerRoot.childCount, panel.tableRoot.childCount));
             Assert.Empty(Player.Exceptions);
         }
 

@@ -135,7 +135,11 @@ namespace MoreGame
         {
 
 
-            StartCoroutine(OpenP2());
+            // IsDataValid fills the lists OpenP2 builds from; without data nothing opens.
+            if (IsDataValid())
+            {
+                StartCoroutine(OpenP2());
+            }
             // A null callback keeps the one set earlier.
             if (onClickClose != null)
             {
