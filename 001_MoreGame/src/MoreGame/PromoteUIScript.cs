@@ -213,8 +213,8 @@ namespace MoreGame
             Mask.gameObject.SetActive(true);
             P2.gameObject.SetActive(false);
 
-            yield return bgPanel.GetComponent<Graphic>().DOFade(1f, 0.4f).WaitForCompletion();
             bgPanel.gameObject.SetActive(true);
+            yield return bgPanel.GetComponent<Graphic>().DOFade(1f, 0.4f).WaitForCompletion();
 
             // Starts 2000 below, the same offset Close slides back to.
             P2.anchoredPosition = Vector2.down * 2000;
