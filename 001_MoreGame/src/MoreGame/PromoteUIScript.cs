@@ -80,18 +80,20 @@ namespace MoreGame
         public AudioClip closeSound;
         public AudioClip clickSound;
         float bannerHeight;
+        // The providers given to OpenP1; without them the lists come from PromoteManager.
+        Func<List<DisplayModel>> mGetBanners, mGetTables;
         Func<List<DisplayModel>> getBanners
         {
             get
             {
-                return PromoteManager.Instance.GetBanners;
+                return mGetBanners ?? PromoteManager.Instance.GetBanners;
             }
         }
         Func<List<DisplayModel>> getTables
         {
             get
             {
-                return PromoteManager.Instance.GetTables;
+                return mGetTables ?? PromoteManager.Instance.GetTables;
             }
         }
         MoreGameButtonScript mMoreGameButtonPrefab;
@@ -156,6 +158,8 @@ namespace MoreGame
             }
 
             this.isChinese = isChinese;
+            mGetBanners = getBanners;
+            mGetTables = getTables;
 
             MoreGameButton.Show();
 
