@@ -22,7 +22,8 @@ public class InterstitialUIScript : MonoBehaviour
 	{
 		close.onClick.RemoveAllListeners();
 		// isOpened turns true as soon as the prefab is instantiated. Close clears it only after
-		// the slide-out ends, so Create cannot stack a second panel during either animation.
+		// the slide-out ends, so Create cannot stack a second panel during either animation;
+		// OnDestroy also clears it for a panel torn down before that.
 		isOpened = true;
 		close.onClick.AddListener(() =>
 		{
@@ -36,6 +37,11 @@ public class InterstitialUIScript : MonoBehaviour
 		yield return (transform as RectTransform).DOAnchorPosY(-1000, 0.5f).SetEase(Ease.InCubic).WaitForCompletion();
 		isOpened = false;
 		Destroy(gameObject);
+	}
+
+	void OnDestroy()
+	{
+		isOpened = false;
 	}
 
 	public static void Create(Func<DisplayModel> displayModelAction, Action onClickDownload, RectTransform mask, Transform safeArea, bool isChinese)

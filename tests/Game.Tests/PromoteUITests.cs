@@ -179,6 +179,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void InterstitialOpensAgainAfterItsPanelIsTornDown()
+        {
+            var pm = PromoteManager.Instance;
+            Player.Run(0.5f);
+            pm.GetInterstitialInfo();
+            Player.Run(0.5f);
+            var panel = NewPanel();
+            panel.OpenInterstitial();
+            Object.Destroy(Object.FindObjectOfType<InterstitialUIScript>().gameObject);   // e.g. a scene change
+            Player.Tick();
+            panel.OpenInterstitial();
+            Assert.Single(Object.FindObjectsOfType<InterstitialUIScript>());
+        }
+
+        [Fact]
         public void PromotedIconOpensItsLinkOncePerSixtyFrames()
         {
             WithoutMoreGameLists();
