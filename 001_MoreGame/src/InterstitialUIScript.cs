@@ -119,7 +119,7 @@ public class InterstitialUIScript : MonoBehaviour
 			// width. Height 1075 with a 600x1000 texture gives width 600.
 			float width = (height - 75) * interstitialTexture.width * 1f / interstitialTexture.height;
 			rect.sizeDelta = new Vector2(width, rect.sizeDelta.y);
-			rect.anchoredPosition = Vector2.zero;
+			rect.anchoredPosition = new Vector2(0, -1000);
 			script.image.rectTransform.sizeDelta = new Vector2(0, height - 75);
 			script.download.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -10);
 		}
