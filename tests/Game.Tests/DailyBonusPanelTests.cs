@@ -142,6 +142,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void QuickSecondTapOnTheBoxClaimsNothingMore()
+        {
+            PlayerPrefs.SetInt("bonus_key", 4);
+            Show(true);
+            Player.Run(0.5f);
+            Tap(panel.boxAnim);
+            Tap(panel.boxAnim);
+            Player.Run(3f);
+            Assert.Equal(new[] { (0, 2) }, claims);
+            Assert.Same(gifts[0], panel.giftItem.texture);
+            Assert.Empty(Player.Exceptions);
+        }
+
+        [Fact]
         public void LastDayAndLastGiftCloseByThemselves()
         {
             PlayerPrefs.SetInt("bonus_key", 3);

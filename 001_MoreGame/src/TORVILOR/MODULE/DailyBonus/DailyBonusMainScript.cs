@@ -595,14 +595,16 @@ namespace TORVILOR.MODULE.DailyBonus
 
 		private void OnClickGiftBox()
 		{
+			// The box opens once by tap; later gifts come from the get-more button.
+			EventTriggerListener.Get(boxAnim.gameObject).OnUnityClick.RemoveAllListeners();
 			if (OnSaveGiftClaimed != null)
 			{
 				OnSaveGiftClaimed(mToOpenIndex, 2);
 			}
 			PlaySound("Common_021");
 			C.SaveClaimedDate();
-			// The first open has no wait. Later opens wait 1.3 seconds. Box-key ad closes pass 0.6
-			// seconds instead.
+			// The tap opens the first gift with no wait (1.3 seconds past the first index). Box-key
+			// ad closes open the later gifts and pass 0.6 seconds instead.
 			StartCoroutine(DoBoxClaimGift(mToOpenIndex == 0 ? 0 : 1.3f));
 		}
 
