@@ -131,7 +131,7 @@ namespace TORVILOR.MODULE.DailyBonus{
                         mOnClickRightGift ();
                     if (lightBg)
                     {
-                        lightBg.DOKill ();
+                        lightBg.transform.DOKill ();
                         lightBg.gameObject.SetActive (false);
                     }
                     // The claim callback runs before the fly animation starts, so the caller sees
