@@ -173,7 +173,8 @@ namespace TORVILOR.MODULE.DailyBonus{
             item.rectTransform.DOSizeDelta (bound.size, time).SetEase (Ease.Linear);
             yield return item.rectTransform.DOAnchorPos (Vector2.up * 35, time).SetEase (Ease.OutExpo).WaitForCompletion ();
             // Scale is reset because the breathing loop started in Show leaves it anywhere between
-            // 0.93 and 1.
+            // 0.93 and 1; that loop is killed first so only the new one runs.
+            item.transform.DOKill ();
             item.transform.localScale = Vector3.one;
             item.transform.DOScale (0.93f, 1f).SetEase (Ease.InOutSine).SetLoops (int.MaxValue, LoopType.Yoyo);
             giftFly.gameObject.SetActive (false);
