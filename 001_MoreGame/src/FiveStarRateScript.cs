@@ -87,6 +87,15 @@ public class FiveStarRateScript : MonoBehaviour
         closeBtn.transform.DOScale(Vector3.one, 0.5f);
     }
 
+    void OnDestroy()
+    {
+        if (WJApplication.AppInstance)
+        {
+            WJApplication.AppInstance.onApplicationDidEnterBackground -= OnEnterBackground;
+            WJApplication.AppInstance.onApplicationWillEnterForeground -= OnWillEnterForeground;
+        }
+    }
+
     UnityEngine.Event OnEnterBackground()
     {
         return null;

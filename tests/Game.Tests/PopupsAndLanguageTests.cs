@@ -189,6 +189,23 @@ namespace Game.Tests
             Assert.Empty(Player.Exceptions);
         }
 
+        [Fact]
+        public void ClosedRatePromptNoLongerAnswersTheForeground()
+        {
+            WJUtils.Settings.RemoteConfig[148] = RateOn;
+            int finished = 0;
+            var rate = NewRatePrompt(() => finished++);
+            // A tap on an earlier prompt, more than 5 s ago; this one is closed untouched.
+            PlayerPrefs.SetString("FiveStartRewardTime", DateTime.Now.AddSeconds(-6).ToString());
+            Player.Run(1.6f);
+            Click(rate.closeBtn);
+            Player.Run(0.4f);
+            Assert.False(rate);
+            WJApplication.RaiseEnterBackground();
+            WJApplication.RaiseEnterForeground();
+            Assert.Equal(0, finished);
+        }
+
         // ---- language at start ----
 
         [Theory]
