@@ -152,6 +152,8 @@ namespace TORVILOR.MODULE.DailyBonus{
         public IEnumerator DoGotEffect ()
         {
             var blueLight = mTargetRoot.GetComponent<Graphic>();
+            // A pulse left on the shared target root by an earlier claim is stopped first.
+            blueLight.DOKill ();
             blueLight.color = Color.clear;
             // The item is moved out of the tile into the target root so it can fly there; it never
             // returns to the tile.

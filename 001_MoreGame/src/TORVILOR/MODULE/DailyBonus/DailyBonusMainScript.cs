@@ -625,6 +625,9 @@ namespace TORVILOR.MODULE.DailyBonus
 			giftItem.texture = boxGiftIcons[mToOpenIndex];
 			giftItem.SetNativeSize();
 			giftItem.color = Color.white;
+			// The pulse of an earlier gift is stopped and its scale reset, so only one pulse runs.
+			giftItem.transform.DOKill();
+			giftItem.transform.localScale = Vector3.one;
 			giftItem.rectTransform.sizeDelta = isLandscape
 				? giftItem.texture.BestFit(C.ITEM_BOUND.x, C.ITEM_BOUND.y).size
 				: giftItem.texture.BestFit(C.ITEM_BOUND_PORTRAIT.x, C.ITEM_BOUND_PORTRAIT.y).size;
@@ -654,7 +657,8 @@ namespace TORVILOR.MODULE.DailyBonus
 			yield return boxGiftRoot.transform.DOScale(1.0f, 0.83f).SetEase(Ease.OutBack).WaitForCompletion();
 			panelMask.gameObject.SetActive(false);
 			mTheGift = giftItem;
-			// int.MaxValue loops make the pulse run effectively until the object is destroyed.
+			// int.MaxValue loops make the pulse run effectively until the object is destroyed or
+			// the next gift opens.
 			giftItem.transform.DOScale(0.93f, 1).SetEase(Ease.InOutSine).SetLoops(int.MaxValue, LoopType.Yoyo);
 			yield return boxTr.DOAnchorPosY(-2000f, 0.5f, false).SetEase(Ease.InBack).SetDelay(0.2f).WaitForCompletion();
 			PlaySound(C.GetSoundName("AUDIO_CHEERS_BOX"));
