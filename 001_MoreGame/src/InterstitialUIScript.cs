@@ -22,7 +22,8 @@ public class InterstitialUIScript : MonoBehaviour
 	{
 		close.onClick.RemoveAllListeners();
 		// isOpened turns true as soon as the prefab is instantiated. Close clears it only after
-		// the slide-out ends, so Create cannot stack a second panel during either animation.
+		// the slide-out ends, so Create cannot stack a second panel during either animation;
+		// OnDestroy also clears it for a panel torn down before that.
 		isOpened = true;
 		close.onClick.AddListener(() =>
 		{
@@ -36,6 +37,11 @@ public class InterstitialUIScript : MonoBehaviour
 		yield return (transform as RectTransform).DOAnchorPosY(-1000, 0.5f).SetEase(Ease.InCubic).WaitForCompletion();
 		isOpened = false;
 		Destroy(gameObject);
+	}
+
+	void OnDestroy()
+	{
+		isOpened = false;
 	}
 
 	public static void Create(Func<DisplayModel> displayModelAction, Action onClickDownload, RectTransform mask, Transform safeArea, bool isChinese)
@@ -113,7 +119,7 @@ public class InterstitialUIScript : MonoBehaviour
 			// width. Height 1075 with a 600x1000 texture gives width 600.
 			float width = (height - 75) * interstitialTexture.width * 1f / interstitialTexture.height;
 			rect.sizeDelta = new Vector2(width, rect.sizeDelta.y);
-			rect.anchoredPosition = Vector2.zero;
+			rect.anchoredPosition = new Vector2(0, -1000);
 			script.image.rectTransform.sizeDelta = new Vector2(0, height - 75);
 			script.download.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -10);
 		}

@@ -112,6 +112,21 @@ namespace Game.Tests
             Assert.False(panel.P2.gameObject.activeSelf);
             panel.CloseAll();
             Assert.False(button.gameObject.activeSelf);
+            panel.OnClickMoreGame(null);   // no lists: nothing opens
+            Player.Run(1.5f);
+            Assert.False(panel.P2.gameObject.activeSelf);
+            Assert.Empty(Player.Exceptions);
+        }
+
+        [Fact]
+        public void MoreGameCallOpensThePanelBeforeAnyButtonTap()
+        {
+            PromoteManager.Instance.GetRandomIcon();
+            Player.Run(16);
+            var panel = NewPanel();
+            panel.OnClickMoreGame(null);
+            Player.Run(1.5f);
+            Assert.Equal((2, 3), (panel.bannerRoot.childCount, panel.tableRoot.childCount));
             Assert.Empty(Player.Exceptions);
         }
 
@@ -161,6 +176,21 @@ namespace Game.Tests
             panel.OpenInterstitial();
             Assert.Empty(Object.FindObjectsOfType<InterstitialUIScript>());
             Assert.Empty(Player.Exceptions);
+        }
+
+        [Fact]
+        public void InterstitialOpensAgainAfterItsPanelIsTornDown()
+        {
+            var pm = PromoteManager.Instance;
+            Player.Run(0.5f);
+            pm.GetInterstitialInfo();
+            Player.Run(0.5f);
+            var panel = NewPanel();
+            panel.OpenInterstitial();
+            Object.Destroy(Object.FindObjectOfType<InterstitialUIScript>().gameObject);   // e.g. a scene change
+            Player.Tick();
+            panel.OpenInterstitial();
+            Assert.Single(Object.FindObjectsOfType<InterstitialUIScript>());
         }
 
         [Fact]

@@ -80,18 +80,20 @@ namespace MoreGame
         public AudioClip closeSound;
         public AudioClip clickSound;
         float bannerHeight;
+        // The providers given to OpenP1; without them the lists come from PromoteManager.
+        Func<List<DisplayModel>> mGetBanners, mGetTables;
         Func<List<DisplayModel>> getBanners
         {
             get
             {
-                return PromoteManager.Instance.GetBanners;
+                return mGetBanners ?? PromoteManager.Instance.GetBanners;
             }
         }
         Func<List<DisplayModel>> getTables
         {
             get
             {
-                return PromoteManager.Instance.GetTables;
+                return mGetTables ?? PromoteManager.Instance.GetTables;
             }
         }
         MoreGameButtonScript mMoreGameButtonPrefab;
@@ -135,7 +137,11 @@ namespace MoreGame
         {
 
 
-            StartCoroutine(OpenP2());
+            // IsDataValid fills the lists OpenP2 builds from; without data nothing opens.
+            if (IsDataValid())
+            {
+                StartCoroutine(OpenP2());
+            }
             // A null callback keeps the one set earlier.
             if (onClickClose != null)
             {
@@ -152,6 +158,8 @@ namespace MoreGame
             }
 
             this.isChinese = isChinese;
+            mGetBanners = getBanners;
+            mGetTables = getTables;
 
             MoreGameButton.Show();
 
@@ -209,8 +217,8 @@ namespace MoreGame
             Mask.gameObject.SetActive(true);
             P2.gameObject.SetActive(false);
 
-            yield return bgPanel.GetComponent<Graphic>().DOFade(1f, 0.4f).WaitForCompletion();
             bgPanel.gameObject.SetActive(true);
+            yield return bgPanel.GetComponent<Graphic>().DOFade(1f, 0.4f).WaitForCompletion();
 
             // Starts 2000 below, the same offset Close slides back to.
             P2.anchoredPosition = Vector2.down * 2000;

@@ -131,7 +131,7 @@ namespace TORVILOR.MODULE.DailyBonus{
                         mOnClickRightGift ();
                     if (lightBg)
                     {
-                        lightBg.DOKill ();
+                        lightBg.transform.DOKill ();
                         lightBg.gameObject.SetActive (false);
                     }
                     // The claim callback runs before the fly animation starts, so the caller sees
@@ -152,6 +152,8 @@ namespace TORVILOR.MODULE.DailyBonus{
         public IEnumerator DoGotEffect ()
         {
             var blueLight = mTargetRoot.GetComponent<Graphic>();
+            // A pulse left on the shared target root by an earlier claim is stopped first.
+            blueLight.DOKill ();
             blueLight.color = Color.clear;
             // The item is moved out of the tile into the target root so it can fly there; it never
             // returns to the tile.
@@ -173,7 +175,8 @@ namespace TORVILOR.MODULE.DailyBonus{
             item.rectTransform.DOSizeDelta (bound.size, time).SetEase (Ease.Linear);
             yield return item.rectTransform.DOAnchorPos (Vector2.up * 35, time).SetEase (Ease.OutExpo).WaitForCompletion ();
             // Scale is reset because the breathing loop started in Show leaves it anywhere between
-            // 0.93 and 1.
+            // 0.93 and 1; that loop is killed first so only the new one runs.
+            item.transform.DOKill ();
             item.transform.localScale = Vector3.one;
             item.transform.DOScale (0.93f, 1f).SetEase (Ease.InOutSine).SetLoops (int.MaxValue, LoopType.Yoyo);
             giftFly.gameObject.SetActive (false);
