@@ -127,14 +127,17 @@ namespace Game.Tests
             var config = new List<bool>();
             DownloadManager.Instance.StartDownloadLoop(new[] { "text/hello.txt" }, null, hello.Add);
             DownloadManager.Instance.StartDownloadLoop(new[] { "config.json" }, null, config.Add);
-            Player.Run(0.1f);
-            Assert.True(hello.Count > 1 && !hello.Contains(true));
+            // The second waits for the first; after a failure the loop goes on a second later.
+            Player.Run(0.5f);
+            Assert.Equal(new[] { false }, hello);
+            Assert.Empty(config);
+            Player.Run(1f);
             Assert.Equal(new[] { true }, config);
+            Assert.Equal(new[] { false, false }, hello);
 
             File.Move(served + ".away", served);
-            Player.Run(0.1f);
-            Assert.True(hello.Last());
-            Assert.Single(hello, true);
+            Player.Run(1.1f);
+            Assert.Equal(new[] { false, false, true }, hello);
             Assert.Equal("hello from version 1", Read("text/hello.txt"));
         }
 

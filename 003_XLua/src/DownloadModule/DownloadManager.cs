@@ -247,20 +247,30 @@ namespace DownloadModule
 
         private void LoopDownload()
         {
-            DownloadChacheNode node = _downloadChache.Dequeue();
+            //下载结束后才出队，下载中再调用StartDownloadLoop只排队
+            DownloadChacheNode node = _downloadChache.Peek();
             StartDownload(node.assetNames, node.updateCall, (b) =>
             {
                 if (node.endCall != null)
                 {
                     node.endCall(b);
                 }
+                _downloadChache.Dequeue();
                 if (!b)
                 {
                     _downloadChache.Enqueue(node);
                 }
                 if (_downloadChache.Count > 0)
                 {
-                    LoopDownload();
+                    if (b)
+                    {
+                        LoopDownload();
+                    }
+                    else
+                    {
+                        //失败后隔1秒再继续，网络不可用时不每帧重复请求
+                        Invoke("LoopDownload", 1f);
+                    }
                 }
             });
         }
