@@ -103,6 +103,12 @@ namespace Game.Tests
             Assert.True(Init());
             Assert.True(Download("text/hello.txt"));
             Assert.Equal("hello from version 1", Read("text/hello.txt"));
+
+            // A truncated cached config at start counts as none: every entry is marked again.
+            File.WriteAllText(Local("ResConfig.cfg"), "[{\"path\":\"text/hel");
+            NewProcess();
+            Assert.True(Init());
+            Assert.True(DownloadManager.Instance.CheckAsset("text/hello.txt"));
         }
 
         [Fact]

@@ -48,7 +48,7 @@ namespace DownloadModule
             string configPath = DownLoadResources.GetResourceRootPath() + _configPath;
             if (File.Exists(configPath))
             {
-                _resConfig = ReadJson<List<ResConfigNode>>(configPath);
+                _resConfig = ReadJson<List<ResConfigNode>>(configPath) ?? new List<ResConfigNode>();
             }
         }
 
