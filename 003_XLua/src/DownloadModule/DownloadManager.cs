@@ -297,6 +297,7 @@ namespace DownloadModule
             }
             if (downloadQueue.Count == 0)
             {
+                IsLoading = false;
                 if (endCall != null)
                 {
                     endCall(true);
@@ -543,8 +544,8 @@ namespace DownloadModule
                 {
                     if (updateCall != null)
                     {
-                        Debug.Log("DownloadManager: Progress  = " + (w.progress + readyNum / count));
-                        updateCall(w.progress + readyNum / count);
+                        Debug.Log("DownloadManager: Progress  = " + (w.progress + readyNum) / count);
+                        updateCall((w.progress + readyNum) / count);
                     }
                     yield return new WaitForEndOfFrame();
                 }
