@@ -60,15 +60,22 @@ public static class Texture2DIO
         var writer = new BinaryWriter(fs);
         writer.Write(data);
         fs.Close();
+        // A texture cached for this file moves to another key, so the next load reads the new file.
+        Texture2D old;
+        if (cache.TryGetValue(url, out old))
+        {
+            cache.Remove(url);
+            AddToCache("_" + url, old);
+        }
     }
 
     /// <summary>
-    /// The cache is checked by url, but loaded textures are cached under t2d.name, so this lookup
-    /// does not find them by path.
+    /// Loaded textures are cached under their url, so a second load of the same path returns the
+    /// cached texture while it is not destroyed.
     /// </summary>
     public static Texture2D LoadTexture2DByIO(string url)
     {
-        if (cache.ContainsKey(url))
+        if (cache.ContainsKey(url) && cache[url] != null)
         {
             return cache[url];
         }
@@ -91,7 +98,7 @@ public static class Texture2DIO
         // less is treated as a failure.
         if (t2d.LoadImage(buffer) && t2d.width * t2d.height > 1)
         {
-            AddToCache(t2d.name, t2d);
+            AddToCache(url, t2d);
             return t2d;
         }
         else

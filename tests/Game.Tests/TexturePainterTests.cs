@@ -206,6 +206,7 @@ namespace Game.Tests
             var path = Path.Combine(DataRoot, "out", "pic.png");
             Texture2DIO.SaveTexture(src, path);
             var back = Texture2DIO.LoadTexture2DByIO(path);
+            Assert.Same(back, Texture2DIO.LoadTexture2DByIO(path));
             Assert.Equal((101, 20), (back.width, back.height));
             Assert.Equal(Color.red, back.GetPixel(0, 0));
             Assert.Equal(Color.green, back.GetPixel(100, 19));
@@ -218,8 +219,12 @@ namespace Game.Tests
             Assert.Equal((50, 10), (half.width, half.height));
             Assert.Equal(Color.green, half.GetPixel(30, 5));
 
+            // Saving over the file makes the next load read it again.
+            Texture2DIO.SaveTexture(Solid(2, 2, Color.blue), path);
+            var blue = Texture2DIO.LoadTexture2DByIO(path);
+            Assert.Equal(Color.blue, blue.GetPixel(0, 0));
             Texture2DIO.Clear();
-            Assert.True(back == null && half == null);
+            Assert.True(back == null && half == null && blue == null);
         }
 
         [Fact]
