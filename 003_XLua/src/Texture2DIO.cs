@@ -219,7 +219,7 @@ public static class Texture2DIO
                     int count = 0;
                     //四邻接像素
                     //left
-                    if (i > 1 && oldOpaque[i - 1])
+                    if (i % w > 0 && oldOpaque[i - 1])
                     {
                         var c = colors[i - 1];
                         g += c.g;
@@ -228,7 +228,7 @@ public static class Texture2DIO
                         count++;
                     }
                     //right
-                    if (i < len - 1 && oldOpaque[i + 1])
+                    if ((i + 1) % w > 0 && oldOpaque[i + 1])
                     {
                         var c = colors[i + 1];
                         g += c.g;
@@ -237,7 +237,7 @@ public static class Texture2DIO
                         count++;
                     }
                     //top
-                    if (i > w && oldOpaque[i - w])
+                    if (i >= w && oldOpaque[i - w])
                     {
                         var c = colors[i - w];
                         g += c.g;
@@ -246,7 +246,7 @@ public static class Texture2DIO
                         count++;
                     }
                     //bottom
-                    if (i < len - w - 1 && oldOpaque[i + w])
+                    if (i < len - w && oldOpaque[i + w])
                     {
                         var c = colors[i + w];
                         g += c.g;
