@@ -195,6 +195,7 @@ namespace Game.Tests
             Assert.Same(Canvas().Rt, ((AtlasRegion)ra.RendererObject).page.rendererObject is Material m ? m.mainTexture : null);
             var slotMat = Game.ColoringDraw.CSScripts.Commons.Utils.SetSlotRenderData(anim, "eye", "Painter/Slot");
             Assert.Equal(new Vector4(0.5f, 0f, 0.25f, 0.5f), slotMat.GetVector("_Rect"));
+            Assert.Same(slotMat, Game.ColoringDraw.CSScripts.Commons.Utils.SetSlotRenderData(anim, "eye", "Painter/Slot"));
 
             Object.DestroyImmediate(p);
             Assert.Same(page, mat.mainTexture);

@@ -17,12 +17,10 @@ namespace Game.ColoringDraw.CSScripts.Commons
         /// </summary>
         public static Material SetSlotRenderData(SkeletonAnimation sk, string slotName, string shaderName)
         {
-            // A fresh material is created on every call, even when the slot already has a custom
-            // material.
-            var mat = new Material(Shader.Find(shaderName));
-
             var slot = sk.skeleton.FindSlot(slotName);
-            // An existing custom material for this slot is kept, not replaced.
+            // An existing custom material for this slot is reused and returned; a new one is made
+            // only for a slot without one.
+            var mat = sk.CustomSlotMaterials.ContainsKey(slot) ? sk.CustomSlotMaterials[slot] : new Material(Shader.Find(shaderName));
             if (!sk.CustomSlotMaterials.ContainsKey(slot))
             {
                 sk.CustomSlotMaterials[slot] = mat;
