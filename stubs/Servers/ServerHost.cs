@@ -179,7 +179,7 @@ namespace StubServers
             var req = ctx.Request;
             string[] url = (req.RawUrl ?? "/").Split('?', 2);
             string query = url.Length > 1 ? url[1] : "";
-            // Empty segments are dropped, so the client's "doodle//client" and "v1//ResConfig.cfg" work.
+            // Empty segments are dropped, so the client's "v1//ResConfig.cfg" works.
             var segments = url[0].Split('/', StringSplitOptions.RemoveEmptyEntries).Select(Uri.UnescapeDataString).ToArray();
             var body = new MemoryStream();
             req.InputStream.CopyTo(body);

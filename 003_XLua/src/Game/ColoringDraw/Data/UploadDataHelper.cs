@@ -32,7 +32,7 @@ namespace Game.ColoringDraw.Data
         }
 
         private const string _baseTestUrl = "http://192.168.0.23:8090/doodle";
-        private const string _baseUrl = "http://drawing-api.example/doodle/";
+        private const string _baseUrl = "http://drawing-api.example/doodle";
         private const string _imgUrl = "/client/img/upload";
         private const string _drawUrl = "/client/log/color";
         private const string _installUrl = "/client/log/install";
