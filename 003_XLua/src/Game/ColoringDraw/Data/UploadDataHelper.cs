@@ -48,6 +48,7 @@ namespace Game.ColoringDraw.Data
         /// </summary>
         private void Start()
         {
+            StartCoroutine(DOResent());
             UploadInstallMessage();
         }
 
@@ -222,7 +223,7 @@ namespace Game.ColoringDraw.Data
 
             var www = new WWW(getData);
             yield return www;
-            if (www.isDone)
+            if (www.isDone && string.IsNullOrEmpty(www.error))
             {
                 Debug.Log("Post successed!");
                 TimeRequest timeRequest = new TimeRequest();
@@ -283,7 +284,7 @@ namespace Game.ColoringDraw.Data
 
             var www = new WWW(getData);
             yield return www;
-            if (www.isDone)
+            if (www.isDone && string.IsNullOrEmpty(www.error))
             {
                 Debug.Log("Post successed!");
             }
@@ -299,7 +300,7 @@ namespace Game.ColoringDraw.Data
         {
             var www = new WWW(url, form);
             yield return www;
-            if (www.isDone)
+            if (www.isDone && string.IsNullOrEmpty(www.error))
             {
                 Debug.Log("Post successed!");
             }
@@ -318,13 +319,14 @@ namespace Game.ColoringDraw.Data
         {
             var www = new WWW(url, bytes, headers);
             yield return www;
-            if (www.isDone)
+            if (www.isDone && string.IsNullOrEmpty(www.error))
             {
                 Debug.Log("Post successed!");
             }
             else
             {
                 Debug.Log("Post fail!");
+                _instance.AddJsonToQueue(url, Encoding.UTF8.GetString(bytes));
             }
 
             Debug.Log(www.text);
