@@ -60,15 +60,22 @@ public static class Texture2DIO
         var writer = new BinaryWriter(fs);
         writer.Write(data);
         fs.Close();
+        // A texture cached for this file moves to another key, so the next load reads the new file.
+        Texture2D old;
+        if (cache.TryGetValue(url, out old))
+        {
+            cache.Remove(url);
+            AddToCache("_" + url, old);
+        }
     }
 
     /// <summary>
-    /// The cache is checked by url, but loaded textures are cached under t2d.name, so this lookup
-    /// does not find them by path.
+    /// Loaded textures are cached under their url, so a second load of the same path returns the
+    /// cached texture while it is not destroyed.
     /// </summary>
     public static Texture2D LoadTexture2DByIO(string url)
     {
-        if (cache.ContainsKey(url))
+        if (cache.ContainsKey(url) && cache[url] != null)
         {
             return cache[url];
         }
@@ -91,7 +98,7 @@ public static class Texture2DIO
         // less is treated as a failure.
         if (t2d.LoadImage(buffer) && t2d.width * t2d.height > 1)
         {
-            AddToCache(t2d.name, t2d);
+            AddToCache(url, t2d);
             return t2d;
         }
         else
@@ -212,7 +219,7 @@ public static class Texture2DIO
                     int count = 0;
                     //四邻接像素
                     //left
-                    if (i > 1 && oldOpaque[i - 1])
+                    if (i % w > 0 && oldOpaque[i - 1])
                     {
                         var c = colors[i - 1];
                         g += c.g;
@@ -221,7 +228,7 @@ public static class Texture2DIO
                         count++;
                     }
                     //right
-                    if (i < len - 1 && oldOpaque[i + 1])
+                    if ((i + 1) % w > 0 && oldOpaque[i + 1])
                     {
                         var c = colors[i + 1];
                         g += c.g;
@@ -230,7 +237,7 @@ public static class Texture2DIO
                         count++;
                     }
                     //top
-                    if (i > w && oldOpaque[i - w])
+                    if (i >= w && oldOpaque[i - w])
                     {
                         var c = colors[i - w];
                         g += c.g;
@@ -239,7 +246,7 @@ public static class Texture2DIO
                         count++;
                     }
                     //bottom
-                    if (i < len - w - 1 && oldOpaque[i + w])
+                    if (i < len - w && oldOpaque[i + w])
                     {
                         var c = colors[i + w];
                         g += c.g;
