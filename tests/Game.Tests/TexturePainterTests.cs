@@ -111,6 +111,15 @@ namespace Game.Tests
             m.SetRtFromTex(tex, mask);
             Assert.Equal(Color.red, Px(m.Rt, 32, 32));
             Assert.Equal(Color.red, Px(m.PMRt, 32, 32));
+
+            // A push after an undo drops the undone state, so the next undo goes back before it.
+            m.PopUndoRecording(out undo, out redo);
+            Stroke(m, 32, 2, 32, 62);
+            m.PushRecording(out undo, out redo);
+            Assert.Equal((1, 0), (undo, redo));
+            m.PopUndoRecording(out undo, out redo);
+            Assert.Equal((0, 1), (undo, redo));
+            Assert.Equal(Color.white, Px(m.Rt, 10, 32));
         }
 
         [Fact]
@@ -149,23 +158,6 @@ namespace Game.Tests
             m.PType = PT.None;
             Player.Tick(0.02f);
             Assert.True(m && m.Painter == null);
-        }
-
-        [Fact]
-        public void APushAfterUndoDropsTheUndoneState()
-        {
-            var m = Canvas(PT.Line, false, Color.red);
-            int undo, redo;
-            m.PushRecording(out undo, out redo);
-            Stroke(m, 2, 32, 62, 32);
-            m.PushRecording(out undo, out redo);
-            m.PopUndoRecording(out undo, out redo);
-            Stroke(m, 32, 2, 32, 62);
-            m.PushRecording(out undo, out redo);
-            Assert.Equal((1, 0), (undo, redo));
-            m.PopUndoRecording(out undo, out redo);
-            Assert.Equal((0, 1), (undo, redo));
-            Assert.Equal(Color.white, Px(m.Rt, 10, 32));
         }
 
         [Fact]

@@ -20,9 +20,10 @@ namespace Game.ColoringDraw.CSScripts.Commons
             var slot = sk.skeleton.FindSlot(slotName);
             // An existing custom material for this slot is reused and returned; a new one is made
             // only for a slot without one.
-            var mat = sk.CustomSlotMaterials.ContainsKey(slot) ? sk.CustomSlotMaterials[slot] : new Material(Shader.Find(shaderName));
-            if (!sk.CustomSlotMaterials.ContainsKey(slot))
+            Material mat;
+            if (!sk.CustomSlotMaterials.TryGetValue(slot, out mat))
             {
+                mat = new Material(Shader.Find(shaderName));
                 sk.CustomSlotMaterials[slot] = mat;
             }
 
