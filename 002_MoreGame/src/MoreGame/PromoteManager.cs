@@ -675,7 +675,7 @@ namespace MoreGame
 				}
 
 				// Sends at most five reports per ten-second cycle.
-				var len = 5 <= mReportLog.Count ? 5 : mReportLog.Count;
+				var len = SendNumPer <= mReportLog.Count ? SendNumPer : mReportLog.Count;
 
 				for (int i = 0; i < len; i++)
 				{
