@@ -104,14 +104,13 @@ namespace MoreGame
 
 			if (t)
 			{
-				var d = new DisplayModel()
+				return new DisplayModel()
 				{
 					icon = t,
 					link = default_item.value,
 					markType = "ad",
 					roundAngle = 30,
 				};
-				return d;
 			}
 			return null;
 		}
@@ -202,7 +201,7 @@ namespace MoreGame
 				return null;
 			}
 
-			var l = new DisplayModel()
+			return new DisplayModel()
 			{
 				appName = d.appName,
 				interstitial = GetTexture(Screen.width > Screen.height ? d.image.landscapeUrl : d.image.portraitUrl, false),
@@ -210,8 +209,6 @@ namespace MoreGame
 				packageName = d.appId,
 				link = d.appLink,
 			};
-
-			return l;
 		}
 
 		protected override void Init()
@@ -244,8 +241,7 @@ namespace MoreGame
 				// Cached textures may come from any list, so the lookup can miss.
 				if (mCachedTextures.Count > 0)
 				{
-					var l = mCachedTextures.Keys.ToList();
-					url = l.GetRandom();
+					url = mCachedTextures.Keys.ToList().GetRandom();
 					foreach (var data in mMoreGameEntryDataList)
 					{
 						if (data.highIconUrl == url || data.lowIconUrl == url)
@@ -291,8 +287,7 @@ namespace MoreGame
 
 				if (mCachedTextures.Count > 0)
 				{
-					var l = mCachedTextures.Keys.ToList();
-					url = l.GetRandom();
+					url = mCachedTextures.Keys.ToList().GetRandom();
 					foreach (var data in mMoreGameData.appTableData)
 					{
 						if (data.icon == url)
@@ -373,8 +368,7 @@ namespace MoreGame
 
 			foreach (var key in mCachedTextures.Keys)
 			{
-				var d = key + "|" + mCachedTextures[key];
-				builder.AppendLine(d);
+				builder.AppendLine(key + "|" + mCachedTextures[key]);
 			}
 
 			PlayerPrefs.SetString(CACHE_KEY, builder.ToString());

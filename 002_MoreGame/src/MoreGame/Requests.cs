@@ -34,9 +34,8 @@ namespace MoreGame
 			if (!string.IsNullOrEmpty(appKey))
 			{
 				signKey = "sign";
-				var p = GetSignValue(appKey, data);
-				Debug.Log("KEY: " + p + "  <-  " + data);
-				signKeyValue = p;
+				signKeyValue = GetSignValue(appKey, data);
+				Debug.Log("KEY: " + signKeyValue + "  <-  " + data);
 			}
 
 			yield return CommonRequests.RequestInfo(url, data, signKey, signKeyValue, callback);
