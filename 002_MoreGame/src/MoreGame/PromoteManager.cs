@@ -337,11 +337,11 @@ namespace MoreGame
 			{
 				var str = textures[i];
 				// A URL or path containing '|' splits into more parts and the entry is skipped.
-				var d = str.Split('|');
-				if (d.Length == 2)
+				var pair = str.Split('|');
+				if (pair.Length == 2)
 				{
-					var url = d[0];
-					var path = d[1];
+					var url = pair[0];
+					var path = pair[1];
 					if (File.Exists(path))
 					{
 						mCachedTextures.Add(url, path);
@@ -355,10 +355,10 @@ namespace MoreGame
 		private void InitReportLog()
 		{
 			string logs = PlayerPrefs.GetString(MORE_GAME_REPORT_EVENT);
-			var es = logs.Split(new[] {"+++"}, StringSplitOptions.RemoveEmptyEntries);
-			foreach (var g in es)
+			var reports = logs.Split(new[] {"+++"}, StringSplitOptions.RemoveEmptyEntries);
+			foreach (var report in reports)
 			{
-				mReportLog.Enqueue(g);
+				mReportLog.Enqueue(report);
 			}
 		}
 
@@ -425,9 +425,9 @@ namespace MoreGame
 				}
 			}
 
-			var t = GetRandomDefault();
-			if (t != null)
-				return t;
+			var randomDefault = GetRandomDefault();
+			if (randomDefault != null)
+				return randomDefault;
 
 			// Last fallback so callers always get a model with the bundled icon.
 			return new DisplayModel(){icon = defaultIcon};
@@ -690,10 +690,10 @@ namespace MoreGame
 			mNeedToSave = false;
 			var logs = string.Empty;
 
-			foreach (var g in mReportLog)
+			foreach (var report in mReportLog)
 			{
 				// The "+++" separator must not appear inside a report, or reloading splits it.
-				logs += g + "+++";
+				logs += report + "+++";
 			}
 
 			PlayerPrefs.SetString(MORE_GAME_REPORT_EVENT, logs);
