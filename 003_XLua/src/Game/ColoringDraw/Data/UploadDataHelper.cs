@@ -381,11 +381,11 @@ namespace Game.ColoringDraw.Data
             qJson.Enqueue(sj);
         }
 
-        private void AddFormToQueue(string url, WWWForm json)
+        private void AddFormToQueue(string url, WWWForm form)
         {
             var sf = new SForm();
             sf.url = url;
-            sf.form = json;
+            sf.form = form;
             qForm.Enqueue(sf);
         }
 
