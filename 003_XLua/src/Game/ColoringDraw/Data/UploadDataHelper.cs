@@ -219,9 +219,7 @@ namespace Game.ColoringDraw.Data
 
         private static IEnumerator GetTime(string url, Action<string> callback)
         {
-            var getData = url;
-
-            var www = new WWW(getData);
+            var www = new WWW(url);
             yield return www;
             if (www.isDone && string.IsNullOrEmpty(www.error))
             {
