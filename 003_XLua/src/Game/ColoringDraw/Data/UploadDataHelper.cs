@@ -165,7 +165,7 @@ namespace Game.ColoringDraw.Data
             }
             else
             {
-                var str = url;
+                string str;
                 if (JsonToString(value, out str))
                 {
                     var headers = new Hashtable();
