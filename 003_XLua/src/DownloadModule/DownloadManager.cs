@@ -66,20 +66,20 @@ namespace DownloadModule
                 }
                 return;
             }
-            GetCurrentVersionPath((b) =>
+            GetCurrentVersionPath((gotVersion) =>
             {
-                if (b)
+                if (gotVersion)
                 {
-                    DownLoadResConfig((_b) =>
+                    DownLoadResConfig((gotConfig) =>
                     {
-                        if (_b)
+                        if (gotConfig)
                         {
                             RemoveRedundancy();
                             IsInited = true;
                         }
                         if (endCall != null)
                         {
-                            endCall(_b);
+                            endCall(gotConfig);
                         }
                     });
                 }
@@ -113,11 +113,11 @@ namespace DownloadModule
                 return;
             }
 
-            StartCoroutine(GetVersionPath(GetVersionPathRequestPath(), (b, s) =>
+            StartCoroutine(GetVersionPath(GetVersionPathRequestPath(), (ok, path) =>
             {
-                _versionPath = s;
+                _versionPath = path;
                 print("_versionPath = " + _versionPath);
-                callback(b);
+                callback(ok);
             }));
         }
 
@@ -208,9 +208,9 @@ namespace DownloadModule
             //防止顺序错误，初始化保险
             if (!IsInited)
             {
-                InitDownload((b) =>
+                InitDownload((inited) =>
                 {
-                    if (b)
+                    if (inited)
                     {
                         DownLoad(assetBoudleNames, updateCall, endCall);
                     }
@@ -249,20 +249,20 @@ namespace DownloadModule
         {
             //下载结束后才出队，下载中再调用StartDownloadLoop只排队
             DownloadChacheNode node = _downloadChache.Peek();
-            StartDownload(node.assetNames, node.updateCall, (b) =>
+            StartDownload(node.assetNames, node.updateCall, (ok) =>
             {
                 if (node.endCall != null)
                 {
-                    node.endCall(b);
+                    node.endCall(ok);
                 }
                 _downloadChache.Dequeue();
-                if (!b)
+                if (!ok)
                 {
                     _downloadChache.Enqueue(node);
                 }
                 if (_downloadChache.Count > 0)
                 {
-                    if (b)
+                    if (ok)
                     {
                         LoopDownload();
                     }
