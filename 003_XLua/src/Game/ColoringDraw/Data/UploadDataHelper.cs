@@ -165,7 +165,7 @@ namespace Game.ColoringDraw.Data
             }
             else
             {
-                var str = url;
+                string str;
                 if (JsonToString(value, out str))
                 {
                     var headers = new Hashtable();
@@ -219,9 +219,7 @@ namespace Game.ColoringDraw.Data
 
         private static IEnumerator GetTime(string url, Action<string> callback)
         {
-            var getData = url;
-
-            var www = new WWW(getData);
+            var www = new WWW(url);
             yield return www;
             if (www.isDone && string.IsNullOrEmpty(www.error))
             {
@@ -381,11 +379,11 @@ namespace Game.ColoringDraw.Data
             qJson.Enqueue(sj);
         }
 
-        private void AddFormToQueue(string url, WWWForm json)
+        private void AddFormToQueue(string url, WWWForm form)
         {
             var sf = new SForm();
             sf.url = url;
-            sf.form = json;
+            sf.form = form;
             qForm.Enqueue(sf);
         }
 
