@@ -142,7 +142,7 @@ namespace TORVILOR.MODULE.DailyBonus
 			getMoreBtn.transform.localScale = Vector3.zero;
 			panelMask.gameObject.SetActive(true);
 
-			PlaySound(C.GetSoundName("AUDIO_COME_TOMORROW"));
+			PlaySound(C.GetSoundName(C.AUDIO_COME_TOMORROW));
 			// From GotDayInx 4 on, the box panel replaces the row of days.
 			if (C.GotDayInx >= 4)
 			{
@@ -252,7 +252,7 @@ namespace TORVILOR.MODULE.DailyBonus
 
 		private IEnumerator OnDayGiftFinishMove()
 		{
-			PlaySound(C.GetSoundName("AUDIO_CHEERS_GIFT"));
+			PlaySound(C.GetSoundName(C.AUDIO_CHEERS_GIFT));
 			closeBtn.gameObject.SetActive(true);
 			thanksBtn.gameObject.SetActive(true);
 			getMoreBtn.gameObject.SetActive(true);
@@ -661,7 +661,7 @@ namespace TORVILOR.MODULE.DailyBonus
 			// the next gift opens.
 			giftItem.transform.DOScale(0.93f, 1).SetEase(Ease.InOutSine).SetLoops(int.MaxValue, LoopType.Yoyo);
 			yield return boxTr.DOAnchorPosY(-2000f, 0.5f, false).SetEase(Ease.InBack).SetDelay(0.2f).WaitForCompletion();
-			PlaySound(C.GetSoundName("AUDIO_CHEERS_BOX"));
+			PlaySound(C.GetSoundName(C.AUDIO_CHEERS_BOX));
 
 			// More box gifts remain only while mToOpenIndex is below the last icon index. Example:
 			// with 3 icons, indexes 0 and 1 offer the get-more button and index 2 closes the
