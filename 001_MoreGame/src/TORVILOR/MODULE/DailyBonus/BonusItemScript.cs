@@ -29,7 +29,7 @@ namespace TORVILOR.MODULE.DailyBonus{
         private Sprite itemBgSprite;
 
         private Sprite hBlockBgSprite;
-        private Sprite hItemBgSpriteSprite;
+        private Sprite hItemBgSprite;
         private string layerName;
         private Action mOnClickRightGift;
         private Func<IEnumerator> mOnGiftFinishMove;
@@ -70,7 +70,7 @@ namespace TORVILOR.MODULE.DailyBonus{
             this.blockBgSprite = blockBg.sprite;
             this.itemBgSprite = itemBg.sprite;
             hBlockBgSprite = blockBgSprite;
-            hItemBgSpriteSprite = itemBgSprite;
+            hItemBgSprite = itemBgSprite;
             // Only today's gift gets the glow and the day badge, sorted at order 50 on the given
             // layer.
             if (state == ItemState.PreGot)
@@ -199,7 +199,7 @@ namespace TORVILOR.MODULE.DailyBonus{
                     break;
                 case ItemState.PreGot:
                     // The saved base sprites and hidden mask and mark undo a previous Got state.
-                    itemBg.sprite = hItemBgSpriteSprite;
+                    itemBg.sprite = hItemBgSprite;
                     blockBg.sprite = hBlockBgSprite;
                     mask.gameObject.SetActive (false);
                     rightMark.transform.localScale = Vector3.zero;
