@@ -211,7 +211,7 @@ public class RedeemCodeScript : MonoBehaviour {
         using (UnityWebRequest request = new UnityWebRequest(REDEEM_URL, "POST"))
         {
             byte[] bodyRaw = Encoding.UTF8.GetBytes(dataStr);
-            request.uploadHandler = (UploadHandler)new UploadHandlerRaw(bodyRaw);
+            request.uploadHandler = new UploadHandlerRaw(bodyRaw);
             request.SetRequestHeader("Content-Type", "application/json;charset=utf-8");
             request.downloadHandler = new DownloadHandlerBuffer();
             yield return request.SendWebRequest();
