@@ -226,16 +226,16 @@ public class RedeemCodeScript : MonoBehaviour {
             else{
                 try
                 {
-                    string respByte = request.downloadHandler.text.Trim();
-                    Debug.Log("<===\n" + respByte);
-                    RedeemCodeResponseModel m = JsonUtility.FromJson<RedeemCodeResponseModel>(respByte);
+                    string respText = request.downloadHandler.text.Trim();
+                    Debug.Log("<===\n" + respText);
+                    RedeemCodeResponseModel resp = JsonUtility.FromJson<RedeemCodeResponseModel>(respText);
                     // code is the request status; data carries the redemption result, read only
                     // when code is 200.
-                    if (m.code == 200)
+                    if (resp.code == 200)
                     {
                         // onRedeemUsed receives the same value as data: 0 success, 1 unknown code,
                         // 2 already used, 9 server error.
-                        if (m.data == 0)
+                        if (resp.data == 0)
                         {
                             //正确
                             ChangeMask(false, false);
@@ -248,7 +248,7 @@ public class RedeemCodeScript : MonoBehaviour {
                                 onRedeemUsed(0);
                             }
                         }
-                        else if (m.data == 1)
+                        else if (resp.data == 1)
                         {//不存在
                             PlaySound("wrong");
                             container.DOShakeScale(0.2f, 0.3f,5, 0f);
@@ -259,7 +259,7 @@ public class RedeemCodeScript : MonoBehaviour {
                             }
                             ChangeMask(false, false);
                         }
-                        else if (m.data == 2)
+                        else if (resp.data == 2)
                         {//已兑换
                             PlaySound("wrong");
                             container.DOShakeScale(0.2f, 0.3f,5, 0f);
@@ -270,7 +270,7 @@ public class RedeemCodeScript : MonoBehaviour {
                             }
                             ChangeMask(false, false);
                         }
-                        else if (m.data == 9)
+                        else if (resp.data == 9)
                         {
                             PlaySound("wrong");
                             container.DOShakeScale(0.2f, 0.3f,5, 0f);
@@ -286,7 +286,7 @@ public class RedeemCodeScript : MonoBehaviour {
                     }
                     else
                     {
-                        Debug.LogError(request.url + "  <- REDEEM CODE: " + m.message);
+                        Debug.LogError(request.url + "  <- REDEEM CODE: " + resp.message);
                         ChangeMask(false, false);
                     }
                 }
