@@ -58,9 +58,7 @@ namespace MoreGame
 
         public static string GetPicassoKey(string url)
         {
-            var temp = url;
-            var path = CryptUtils.Md5(temp, Encoding.UTF8).ToLower();
-            return path;
+            return CryptUtils.Md5(url, Encoding.UTF8).ToLower();
         }
 
     }
