@@ -27,25 +27,25 @@ namespace MoreGame
             {
                 return null;
             }
-            var path = String.Empty;
+            var key = String.Empty;
             if (!mCachedKey.ContainsKey(url))
             {
-                path = GetPicassoKey(url);
-                mCachedKey[url] = path;
+                key = GetPicassoKey(url);
+                mCachedKey[url] = key;
             }
             else
             {
-                path = mCachedKey[url];
+                key = mCachedKey[url];
             }
 
-            var uri = PICASSO_ROOT + path + ".1";
-            if (!File.Exists(uri))
+            var path = PICASSO_ROOT + key + ".1";
+            if (!File.Exists(path))
             {
                 Debug.Log("File not in picasso cache: " + url);
                 return null;
             }
 
-            var bytes = File.ReadAllBytes(uri);
+            var bytes = File.ReadAllBytes(path);
             // The 2x2 size is a placeholder; LoadImage resizes the texture to the decoded image.
             // Every call creates a new texture.
             var texture = new Texture2D(2, 2, TextureFormat.ARGB32, false);
