@@ -18,15 +18,15 @@ public class ClaimCoinManager
         // The prefab name depends on orientation, so both "ClaimCoinL" and "ClaimCoinP" must exist
         // under a Resources folder.
         string name = isLandscape ? "ClaimCoinL" : "ClaimCoinP";
-        GameObject obj = Resources.Load <GameObject> (name); 
-        ClaimCoinScript e = GameObject.Instantiate <GameObject> (obj).GetComponent <ClaimCoinScript> ();
+        GameObject prefab = Resources.Load <GameObject> (name); 
+        ClaimCoinScript popup = GameObject.Instantiate <GameObject> (prefab).GetComponent <ClaimCoinScript> ();
         // Reset scale after parenting, because SetParent keeps world transform and the canvas
         // scale would otherwise shrink or grow the popup.
-        e.transform.SetParent (renderCanvas.transform);
-        e.transform.localScale = Vector3.one;
-        e.transform.localPosition =  Vector3.zero + Vector3.up *20;
-        e.Show (coinTex, onVideoPlayed, coinCount, tran);
-        return e;
+        popup.transform.SetParent (renderCanvas.transform);
+        popup.transform.localScale = Vector3.one;
+        popup.transform.localPosition =  Vector3.zero + Vector3.up *20;
+        popup.Show (coinTex, onVideoPlayed, coinCount, tran);
+        return popup;
     }
 }
 
