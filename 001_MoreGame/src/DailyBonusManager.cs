@@ -38,18 +38,18 @@ public class DailyBonusManager : MonoBehaviour
         }
         string path = isLandscape ? "DailyBonusPanel" : "DailyBonusPanel_Portrait";
         var prefab = Resources.Load<GameObject>(path);
-        var summary = Instantiate(prefab).GetComponent<DailyBonusMainScript>();
-        summary.isLandscape = isLandscape;
-        summary.SetCamera(panelCamera);
-        summary.itemIcons = itemIcons;
-        summary.boxGiftIcons = boxGiftIcons;
-        summary.OnDailyPanelClose = onDailyPanelClose;
-        summary.OnSaveGiftClaimed = onSaveGiftClaimed;
-        summary.LayerName = layerName;
-        summary.coinNums = coins;
+        var panel = Instantiate(prefab).GetComponent<DailyBonusMainScript>();
+        panel.isLandscape = isLandscape;
+        panel.SetCamera(panelCamera);
+        panel.itemIcons = itemIcons;
+        panel.boxGiftIcons = boxGiftIcons;
+        panel.OnDailyPanelClose = onDailyPanelClose;
+        panel.OnSaveGiftClaimed = onSaveGiftClaimed;
+        panel.LayerName = layerName;
+        panel.coinNums = coins;
         // Runs after every field is set, so the callback sees a fully set up panel.
-        charCallback?.Invoke(summary.charRoot);
-        return summary;
+        charCallback?.Invoke(panel.charRoot);
+        return panel;
     }
 
 }

@@ -40,13 +40,13 @@ public class GameSettingManager
         bool hasFollow = !string.IsNullOrEmpty(followUrl);
         string prefabPath = string.Format(PREFAB_FORMAT, hasHome ? 1 : 0, hasStore ? 1 : 0, hasShow ? 1 : 0, hasRate ? 1 : 0, hasFollow ? 1 : 0, isLandscape ? "l" : "p");
         var prefab = Resources.Load<GameObject>(prefabPath);
-        var summary = GameObject.Instantiate(prefab).GetComponent<GameSettingPanelScript>();
-        summary.transform.SetParent(renderCanvas.transform);
+        var panel = GameObject.Instantiate(prefab).GetComponent<GameSettingPanelScript>();
+        panel.transform.SetParent(renderCanvas.transform);
         // Set after SetParent because parenting keeps the world transform, which would change the
         // local scale and position.
-        summary.transform.localScale = Vector3.one;
-        summary.transform.localPosition = Vector3.zero;
-        summary.Show(isLandscape, renderCanvas, appId, followUrl, contactUrl, rateUrl, forparentsUrl, userTermsUrl, privacyUrl, onClickStore, onClickHome, onRedeemUsed, isPurchased, null);
+        panel.transform.localScale = Vector3.one;
+        panel.transform.localPosition = Vector3.zero;
+        panel.Show(isLandscape, renderCanvas, appId, followUrl, contactUrl, rateUrl, forparentsUrl, userTermsUrl, privacyUrl, onClickStore, onClickHome, onRedeemUsed, isPurchased, null);
     }
 
 
