@@ -114,9 +114,7 @@ public class FiveStarRateScript : MonoBehaviour
         string timeStr = PlayerPrefs.GetString(RATE_TIME_KEY, string.Empty);
         if (DateTime.TryParse(timeStr, out var timeTemp))
         {
-            var tspan = DateTime.Now - timeTemp;
-            var totalSeconds = tspan.TotalSeconds;
-            if (totalSeconds > REWARD_TIME)
+            if ((DateTime.Now - timeTemp).TotalSeconds > REWARD_TIME)
             {
                 PlayerPrefs.SetInt(RATE_KEY, 1);
                 OnFinishRate?.Invoke();
