@@ -112,9 +112,9 @@ public class FiveStarRateScript : MonoBehaviour
             return null;
         }
         string timeStr = PlayerPrefs.GetString(RATE_TIME_KEY, string.Empty);
-        if (DateTime.TryParse(timeStr, out var timeTemp))
+        if (DateTime.TryParse(timeStr, out var clickTime))
         {
-            if ((DateTime.Now - timeTemp).TotalSeconds > REWARD_TIME)
+            if ((DateTime.Now - clickTime).TotalSeconds > REWARD_TIME)
             {
                 PlayerPrefs.SetInt(RATE_KEY, 1);
                 OnFinishRate?.Invoke();
