@@ -25,7 +25,7 @@ namespace MoreGame
         /// t starts above INTERVAL, so the first Update already changes the texture.
         /// </summary>
         float t = 11f;
-        float p = 0;
+        float progress = 0;
         Material mMat;
         const int INTERVAL = 3;
         public void SetAction(Func<DisplayModel> action, Texture2D defaultIcon)
@@ -74,7 +74,7 @@ namespace MoreGame
                 }
                 // Progress goes back to 0, and the shader fades from _MainTex to _ToTex as it
                 // grows by deltaTime.
-                p = 0;
+                progress = 0;
                 if (targetTex)
                 {
                     mainTex = targetTex;
@@ -100,7 +100,7 @@ namespace MoreGame
         }
         void Update()
         {
-            // A new texture is chosen every 3 seconds, after p has grown to about 3.
+            // A new texture is chosen every 3 seconds, after progress has grown to about 3.
             if (t > INTERVAL)
             {
                 t = 0;
@@ -108,11 +108,11 @@ namespace MoreGame
             }
             if (mMat)
             {
-                mMat.SetFloat("_Progress", p);
+                mMat.SetFloat("_Progress", progress);
             }
             if (targetTex && !string.IsNullOrEmpty(targetTex.name))
             {
-                p += Time.deltaTime;
+                progress += Time.deltaTime;
             }
             t += Time.deltaTime;
         }
