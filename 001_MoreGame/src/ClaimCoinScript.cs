@@ -75,13 +75,13 @@ public class ClaimCoinScript : MonoBehaviour
         // Hidden until Open finishes scaling in; Open reactivates it, so the player cannot tap it
         // mid-animation.
         getBtn.gameObject.SetActive (false);
-        var evt = EventTriggerListener.Get (closeBtn.gameObject).OnUnityClick;
+        var closeClick = EventTriggerListener.Get (closeBtn.gameObject).OnUnityClick;
         // Clear listeners first so a second Start on the same listener object never stacks
         // duplicate close handlers.
-        evt.RemoveAllListeners();
+        closeClick.RemoveAllListeners();
         closeBtn.text = I18N.Get ("NO_THANKS");
         closeBtn.font = I18N.Font (true);
-        evt.AddListener (
+        closeClick.AddListener (
             () => {
                 closeBtn.DOKill();
                 closeBtn.rectTransform.DOShakeScale (0.3f, 1.1f, 2, 0, true);
@@ -92,9 +92,9 @@ public class ClaimCoinScript : MonoBehaviour
         // The close button scales in only after a 2 second delay, so "No thanks" is not tappable
         // right away.
         closeBtn.transform.DOScale (Vector3.one, 0.3f).SetDelay (2).SetEase (Ease.OutBack);
-        var evt1 = EventTriggerListener.Get (getBtn.gameObject).OnUnityClick;
-        evt1.RemoveAllListeners();
-        evt1.AddListener (OnClickGet);
+        var getClick = EventTriggerListener.Get (getBtn.gameObject).OnUnityClick;
+        getClick.RemoveAllListeners();
+        getClick.AddListener (OnClickGet);
 
         // AutoKill is off so the tween survives Pause and can be replayed by Play every frame from
         // UpdateGetBtnState.
