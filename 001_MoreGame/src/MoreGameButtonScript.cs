@@ -33,14 +33,14 @@ public class MoreGameButtonScript : MonoBehaviour
         }
     }
 
-    void SetupUI(RawImage go, Func<DisplayModel> getTexAction, Action onClickClose = null)
+    void SetupUI(RawImage image, Func<DisplayModel> getTexAction, Action onClickClose = null)
     {
-        go.GetComponent<IconScript>().SetAction(getTexAction, DefaultIcon);
-        var listener = TORVILOR.MODULE.EventTriggerListener.Get(go.gameObject);
+        image.GetComponent<IconScript>().SetAction(getTexAction, DefaultIcon);
+        var listener = TORVILOR.MODULE.EventTriggerListener.Get(image.gameObject);
         listener.OnUnityClick.RemoveAllListeners();
         listener.OnUnityClick.AddListener(() =>
         {
-            go.GetComponent<IconScript>().OnClicked();
+            image.GetComponent<IconScript>().OnClicked();
             if (OnClick != null)
             {
                 OnClick();
