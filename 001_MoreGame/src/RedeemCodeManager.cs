@@ -26,8 +26,8 @@ public class RedeemCodeManager
         // Language comes from the channel, not from PromoteManager.
         bool isChinese = WJChannelUtils.GetLanguageByChannel() == SystemLanguage.Chinese;
         var res = isLandscape ? "RedeemCodeL" : "RedeemCodeP";
-        var load = Resources.Load<GameObject>(res);
-        s_RedeemObj = MonoBehaviour.Instantiate(load);
+        var prefab = Resources.Load<GameObject>(res);
+        s_RedeemObj = MonoBehaviour.Instantiate(prefab);
         var redeemScript = s_RedeemObj.GetComponent<RedeemCodeScript>();
         redeemScript.transform.SetParent(renderCanvas.transform);
         redeemScript.transform.localScale = Vector3.one;
