@@ -18,15 +18,15 @@ public class ClaimCoinManager
         // The prefab name depends on orientation, so both "ClaimCoinL" and "ClaimCoinP" must exist
         // under a Resources folder.
         string name = isLandscape ? "ClaimCoinL" : "ClaimCoinP";
-        GameObject obj = Resources.Load <GameObject> (name); 
-        ClaimCoinScript e = GameObject.Instantiate <GameObject> (obj).GetComponent <ClaimCoinScript> ();
+        GameObject prefab = Resources.Load <GameObject> (name); 
+        ClaimCoinScript popup = GameObject.Instantiate <GameObject> (prefab).GetComponent <ClaimCoinScript> ();
         // Reset scale after parenting, because SetParent keeps world transform and the canvas
         // scale would otherwise shrink or grow the popup.
-        e.transform.SetParent (renderCanvas.transform);
-        e.transform.localScale = Vector3.one;
-        e.transform.localPosition =  Vector3.zero + Vector3.up *20;
-        e.Show (coinTex, onVideoPlayed, coinCount, tran);
-        return e;
+        popup.transform.SetParent (renderCanvas.transform);
+        popup.transform.localScale = Vector3.one;
+        popup.transform.localPosition =  Vector3.zero + Vector3.up *20;
+        popup.Show (coinTex, onVideoPlayed, coinCount, tran);
+        return popup;
     }
 }
 
@@ -75,13 +75,13 @@ public class ClaimCoinScript : MonoBehaviour
         // Hidden until Open finishes scaling in; Open reactivates it, so the player cannot tap it
         // mid-animation.
         getBtn.gameObject.SetActive (false);
-        var evt = EventTriggerListener.Get (closeBtn.gameObject).OnUnityClick;
+        var closeClick = EventTriggerListener.Get (closeBtn.gameObject).OnUnityClick;
         // Clear listeners first so a second Start on the same listener object never stacks
         // duplicate close handlers.
-        evt.RemoveAllListeners();
+        closeClick.RemoveAllListeners();
         closeBtn.text = I18N.Get ("NO_THANKS");
         closeBtn.font = I18N.Font (true);
-        evt.AddListener (
+        closeClick.AddListener (
             () => {
                 closeBtn.DOKill();
                 closeBtn.rectTransform.DOShakeScale (0.3f, 1.1f, 2, 0, true);
@@ -92,9 +92,9 @@ public class ClaimCoinScript : MonoBehaviour
         // The close button scales in only after a 2 second delay, so "No thanks" is not tappable
         // right away.
         closeBtn.transform.DOScale (Vector3.one, 0.3f).SetDelay (2).SetEase (Ease.OutBack);
-        var evt1 = EventTriggerListener.Get (getBtn.gameObject).OnUnityClick;
-        evt1.RemoveAllListeners();
-        evt1.AddListener (OnClickGet);
+        var getClick = EventTriggerListener.Get (getBtn.gameObject).OnUnityClick;
+        getClick.RemoveAllListeners();
+        getClick.AddListener (OnClickGet);
 
         // AutoKill is off so the tween survives Pause and can be replayed by Play every frame from
         // UpdateGetBtnState.
