@@ -30,9 +30,9 @@ namespace SkeletonPainter
             if (m_maskPen == null)
             {
                 InitMat(ref m_maskPen, Shader.Find("Painter/Draw Line Shader"), m_penColor, BlendMode.SrcAlpha, BlendMode.OneMinusSrcAlpha, 1, 0.01f);
-                m_penMat.SetFloat("_BlendDst", 10);
+                m_penMat.SetFloat("_BlendDst", (float)BlendMode.OneMinusSrcAlpha);
                 m_penMat.SetFloat("_FactorA", 1);
-                m_penMat.SetFloat("_BlendSrc", 5);
+                m_penMat.SetFloat("_BlendSrc", (float)BlendMode.SrcAlpha);
             }
         }
         public override void ClickDraw(Vector3 screenPos, Camera camera = null)
