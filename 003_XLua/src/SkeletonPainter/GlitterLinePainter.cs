@@ -14,8 +14,8 @@ namespace SkeletonPainter
             mat.color = Color.white;
             if (m_sourceTex != null)
             {
-                mat.SetFloat("_TileX", (float)m_canvasSize.x / (float)m_sourceTex.width);
-                mat.SetFloat("_TileY", (float)m_canvasSize.y / (float)m_sourceTex.height);
+                mat.SetFloat("_TileX", m_canvasSize.x / m_sourceTex.width);
+                mat.SetFloat("_TileY", m_canvasSize.y / m_sourceTex.height);
             }
             mat.SetVector("_Rect", new Vector4(rect.x, rect.y, rect.width, rect.height));
             mat.SetVector("_Canvas", new Vector4(-m_canvasSize.x * 0.5f, m_canvasSize.y * 0.5f + transform.localPosition.y * 200, m_canvasSize.x, m_canvasSize.y));
