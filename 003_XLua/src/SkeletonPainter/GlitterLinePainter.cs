@@ -52,10 +52,10 @@ namespace SkeletonPainter
                 Texture source = m_penTexs[m_penTexIndex];
                 screenPos = new Vector3(uv.x * m_canvasSize.x, (1 - uv.y) * m_canvasSize.y, 0);
                 //用以绘制的材质大小
-                float _with = source.width * m_brushScale;
-                float _height = source.height * m_brushScale;
+                float width = source.width * m_brushScale;
+                float height = source.height * m_brushScale;
                 //绘制矩形
-                Rect rect = new Rect(screenPos.x - _with * 0.5f, screenPos.y - _height * 0.5f, _with, _height);
+                Rect rect = new Rect(screenPos.x - width * 0.5f, screenPos.y - height * 0.5f, width, height);
                 m_uv.width = m_canvasSize.x;
                 m_uv.height = m_canvasSize.y;
                 if (Intersect(ref rect, ref m_uv))
