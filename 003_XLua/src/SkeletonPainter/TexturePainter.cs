@@ -555,15 +555,15 @@ namespace SkeletonPainter
         /// </summary>
         protected Vector2 SpriteHitPoint2UV(Vector3 hitPoint)
         {
-            var tmp = transform.InverseTransformPoint(hitPoint);
+            var point = transform.InverseTransformPoint(hitPoint);
             // Scales by 100, so one local unit equals 100 canvas pixels. This matches the 0.005
             // half-size in CreateQuad, e.g. 512 px gives a 5.12-unit quad.
-            tmp *= 100;
+            point *= 100;
 
-            tmp.x += m_canvasSize.x * 0.5f;
-            tmp.y += m_canvasSize.y * 0.5f;
+            point.x += m_canvasSize.x * 0.5f;
+            point.y += m_canvasSize.y * 0.5f;
             //uv space
-            Vector2 uv = new Vector2(tmp.x / m_canvasSize.x, tmp.y / m_canvasSize.y);
+            Vector2 uv = new Vector2(point.x / m_canvasSize.x, point.y / m_canvasSize.y);
             return uv;
         }
 
