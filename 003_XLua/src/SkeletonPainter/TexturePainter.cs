@@ -563,8 +563,7 @@ namespace SkeletonPainter
             point.x += m_canvasSize.x * 0.5f;
             point.y += m_canvasSize.y * 0.5f;
             //uv space
-            Vector2 uv = new Vector2(point.x / m_canvasSize.x, point.y / m_canvasSize.y);
-            return uv;
+            return new Vector2(point.x / m_canvasSize.x, point.y / m_canvasSize.y);
         }
 
 		/// <summary>
@@ -578,8 +577,7 @@ namespace SkeletonPainter
 			bool bX1 = a.xMax > b.xMin;
 			bool bY = a.yMin < b.yMax;
 			bool bY1 = a.yMax > b.yMin;
-			bool r = bX && bX1 && bY && bY1;
-			return r;
+			return bX && bX1 && bY && bY1;
 		}
 
 		protected void InitMat(ref Material mat, Shader shader, Color c, BlendMode src, BlendMode dst, float alpha = 1f, float cutoff = 0f)
