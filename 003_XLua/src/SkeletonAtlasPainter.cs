@@ -459,10 +459,10 @@ public class SkeletonAtlasPainter : MonoBehaviour {
 
         }
         //清除绘画节点
-        var iPs = _skeletonUtility.transform.GetComponentsInChildren<TexturePainterManager>();
-        for (int i = 0; i < iPs.Length; i++)
+        var painters = _skeletonUtility.transform.GetComponentsInChildren<TexturePainterManager>();
+        for (int i = 0; i < painters.Length; i++)
         {
-            DestroyImmediate(iPs[i].gameObject);
+            DestroyImmediate(painters[i].gameObject);
         }
         _listPainters.Clear();
         _drawNodeCache.Clear();
@@ -470,16 +470,16 @@ public class SkeletonAtlasPainter : MonoBehaviour {
         print("Painters Clear.");
 
         //清除其他图片
-        var iSprite = _skeletonUtility.transform.GetComponentsInChildren<SpriteRenderer>();
-        for (int i = 0; i < iSprite.Length; i++)
+        var sprites = _skeletonUtility.transform.GetComponentsInChildren<SpriteRenderer>();
+        for (int i = 0; i < sprites.Length; i++)
         {
-            DestroyImmediate(iSprite[i].gameObject);
+            DestroyImmediate(sprites[i].gameObject);
         }
 
-        var iSpriteS = _skeletonUtility.transform.GetComponentsInChildren<PolygonCollider2D>();
-        for (int i = 0; i < iSpriteS.Length; i++)
+        var colliders = _skeletonUtility.transform.GetComponentsInChildren<PolygonCollider2D>();
+        for (int i = 0; i < colliders.Length; i++)
         {
-            DestroyImmediate(iSpriteS[i].gameObject);
+            DestroyImmediate(colliders[i].gameObject);
         }
 
         print("Other Clear.");
