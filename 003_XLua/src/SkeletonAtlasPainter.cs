@@ -325,8 +325,8 @@ public class SkeletonAtlasPainter : MonoBehaviour {
                     print("Bone:" + slot.data.name + " don`t have bone.");
                     continue;
                 }
-                var unBone = bones.Find(b => b.bone == bone);
-                if (unBone == null) {
+                var utilityBone = bones.Find(b => b.bone == bone);
+                if (utilityBone == null) {
                     print("Bone:" + bone.data.name + " can not found.");
                     continue;
                 }
@@ -343,7 +343,7 @@ public class SkeletonAtlasPainter : MonoBehaviour {
                     Texture2D maskTex = region.ToTexture(TextureFormat.ARGB32, false);
                     CreatePainter(
                         skeletonUtility.GetBoneRoot(),
-                        unBone.transform,
+                        utilityBone.transform,
                         att.Name,
                         maskTex,
                         new Vector3(att.X, att.Y, slotLocalZ),
@@ -355,7 +355,7 @@ public class SkeletonAtlasPainter : MonoBehaviour {
                 else {
                     CreateSpriteRenderer(
                          skeletonUtility.GetBoneRoot(),
-                        unBone.transform,
+                        utilityBone.transform,
                         att.Name,
                         region.ToSprite(100),
                         new Vector3(att.X, att.Y, slotLocalZ),
@@ -382,11 +382,11 @@ public class SkeletonAtlasPainter : MonoBehaviour {
 
             foreach (var att in attLs) {
                 // A slot whose bone has no utility bone gets no collider, as it gets no painter above.
-                var unSkeletonBone = bones.Find(b => b.bone == slot.Bone);
-                if (unSkeletonBone == null) {
+                var utilityBone = bones.Find(b => b.bone == slot.Bone);
+                if (utilityBone == null) {
                     continue;
                 }
-                var polygonCollider = SkeletonUtility.AddBoundingBoxGameObject(skeletonAnimation.Skeleton, skin.Name, slot.Data.Name, att.Name, unSkeletonBone.transform, true);
+                var polygonCollider = SkeletonUtility.AddBoundingBoxGameObject(skeletonAnimation.Skeleton, skin.Name, slot.Data.Name, att.Name, utilityBone.transform, true);
 
                 if (polygonCollider != null) {
                     polygonCollider.gameObject.layer = LayerMask.NameToLayer(LayerName);
