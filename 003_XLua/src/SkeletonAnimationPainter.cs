@@ -385,8 +385,8 @@ public class SkeletonAnimationPainter : SkeletonAtlasPainter
     {
         if (paths == null || paths.Length == 0)
             return;
-        List<Texture2D> ts1 = new List<Texture2D>();
-        List<Texture2D> ts2 = new List<Texture2D>();
+        List<Texture2D> atlases = new List<Texture2D>();
+        List<Texture2D> maskAtlases = new List<Texture2D>();
         for (int i = 0; i < paths.Length; i++)
         {
             //加载贴图
@@ -399,11 +399,11 @@ public class SkeletonAnimationPainter : SkeletonAtlasPainter
             // A path containing maskAffix anywhere is treated as a mask atlas, and all other paths
             // as colour atlases.
             if (paths[i].Contains(maskAffix))
-                ts2.Add(altas);
+                maskAtlases.Add(altas);
             else
-                ts1.Add(altas);
+                atlases.Add(altas);
         }
-        UpdateAtlasesByTextures(ts1.ToArray(), ts2.ToArray());
+        UpdateAtlasesByTextures(atlases.ToArray(), maskAtlases.ToArray());
     }
 
     public void SetShader(Shader shader)
