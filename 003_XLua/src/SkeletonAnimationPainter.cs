@@ -241,14 +241,14 @@ public class SkeletonAnimationPainter : SkeletonAtlasPainter
         {
             return null;
         }
-        Texture temp = mat.mainTexture;
+        Texture texture = mat.mainTexture;
         AtlasRegion item = new AtlasRegion
         {
-            width = temp.width,
-            height = temp.height,
+            width = texture.width,
+            height = texture.height,
             index = -1,
-            originalWidth = temp.width,
-            originalHeight = temp.height,
+            originalWidth = texture.width,
+            originalHeight = texture.height,
             rotate = rotate,
             u = 0f,
             v = 1f,
