@@ -257,8 +257,7 @@ public class SkeletonAnimationPainter : SkeletonAtlasPainter
             x = 0,
             y = 0
         };
-        AtlasPage page = mat.ToSpineAtlasPage();
-        item.page = page;
+        item.page = mat.ToSpineAtlasPage();
         return item;
     }
 
