@@ -150,34 +150,34 @@ public static class Texture2DIO
         if (src == null)
             return null;
 
-        Texture2D tmp;
+        Texture2D zoomed;
         if (System.Math.Abs(scale - 1) > 1e-05f)
         {
             // The new size is truncated, e.g. 100 x 0.5 = 50 and 101 x 0.5 = 50.
-            tmp = new Texture2D((int)(src.width * scale), (int)(src.height * scale), src.format, false);
+            zoomed = new Texture2D((int)(src.width * scale), (int)(src.height * scale), src.format, false);
             float incX = 1.0f / (src.width * scale);
             float incY = 1.0f / (src.height * scale);
-            for (int py = 0; py < tmp.height; ++py)
+            for (int py = 0; py < zoomed.height; ++py)
             {
-                for (int px = 0; px < tmp.width; ++px)
+                for (int px = 0; px < zoomed.width; ++px)
                 {
                     // Samples in 0..1 UV space, with the step being the reciprocal of the scaled
                     // size.
                     Color c = src.GetPixelBilinear(px * incX, py * incY);
-                    tmp.SetPixel(px, py, c);
+                    zoomed.SetPixel(px, py, c);
                 }
             }
-            tmp.Apply();
+            zoomed.Apply();
         }
         else
         {
-            tmp = new Texture2D(src.width, src.height, src.format, false);
+            zoomed = new Texture2D(src.width, src.height, src.format, false);
             var cList = src.GetPixels32();
-            tmp.SetPixels32(cList);
-            tmp.Apply();
+            zoomed.SetPixels32(cList);
+            zoomed.Apply();
         }
-        AddToCache(src.name + System.DateTime.Now.ToString("yyyyMMddHHmmss"), tmp);
-        return tmp;
+        AddToCache(src.name + System.DateTime.Now.ToString("yyyyMMddHHmmss"), zoomed);
+        return zoomed;
     }
 
     /// <summary>
