@@ -206,7 +206,7 @@ public static class Texture2DIO
             }
         }
         // Four passes, so the colour spreads at most four pixels into the transparent area.
-        for (int k = 4, y = 0; y < k; ++y)
+        for (int passes = 4, pass = 0; pass < passes; ++pass)
         {
             //第二、三 ...次查找时，获得上一次操作的结果
             for (int i = 0; i < len; i++)
