@@ -273,11 +273,11 @@ public static class Texture2DIO
         }
 
         // Returns a new texture and leaves the source untouched. It is not added to the cache.
-        Texture2D tempTex = new Texture2D(w, h);
-        tempTex.name = tex.name;
-        tempTex.SetPixels32(colors);
-        tempTex.Apply();
-        return tempTex;
+        Texture2D result = new Texture2D(w, h);
+        result.name = tex.name;
+        result.SetPixels32(colors);
+        result.Apply();
+        return result;
     }
 
     /// <summary>
