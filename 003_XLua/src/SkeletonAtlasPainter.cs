@@ -325,8 +325,8 @@ public class SkeletonAtlasPainter : MonoBehaviour {
                     print("Bone:" + slot.data.name + " don`t have bone.");
                     continue;
                 }
-                var unBone = bones.Find(b => b.bone == bone);
-                if (unBone == null) {
+                var utilityBone = bones.Find(b => b.bone == bone);
+                if (utilityBone == null) {
                     print("Bone:" + bone.data.name + " can not found.");
                     continue;
                 }
@@ -343,7 +343,7 @@ public class SkeletonAtlasPainter : MonoBehaviour {
                     Texture2D maskTex = region.ToTexture(TextureFormat.ARGB32, false);
                     CreatePainter(
                         skeletonUtility.GetBoneRoot(),
-                        unBone.transform,
+                        utilityBone.transform,
                         att.Name,
                         maskTex,
                         new Vector3(att.X, att.Y, slotLocalZ),
@@ -355,7 +355,7 @@ public class SkeletonAtlasPainter : MonoBehaviour {
                 else {
                     CreateSpriteRenderer(
                          skeletonUtility.GetBoneRoot(),
-                        unBone.transform,
+                        utilityBone.transform,
                         att.Name,
                         region.ToSprite(100),
                         new Vector3(att.X, att.Y, slotLocalZ),
@@ -382,11 +382,11 @@ public class SkeletonAtlasPainter : MonoBehaviour {
 
             foreach (var att in attLs) {
                 // A slot whose bone has no utility bone gets no collider, as it gets no painter above.
-                var unSkeletonBone = bones.Find(b => b.bone == slot.Bone);
-                if (unSkeletonBone == null) {
+                var utilityBone = bones.Find(b => b.bone == slot.Bone);
+                if (utilityBone == null) {
                     continue;
                 }
-                var polygonCollider = SkeletonUtility.AddBoundingBoxGameObject(skeletonAnimation.Skeleton, skin.Name, slot.Data.Name, att.Name, unSkeletonBone.transform, true);
+                var polygonCollider = SkeletonUtility.AddBoundingBoxGameObject(skeletonAnimation.Skeleton, skin.Name, slot.Data.Name, att.Name, utilityBone.transform, true);
 
                 if (polygonCollider != null) {
                     polygonCollider.gameObject.layer = LayerMask.NameToLayer(LayerName);
@@ -459,10 +459,10 @@ public class SkeletonAtlasPainter : MonoBehaviour {
 
         }
         //清除绘画节点
-        var iPs = _skeletonUtility.transform.GetComponentsInChildren<TexturePainterManager>();
-        for (int i = 0; i < iPs.Length; i++)
+        var painters = _skeletonUtility.transform.GetComponentsInChildren<TexturePainterManager>();
+        for (int i = 0; i < painters.Length; i++)
         {
-            DestroyImmediate(iPs[i].gameObject);
+            DestroyImmediate(painters[i].gameObject);
         }
         _listPainters.Clear();
         _drawNodeCache.Clear();
@@ -470,16 +470,16 @@ public class SkeletonAtlasPainter : MonoBehaviour {
         print("Painters Clear.");
 
         //清除其他图片
-        var iSprite = _skeletonUtility.transform.GetComponentsInChildren<SpriteRenderer>();
-        for (int i = 0; i < iSprite.Length; i++)
+        var sprites = _skeletonUtility.transform.GetComponentsInChildren<SpriteRenderer>();
+        for (int i = 0; i < sprites.Length; i++)
         {
-            DestroyImmediate(iSprite[i].gameObject);
+            DestroyImmediate(sprites[i].gameObject);
         }
 
-        var iSpriteS = _skeletonUtility.transform.GetComponentsInChildren<PolygonCollider2D>();
-        for (int i = 0; i < iSpriteS.Length; i++)
+        var colliders = _skeletonUtility.transform.GetComponentsInChildren<PolygonCollider2D>();
+        for (int i = 0; i < colliders.Length; i++)
         {
-            DestroyImmediate(iSpriteS[i].gameObject);
+            DestroyImmediate(colliders[i].gameObject);
         }
 
         print("Other Clear.");

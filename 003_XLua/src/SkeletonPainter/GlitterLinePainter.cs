@@ -14,8 +14,8 @@ namespace SkeletonPainter
             mat.color = Color.white;
             if (m_sourceTex != null)
             {
-                mat.SetFloat("_TileX", (float)m_canvasSize.x / (float)m_sourceTex.width);
-                mat.SetFloat("_TileY", (float)m_canvasSize.y / (float)m_sourceTex.height);
+                mat.SetFloat("_TileX", m_canvasSize.x / m_sourceTex.width);
+                mat.SetFloat("_TileY", m_canvasSize.y / m_sourceTex.height);
             }
             mat.SetVector("_Rect", new Vector4(rect.x, rect.y, rect.width, rect.height));
             mat.SetVector("_Canvas", new Vector4(-m_canvasSize.x * 0.5f, m_canvasSize.y * 0.5f + transform.localPosition.y * 200, m_canvasSize.x, m_canvasSize.y));
@@ -30,9 +30,9 @@ namespace SkeletonPainter
             if (m_maskPen == null)
             {
                 InitMat(ref m_maskPen, Shader.Find("Painter/Draw Line Shader"), m_penColor, BlendMode.SrcAlpha, BlendMode.OneMinusSrcAlpha, 1, 0.01f);
-                m_penMat.SetFloat("_BlendDst", 10);
+                m_penMat.SetFloat("_BlendDst", (float)BlendMode.OneMinusSrcAlpha);
                 m_penMat.SetFloat("_FactorA", 1);
-                m_penMat.SetFloat("_BlendSrc", 5);
+                m_penMat.SetFloat("_BlendSrc", (float)BlendMode.SrcAlpha);
             }
         }
         public override void ClickDraw(Vector3 screenPos, Camera camera = null)
@@ -52,10 +52,10 @@ namespace SkeletonPainter
                 Texture source = m_penTexs[m_penTexIndex];
                 screenPos = new Vector3(uv.x * m_canvasSize.x, (1 - uv.y) * m_canvasSize.y, 0);
                 //用以绘制的材质大小
-                float _with = source.width * m_brushScale;
-                float _height = source.height * m_brushScale;
+                float width = source.width * m_brushScale;
+                float height = source.height * m_brushScale;
                 //绘制矩形
-                Rect rect = new Rect(screenPos.x - _with * 0.5f, screenPos.y - _height * 0.5f, _with, _height);
+                Rect rect = new Rect(screenPos.x - width * 0.5f, screenPos.y - height * 0.5f, width, height);
                 m_uv.width = m_canvasSize.x;
                 m_uv.height = m_canvasSize.y;
                 if (Intersect(ref rect, ref m_uv))
